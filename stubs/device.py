@@ -11,7 +11,7 @@
 #
 # Addresses are byte offsets: register k of a request at address A is bytes A+2k (low byte)
 # and A+2k+1 (high byte) of the image; on the wire registers are big-endian as usual.
-import os, select, signal, struct, sys, termios, time, tty
+import math, os, select, signal, struct, sys, termios, tty
 
 SIZE = 0x0800          # memory image size in bytes
 GAP = 0.020            # quiet time that ends a partial frame
@@ -28,7 +28,11 @@ verbose = False
 def u16(a): return mem[a] | mem[a + 1] << 8
 def put16(a, v): mem[a:a + 2] = struct.pack('<H', v & 0xFFFF)
 def getf(a): return struct.unpack_from('<f', mem, a)[0]
-def putf(a, v): mem[a:a + 4] = struct.pack('<f', v)
+def putf(a, v):
+    try:
+        mem[a:a + 4] = struct.pack('<f', v)
+    except OverflowError:    # beyond single precision: store an infinity
+        mem[a:a + 4] = struct.pack('<f', math.copysign(math.inf, v))
 
 
 def load(path):
