@@ -18,7 +18,7 @@ namespace SELDALIX
         /// <summary>
         /// Version string shown with the title; change it together with the release.
         /// </summary>
-        const string VersionCode = "1.0.1";
+        internal const string VersionCode = "1.0.1";
         const string TitlePostfix = "";
 
         // factory mode
@@ -304,7 +304,7 @@ namespace SELDALIX
         /// </summary>
         private const int menu_config_block_word_size = 45;
         private const int menu_config_block_byte_size = (menu_config_block_word_size << 1);
-        private BufferBlock menu_config_block_buffer = new BufferBlock();
+        private BufferBlock menu_config_block_buffer = null;
         #endregion
 
         #region Excel Format

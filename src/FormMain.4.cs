@@ -168,7 +168,7 @@ namespace SELDALIX
 						{
 							// Each register holds 16 bits and Set is given a byte offset, so
 							// register i goes to offset i*2.
-							this.menu_config_block.Set(i * 2, this.dmp_menu_config_block_backup[i]);
+							menu_config_block.Set(i * 2, this.dmp_menu_config_block_backup[i]);
 						}
 						label20.Text = ("Configuration Brief");
 						seldalix_menu_block_explain();
@@ -242,7 +242,7 @@ namespace SELDALIX
 					{
 						for (int i = 0; i < this.dmp_menu_config_block_backup.Length; i++)
 						{
-							this.menu_config_block.Set(i * 2, this.dmp_menu_config_block_backup[i]);
+							menu_config_block.Set(i * 2, this.dmp_menu_config_block_backup[i]);
 						}
 						label20.Text = ("Configuration Brief");
 						seldalix_menu_block_explain();

@@ -4,9 +4,8 @@ using System.Data.Odbc;
 using System.IO.Ports;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using Ini;
-using Modbus_Poll;
-using Ctrl_Profile;
+using static SELDALIX.Modbus_Poll;
+using static SELDALIX.Ctrl_Profile;
 
 namespace SELDALIX
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms.DataVisualization.Charting;
 using System.IO;
 using System.Diagnostics;
 
-using Modbus;
 
 namespace SELDALIX
 {

@@ -1,0 +1,10 @@
+namespace SELDALIX
+{
+    /// <summary>
+    /// Holds no members yet; it exists so that `using static SELDALIX.DataBase;` in
+    /// FormMain.3.cs resolves.
+    /// </summary>
+    static class DataBase
+    {
+    }
+}
