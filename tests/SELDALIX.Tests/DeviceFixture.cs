@@ -18,7 +18,8 @@ namespace SELDALIX.Tests
         public string HostPort => Path.Combine(Dir, "host");
         public string SparePort => Path.Combine(Dir, "spare");
         public string SpareFarEnd => Path.Combine(Dir, "spare-far");
-        readonly Process line, spare, device;
+        readonly Process line, spare;
+        Process device;
 
         public DeviceFixture()
         {
@@ -27,8 +28,21 @@ namespace SELDALIX.Tests
             spare = Start("socat", Pair(SparePort, SpareFarEnd));
             WaitFor(Path.Combine(Dir, "device"));
             WaitFor(SpareFarEnd);
+            Restart();
+        }
+
+        /// <summary>
+        /// Starts the device stand-in anew, from its starting memory (stubs/device.txt).
+        /// </summary>
+        public void Restart()
+        {
+            if (device != null)
+            {
+                device.Kill();
+                device.WaitForExit();
+            }
             device = Start("python3", "\"" + Path.Combine(Root, "stubs", "device.py") + "\" \"" + Path.Combine(Dir, "device") + "\"");
-            Thread.Sleep(500);
+            Thread.Sleep(300);
         }
 
         /// <summary>

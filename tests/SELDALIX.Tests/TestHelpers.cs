@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace SELDALIX.Tests
+{
+    /// <summary>
+    /// Drives the program's forms as a user would: FormMain made as Program.cs makes it, its
+    /// handlers called by name, and modal dialogs answered while their message loop runs.
+    /// </summary>
+    static class Ui
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+        /// <summary>
+        /// A FormMain made as Program.cs makes it, with a new profile (one FormMain a process),
+        /// the device stand-in back at its starting memory, and settings that name the
+        /// stand-in's port; with "unitConnect=True" among the settings it opens connected.
+        /// </summary>
+        public static FormMain NewForm(DeviceFixture device, string settings = "")
+        {
+            Modbus_Poll.modbus.Close();
+            device.Restart();
+            Ctrl_Profile.ctrl = new Ctrl_Profile();
+            Ctrl_Profile.ctrl.FileNameIni = Path.Combine(device.Dir, "SELDALIX.ini");
+            File.WriteAllText(Ctrl_Profile.ctrl.FileNameIni, "[MB]\nportName=" + device.HostPort + "\n" + settings);
+            FormMain form = new FormMain();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        /// <summary>
+        /// A field of the form (its controls are private fields of the designer).
+        /// </summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, Any).GetValue(owner);
+        }
+
+        /// <summary>
+        /// Calls a method of the form by name, e.g. a click handler with (sender, EventArgs).
+        /// </summary>
+        public static object Call(object owner, string name, params object[] args)
+        {
+            MethodInfo method = owner.GetType().GetMethods(Any).Single(m => m.Name == name && m.GetParameters().Length == args.Length);
+            try
+            {
+                object result = method.Invoke(owner, args);
+                Application.DoEvents();
+                return result;
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        /// <summary>
+        /// Calls the handler name(sender, EventArgs.Empty) with the named control as sender.
+        /// </summary>
+        public static void Click(object owner, string handler, string sender = null)
+        {
+            Call(owner, handler, sender == null ? owner : Field<object>(owner, sender), EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Once a form that matches opens (a modal dialog pumps the messages that run this
+        /// check), runs answer on it; answer must close it. Returns a flag set when it ran.
+        /// </summary>
+        public static Func<bool> Answer(Func<Form, bool> match, Action<Form> answer)
+        {
+            bool answered = false;
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
+                if (form == null)
+                    return;
+                timer.Stop();
+                timer.Dispose();
+                answered = true;
+                answer(form);
+            };
+            timer.Start();
+            return () => answered;
+        }
+
+        public static Func<bool> Answer<T>(Action<T> answer) where T : Form
+        {
+            return Answer(f => f is T, f => answer((T)f));
+        }
+
+        /// <summary>
+        /// Answers the next MessageBox with result and hands its caption and text to check.
+        /// </summary>
+        public static Func<bool> AnswerMessageBox(Action<string> check = null, DialogResult result = DialogResult.OK)
+        {
+            return Answer(f => f.GetType().Name == "MessageBoxForm", f =>
+            {
+                check?.Invoke(f.Text + "\n" + (string)f.GetType().GetField("msgbox_text", Any).GetValue(f));
+                f.DialogResult = result;
+            });
+        }
+
+        /// <summary>
+        /// Answers the next QueryBox with YES or NO.
+        /// </summary>
+        public static Func<bool> AnswerQuery(bool yes)
+        {
+            return Answer<QueryBox>(q => Click(q, yes ? "buttonYES_Click" : "buttonNO_Click"));
+        }
+    }
+}
