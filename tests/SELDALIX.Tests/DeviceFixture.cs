@@ -42,7 +42,12 @@ namespace SELDALIX.Tests
                 device.WaitForExit();
             }
             device = Start("python3", "\"" + Path.Combine(Root, "stubs", "device.py") + "\" \"" + Path.Combine(Dir, "device") + "\"");
-            Thread.Sleep(300);
+            // Ready once it answers (a loaded machine starts python slowly).
+            OpenHost(100, 0);
+            ushort station = 0;
+            for (int i = 0; i < 50 && !Modbus_Poll.modbus.ReadSingleUInt16(1, 0x0080, ref station); i++)
+                Thread.Sleep(100);
+            Modbus_Poll.modbus.Close();
         }
 
         /// <summary>
