@@ -343,12 +343,12 @@ namespace SELDALIX
                         tmp2[i * 2 + 1] = (byte)(data07[i] >> 0x08);
                         if (tmp2[i * 2 + 0] == 0x00)
                         {
-                            j = i * 2 + 1;
+                            j = i * 2 + 0;
                             break;
                         }
                         else if (tmp2[i * 2 + 1] == 0x00)
                         {
-                            j = i * 2 + 2;
+                            j = i * 2 + 1;
                             break;
                         }
                     }
