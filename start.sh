@@ -26,3 +26,5 @@ if [ -n "${DISPLAY:-}" ]; then
 else
     xvfb-run -a -s "-screen 0 1024x768x24" mono "$root/src/bin/Debug/net48/SELDALIX.exe"
 fi
+# File > (language) restarts the program as a new process: keep the line up while one runs.
+while pgrep -f "$root/src/bin/Debug/net48/SELDALIX.exe" >/dev/null; do sleep 1; done
