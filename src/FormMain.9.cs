@@ -215,7 +215,7 @@ namespace SELDALIX
                 float f_height;
                 if (!Single.TryParse(this.textBox_Height.Text, out f_height))
                 {
-                    MessageBox.Show("Value of Pipe Height is valid", "Input Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBox.Show("Value of Pipe Height is invalid", "Input Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
                 }
                 if (f_height < 0.0f || f_height > 6553.0f)
