@@ -326,10 +326,10 @@ namespace SELDALIX
                     data[i] = "'N/A'";
             }
 
-            data[28] = "";//保留欄位
+            data[4] = data[28] = "''";//保留欄位
             // Each call with dp 1, offset 0 and length 1 turns one element into one column. A
             // value of 253 is written as '25.3'.
-            data[29] = stringToSqlString(ushort_array_to_string(LogTM, 0, 1, 1));
+            data[29] = stringToSqlString(ushort_array_to_string(LogTM, 1, 0, 1));
 
             //ADC Temp  include Vref, Aref
             data[30] = stringToSqlString(ushort_array_to_string(LogADC_Curr_Value, 3, 0, 1));
