@@ -247,6 +247,8 @@ namespace SELDALIX
             {
                 // Individual buttons follow the master button only when the write succeeded.
                 button_total1_enable.ActiveState = button_total2_enable.ActiveState = button_totalizer_enable.ActiveState;
+                button_total1_enable.ReDraw();
+                button_total2_enable.ReDraw();
             }
             updateStatusLabel();
         }
@@ -280,6 +282,7 @@ namespace SELDALIX
             updateStatusLabel();
             // The master button shows on while either totalizer is on.
             button_totalizer_enable.ActiveState = (button_total1_enable.ActiveState || button_total2_enable.ActiveState);
+            button_totalizer_enable.ReDraw();
 
         }
 
@@ -311,6 +314,7 @@ namespace SELDALIX
             }
             updateStatusLabel();
             button_totalizer_enable.ActiveState = (button_total1_enable.ActiveState || button_total2_enable.ActiveState);
+            button_totalizer_enable.ReDraw();
         }
 
         private void button_total1_reset_Click(object sender, EventArgs e)
