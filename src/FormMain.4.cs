@@ -352,6 +352,7 @@ namespace SELDALIX
 			}
 			else
 			{
+				Ctrl_Profile.ctrl.factoryCalibDacEnabled = true;
 				Ctrl_Profile.ctrl.LoadDACPoints();
 
 				// 实例化并打开一个窗口

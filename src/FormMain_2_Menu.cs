@@ -583,6 +583,7 @@ namespace SELDALIX
                     }
                     else
                     {
+                        Ctrl_Profile.ctrl.factoryCalibDacEnabled = false;
                         Ctrl_Profile.ctrl.ctrlStatus = "Enter DAC Mode Error";
                         System.Media.SystemSounds.Beep.Play();
                     }
