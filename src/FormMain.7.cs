@@ -565,9 +565,7 @@ namespace SELDALIX
 
             if (saveFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                // ExcelFilePath is shared by export and logging, and each dialog overwrites it.
-                ExcelFilePath = saveFileDialog1.FileName;
-                plot_export_to_file2(ExcelFilePath);
+                plot_export_to_file2(saveFileDialog1.FileName);
             }
         }
 
@@ -585,10 +583,9 @@ namespace SELDALIX
 
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                 {
-                    ExcelFilePath = saveFileDialog1.FileName;
                     // Logging stays on only if plot_log_open2 reports success; a cancelled dialog
                     // also leaves it off.
-                    plot_app_log = plot_log_open2(ExcelFilePath);
+                    plot_app_log = plot_log_open2(saveFileDialog1.FileName);
                     if (plot_app_log)
                     {
                         // The lock-tab state is saved here and forced to Checked while logging;
