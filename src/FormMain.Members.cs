@@ -402,6 +402,12 @@ namespace SELDALIX
             // 13. Reconnect when the port was open at exit, as Interface > Open does.
             if (ctrl.unitConnect)
                 openToolStripMenuItem_Click(this, EventArgs.Empty);
+
+            // The tab that was open at exit ([MB] tabPageIndex, saved on each selection).
+            int tabPageIndex = 0;
+            ini_read_modbus("tabPageIndex", ref tabPageIndex);
+            if (tabPageIndex < tabControlMain.TabCount)
+                tabControlMain.SelectedIndex = tabPageIndex;
         }
     }
 }

@@ -34,13 +34,16 @@ namespace SELDALIX.Tests
         [Fact]
         public void Each_tab_page_opens_with_the_port_open()
         {
-            using (FormMain form = Ui.NewForm(device, "unitConnect=True\n"))
+            using (FormMain form = Ui.NewForm(device, "unitConnect=True\ntabPageIndex=2\n"))
             {
                 Assert.True(Modbus_Poll.modbus.IsOpen());
                 TabControl tabs = Ui.Field<TabControl>(form, "tabControlMain");
+                // The tab open at exit comes back, read from the device.
+                Assert.Equal(2, tabs.SelectedIndex);
+                Assert.Equal("1", Ui.Field<NumericUpDown>(form, "numericUpDownDeviceID").Text);
                 // Display, Output, Setting, Linearization, Info and, as the device has one, Totalizer.
                 Assert.Equal(6, tabs.TabPages.Count);
-                for (int i = 1; i < tabs.TabPages.Count; i++)
+                for (int i = 0; i < tabs.TabPages.Count; i++)
                 {
                     tabs.SelectedIndex = i;
                     Application.DoEvents();
