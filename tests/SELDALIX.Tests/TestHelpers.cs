@@ -14,6 +14,7 @@ namespace SELDALIX.Tests
     static class Ui
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+        static FormMain last;
 
         /// <summary>
         /// A FormMain made as Program.cs makes it, with a new profile (one FormMain a process),
@@ -22,12 +23,16 @@ namespace SELDALIX.Tests
         /// </summary>
         public static FormMain NewForm(DeviceFixture device, string settings = "")
         {
+            // The last test's form shuts down as a closing form does (tests dispose it, which
+            // skips FormClosing), so its link-check thread stops polling the shared port.
+            if (last != null)
+                Call(last, "FormMain_FormClosing", last, new FormClosingEventArgs(CloseReason.UserClosing, false));
             Modbus_Poll.modbus.Close();
             device.Restart();
             Ctrl_Profile.ctrl = new Ctrl_Profile();
             Ctrl_Profile.ctrl.FileNameIni = Path.Combine(device.Dir, "SELDALIX.ini");
             File.WriteAllText(Ctrl_Profile.ctrl.FileNameIni, "[MB]\nportName=" + device.HostPort + "\n" + settings);
-            FormMain form = new FormMain();
+            FormMain form = last = new FormMain();
             form.Show();
             Application.DoEvents();
             return form;
