@@ -34,16 +34,6 @@ namespace SELDALIX.Tests
             return Ui.Field<Chart>(form, "plot_chart").Series[i];
         }
 
-        /// <summary>Answers the next Save dialog (a Mono dialog form) with path.</summary>
-        static Func<bool> AnswerSave(string path)
-        {
-            return Ui.Answer(f => f.Text == "Save As", f =>
-            {
-                f.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = path;
-                f.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
-            });
-        }
-
         static string TempCsv(string name)
         {
             string dir = Path.Combine(Path.GetTempPath(), "seldalix-display-" + Guid.NewGuid().ToString("N"));
@@ -218,7 +208,7 @@ namespace SELDALIX.Tests
                 Tick(form, 3);
                 string path = TempCsv("export.csv");
                 string workbook = Ui.Field<string>(form, "ExcelFilePath");
-                var answered = AnswerSave(path);
+                var answered = Ui.AnswerFile(path);
                 Ui.Click(form, "plot_buttonExport_Click", "plot_buttonExport");
                 Assert.True(answered());
                 // The Info tab's workbook stays where it was.
@@ -236,7 +226,7 @@ namespace SELDALIX.Tests
             using (FormMain form = Ui.NewForm(device, "unitConnect=True\n"))
             {
                 string path = TempCsv("log.csv");
-                var answered = AnswerSave(path);
+                var answered = Ui.AnswerFile(path);
                 Ui.Click(form, "plot_buttonLog_Click", "plot_buttonLog");
                 Assert.True(answered());
                 Assert.Equal(CheckState.Checked, Ui.Field<ToolStripMenuItem>(form, "LockTabStripMenuItem").CheckState);
@@ -260,7 +250,7 @@ namespace SELDALIX.Tests
             {
                 Ui.Click(form, "LogIntervalToolStripMenuItem_1_Click");
                 string path = TempCsv("log.csv");
-                var answered = AnswerSave(path);
+                var answered = Ui.AnswerFile(path);
                 Ui.Click(form, "plot_buttonLog_Click", "plot_buttonLog");
                 Assert.True(answered());
                 typeof(FormMain).GetField("_plot_logger_data_counter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(form, 65536);
@@ -282,7 +272,7 @@ namespace SELDALIX.Tests
                 Assert.True(one.Checked);
                 Assert.False(Ui.Field<ToolStripMenuItem>(form, "LogIntervalToolStripMenuItem_10").Checked);
                 string path = TempCsv("log.csv");
-                var answered = AnswerSave(path);
+                var answered = Ui.AnswerFile(path);
                 Ui.Click(form, "plot_buttonLog_Click", "plot_buttonLog");
                 Assert.True(answered());
                 Tick(form, 3);

@@ -25,55 +25,18 @@ namespace SELDALIX.Tests
             Ui.Answer<AboutBox>(a => { Ui.Click(a, "labelVersion_DoubleClick"); Ui.Click(a, "buttonOK_Click"); });
             Ui.Click(form, "aaboutToolStripMenuItem_Click");
             if (page)
-                Select(form, "tabPageFactory");
+                Ui.SelectTab(form, "tabPageFactory");
             return form;
         }
 
-        static void Select(FormMain form, string page)
-        {
-            Ui.Field<TabControl>(form, "tabControlMain").SelectedTab = Ui.Field<TabPage>(form, page);
-            Application.DoEvents();
-        }
-
-        ushort[] Read(ushort address, ushort count)
-        {
-            ushort[] data = new ushort[count];
-            Assert.True(modbus.ReadUInt16(1, address, count, ref data), modbus.modbusStatus);
-            return data;
-        }
-
-        float ReadFloat(ushort address)
-        {
-            float value = 0;
-            Assert.True(modbus.ReadSingleFloat(1, address, ref value), modbus.modbusStatus);
-            return value;
-        }
-
         // The command word and its first value word in the mailbox.
-        ushort[] Mailbox() => Read(0x0300, 2);
+        ushort[] Mailbox() => Ui.Words(0x0300, 2);
 
         // A press held long enough to reach the state (StateIndex) the handler reads.
         static void Hold(FormMain form, string button, int state)
         {
             object b = Ui.Field<object>(form, button);
             b.GetType().GetField("StateNow", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(b, state);
-        }
-
-        // Types the value into Calib.FormInput once it opens and presses OK (or Cancel).
-        static Func<bool> Input(string value, bool ok = true)
-        {
-            return Ui.Answer<Calib.FormInput>(f =>
-            {
-                Ui.Field<TextBox>(f, "textBoxValue1").Text = value;
-                Ui.Click(f, ok ? "buttonOK_Click" : "buttonCancel_Click");
-            });
-        }
-
-        static void Toggle(FormMain form, string handler, string button)
-        {
-            FormMain.SwitchButton b = Ui.Field<FormMain.SwitchButton>(form, button);
-            b.ActiveState = !b.ActiveState;      // what a click does before the handler runs
-            Ui.Click(form, handler, button);
         }
 
         static string Status() => Ctrl_Profile.ctrl.ctrlStatus;
@@ -100,7 +63,7 @@ namespace SELDALIX.Tests
                 Assert.True(Ui.Field<CheckBox>(form, "checkBoxOut1_CTA").Visible);
                 Assert.Contains(Ui.Field<ToolStripMenuItem>(form, "fileToolStripMenuItem").DropDownItems.Cast<ToolStripItem>(),
                     i => i.Text == "Set DAC Calib Points");
-                Select(form, "tabPageSetting");
+                Ui.SelectTab(form, "tabPageSetting");
                 Assert.True(Ui.Field<TextBox>(form, "textBox_temperature_offset").Visible);
             }
         }
@@ -128,8 +91,8 @@ namespace SELDALIX.Tests
                 Assert.True(answered());
                 Assert.Equal(new ushort[] { 0x0100, 1 }, mode);
                 Assert.Equal("2.500 1034", shown);
-                Assert.Equal(2610, Read(0x05D0, 1)[0]);
-                Assert.Equal(1100, Read(0x05DA, 1)[0]);
+                Assert.Equal(2610, Ui.Word(0x05D0));
+                Assert.Equal(1100, Ui.Word(0x05DA));
 
                 Ui.Click(form, "openToolStripMenuItem_Click");      // Interface > Close
                 device.OpenHost();
@@ -146,7 +109,7 @@ namespace SELDALIX.Tests
                 Assert.Equal("2 Points", Ui.Field<Button>(form, "buttonAnalogOutputCalibPoint").Text);
                 Ui.Click(form, "buttonAnalogOutputCalib_Click", "buttonAnalogOutputCalib");
                 // OUT1 V, point 1: the output is driven with the stored code 20
-                Assert.Equal(new ushort[] { 0x0101, 0, 0, 20 }, Read(0x0300, 4));
+                Assert.Equal(new ushort[] { 0x0101, 0, 0, 20 }, Ui.Words(0x0300, 4));
                 TextBox measured = Ui.Field<TextBox>(form, "textBoxAnalogOutput");
                 foreach (string value in new[] { "0.1", "2.4", "4.1", "8.2" })
                 {
@@ -155,7 +118,7 @@ namespace SELDALIX.Tests
                 }
                 // volt values x1000, their codes; current values, their codes; unused points N/A
                 Assert.Equal(new ushort[] { 100, 2400, 0xFFFF, 0xFFFF, 0xFFFF, 20, 1034, 2048, 3062, 4076,
-                    4100, 8200, 0xFFFF, 0xFFFF, 0xFFFF, 655, 1310, 1966, 2621, 3276 }, Read(0x05CE, 20));
+                    4100, 8200, 0xFFFF, 0xFFFF, 0xFFFF, 655, 1310, 1966, 2621, 3276 }, Ui.Words(0x05CE, 20));
                 Assert.Equal(new ushort[] { 0x0100, 0 }, Mailbox());
                 Assert.Equal("Enable", Ui.Field<Button>(form, "buttonAnalogOutputCalib").Text);
                 Assert.False(Ctrl_Profile.ctrl.factoryCalibDacEnabled);
@@ -171,8 +134,8 @@ namespace SELDALIX.Tests
                 TextBox measured = Ui.Field<TextBox>(form, "textBoxAnalogOutput");
                 measured.Text = "";
                 Ui.Call(form, "textBoxAnalogOutput_KeyPress", measured, new KeyPressEventArgs('\r'));
-                Assert.Equal(0, Read(0x05CE, 1)[0]);
-                Assert.Equal(new ushort[] { 0x0101, 0, 0, 20 }, Read(0x0300, 4));
+                Assert.Equal(0, Ui.Word(0x05CE));
+                Assert.Equal(new ushort[] { 0x0101, 0, 0, 20 }, Ui.Words(0x0300, 4));
                 KeyPressEventArgs letter = new KeyPressEventArgs('x');
                 Ui.Call(form, "textBoxAnalogOutput_KeyPress", measured, letter);
                 Assert.True(letter.Handled);
@@ -190,7 +153,7 @@ namespace SELDALIX.Tests
                 Assert.True(modbus.WriteSingleUInt16(2, 0x0080, 1), modbus.modbusStatus);
                 Ui.Click(form, "buttonAnalogOutputCalib_Click", "buttonAnalogOutputCalib");
                 Assert.Equal("Disable", Ui.Field<Button>(form, "buttonAnalogOutputCalib").Text);
-                Assert.Equal(new ushort[] { 0x0101, 0, 0, 20 }, Read(0x0300, 4));
+                Assert.Equal(new ushort[] { 0x0101, 0, 0, 20 }, Ui.Words(0x0300, 4));
             }
         }
 
@@ -200,7 +163,7 @@ namespace SELDALIX.Tests
             using (FormMain form = FactoryForm())
             {
                 Ui.Click(form, "buttonAnalogOutputCalib_Click", "buttonAnalogOutputCalib");
-                Select(form, "tabPageDisplay");
+                Ui.SelectTab(form, "tabPageDisplay");
                 Assert.Equal(new ushort[] { 0x0100, 0 }, Mailbox());
                 Assert.False(Ctrl_Profile.ctrl.factoryCalibDacEnabled);
             }
@@ -211,9 +174,9 @@ namespace SELDALIX.Tests
         {
             using (FormMain form = FactoryForm())
             {
-                Toggle(form, "buttonCh2Relay_Click", "buttonCh2Relay");
+                Ui.Switch(form, "buttonCh2Relay");
                 Assert.Equal(new ushort[] { 0x0110, 1 }, Mailbox());
-                Toggle(form, "buttonCh2Relay_Click", "buttonCh2Relay");
+                Ui.Switch(form, "buttonCh2Relay");
                 Assert.Equal(new ushort[] { 0x0110, 0 }, Mailbox());
             }
         }
@@ -224,15 +187,15 @@ namespace SELDALIX.Tests
             using (FormMain form = FactoryForm())
             {
                 Hold(form, "button_Ts1_Upper", 1);                  // TS1
-                Input("80.5");
+                Ui.AnswerInput("80.5");
                 Ui.Click(form, "button_Ts1_Upper_Click", "button_Ts1_Upper");
                 Assert.Equal(0x0601, Mailbox()[0]);
-                Assert.Equal(80.5f, ReadFloat(0x0302));
+                Assert.Equal(80.5f, Ui.Float(0x0302));
                 Hold(form, "button_Ts1_Lower", 0);                  // TS1 + TS2
-                Input("-10");
+                Ui.AnswerInput("-10");
                 Ui.Click(form, "button_Ts1_Lower_Click", "button_Ts1_Lower");
                 Assert.Equal(0x060E, Mailbox()[0]);
-                Assert.Equal(-10f, ReadFloat(0x0302));
+                Assert.Equal(-10f, Ui.Float(0x0302));
             }
         }
 
@@ -241,7 +204,7 @@ namespace SELDALIX.Tests
         {
             using (FormMain form = FactoryForm())
             {
-                Input("30", ok: false);
+                Ui.AnswerInput("30", ok: false);
                 Ui.Click(form, "button_Ts1_Refer_Click", "button_Ts1_Refer");
                 Assert.NotEqual(0x060C, Mailbox()[0]);
                 Assert.EndsWith("Cancelled", Status());
@@ -269,10 +232,10 @@ namespace SELDALIX.Tests
             using (FormMain form = FactoryForm())
             {
                 Assert.True(modbus.WriteSingleFloat(1, 0x0574, 0.25f));
-                Input("23.5");
+                Ui.AnswerInput("23.5");
                 Ui.Click(form, "buttonFat_Calib_Tair_Click", "buttonFat_Calib_Tair");
                 Assert.Equal(0x0610, Mailbox()[0]);
-                Assert.Equal(23.5f, ReadFloat(0x0302));
+                Assert.Equal(23.5f, Ui.Float(0x0302));
                 Assert.Equal("0.25", Ui.Field<TextBox>(form, "textBox_Tcomp_C1").Text);
             }
         }
@@ -295,10 +258,10 @@ namespace SELDALIX.Tests
                 Ui.Click(form, "button_cta_write_Click", "button_cta_write");
                 Assert.Equal("Write Flow Data OK", Status());
                 Assert.Equal(new ushort[] { 0x0301, 0x0E5F }, Mailbox());
-                Assert.Equal(455, Read(0x00E8, 1)[0]);
+                Assert.Equal(455, Ui.Word(0x00E8));
                 // mV 1800 with flow 70050 (0x111A2): bits 16-19 in the top nibble, the low 16 bits 21 words on
-                Assert.Equal(0x1000 | 1800, Read(0x0114 + 2 * 4, 1)[0]);
-                Assert.Equal(0x11A2, Read(0x0114 + 2 * (21 + 4), 1)[0]);
+                Assert.Equal(0x1000 | 1800, Ui.Word(0x0114 + 2 * 4));
+                Assert.Equal(0x11A2, Ui.Word(0x0114 + 2 * (21 + 4)));
             }
         }
 
@@ -311,12 +274,12 @@ namespace SELDALIX.Tests
                 grid.Rows[0].Cells[0].Value = "a";
                 Ui.Click(form, "button_cta_write_Click", "button_cta_write");
                 Assert.Equal("Invalid Calib Data", Status());
-                Assert.Equal(450, Read(0x00E8, 1)[0]);
+                Assert.Equal(450, Ui.Word(0x00E8));
                 Hold(form, "button_cta_write", 1);
                 Ui.Click(form, "button_cta_write_Click", "button_cta_write");
                 Assert.Equal(11, grid.RowCount);
                 Assert.All(grid.Rows.Cast<DataGridViewRow>(), r => Assert.Equal("", r.Cells[1].Value));
-                Assert.Equal(450, Read(0x00E8, 1)[0]);
+                Assert.Equal(450, Ui.Word(0x00E8));
             }
         }
 
@@ -329,13 +292,13 @@ namespace SELDALIX.Tests
                 FormMain.SwitchButton back = Ui.Field<FormMain.SwitchButton>(form, "button_cta_back_correction");
                 Assert.True(comp.ActiveState);                      // status 0x6000
                 Assert.True(back.ActiveState);
-                Toggle(form, "button_cta_compensation_Click", "button_cta_compensation");
-                Toggle(form, "button_cta_back_correction_Click", "button_cta_back_correction");
-                Assert.Equal(0x2001, Read(0x0500, 1)[0]);
+                Ui.Switch(form, "button_cta_compensation");
+                Ui.Switch(form, "button_cta_back_correction");
+                Assert.Equal(0x2001, Ui.Word(0x0500));
                 Assert.False(comp.ActiveState);
                 Assert.False(back.ActiveState);
-                Toggle(form, "button_cta_autozero_Click", "button_cta_autozero");
-                Assert.Equal(0xFFFF, Read(0x0580, 1)[0]);
+                Ui.Switch(form, "button_cta_autozero");
+                Assert.Equal(0xFFFF, Ui.Word(0x0580));
                 Assert.Equal("Enable CTA Auto Zero Done", Status());
             }
         }
@@ -351,9 +314,9 @@ namespace SELDALIX.Tests
                 Ui.Field<TextBox>(form, "textBox_Back_Flow_Offset").Text = "-0.2";
                 Ui.Field<NumericUpDown>(form, "numericUpDown_warmup_time").Value = 45;
                 Ui.Click(form, "button_Tcomp_K_write_Click", "button_Tcomp_K_write");
-                Assert.Equal(1.5f, ReadFloat(0x0578));
-                Assert.Equal(new ushort[] { 0, 45 }, Read(0x0580, 2));
-                Assert.Equal(-0.2f, ReadFloat(0x0584));
+                Assert.Equal(1.5f, Ui.Float(0x0578));
+                Assert.Equal(new ushort[] { 0, 45 }, Ui.Words(0x0580, 2));
+                Assert.Equal(-0.2f, Ui.Float(0x0584));
             }
         }
 
@@ -367,7 +330,7 @@ namespace SELDALIX.Tests
                 Ui.AnswerMessageBox(t => text = t);
                 Ui.Click(form, "button_Tcomp_K_write_Click", "button_Tcomp_K_write");
                 Assert.Contains("invalid number", text);
-                Assert.Equal(1.0f, ReadFloat(0x0578));
+                Assert.Equal(1.0f, Ui.Float(0x0578));
             }
         }
 
@@ -380,11 +343,11 @@ namespace SELDALIX.Tests
                 Assert.Equal(new ushort[] { 0x0406, 1 }, Mailbox());
                 Hold(form, "button_cta_init", 1);
                 Ui.Click(form, "button_cta_init_Click", "button_cta_init");
-                Assert.Equal(0, Read(0x052E, 1)[0]);
+                Assert.Equal(0, Ui.Word(0x052E));
                 Hold(form, "button_cta_init", 2);
-                Input("12.3");
+                Ui.AnswerInput("12.3");
                 Ui.Click(form, "button_cta_init_Click", "button_cta_init");
-                Assert.Equal(123, Read(0x052E, 1)[0]);
+                Assert.Equal(123, Ui.Word(0x052E));
             }
         }
 
@@ -396,7 +359,7 @@ namespace SELDALIX.Tests
                 Ui.AnswerQuery(true);
                 Ui.Click(form, "buttonFat_Calib_Backup_Ex_Click", "buttonFat_Calib_Backup_Ex");
                 DateTime d = DateTime.Now;
-                Assert.Equal((d.Year - 2000) << 9 | d.Month << 5 | d.Day, Read(0x0518, 1)[0]);
+                Assert.Equal((d.Year - 2000) << 9 | d.Month << 5 | d.Day, Ui.Word(0x0518));
                 Assert.Equal(new ushort[] { 0x0404, 1 }, Mailbox());
                 Assert.Equal("Calibration Backup OK", Status());
             }
@@ -411,7 +374,7 @@ namespace SELDALIX.Tests
                 Ui.Click(form, "buttonFat_Calib_Backup_Ex_Click", "buttonFat_Calib_Backup_Ex");
                 Ui.AnswerQuery(false);
                 Ui.Click(form, "buttonFat_Calib_Recall_Ex_Click", "buttonFat_Calib_Recall_Ex");
-                Assert.Equal(0x306F, Read(0x0518, 1)[0]);
+                Assert.Equal(0x306F, Ui.Word(0x0518));
                 Assert.DoesNotContain(Mailbox()[0], new ushort[] { 0x0404, 0x0405 });
                 Ui.AnswerQuery(true);
                 Ui.Click(form, "buttonFat_Calib_Recall_Ex_Click", "buttonFat_Calib_Recall_Ex");
@@ -427,8 +390,8 @@ namespace SELDALIX.Tests
             {
                 Assert.True(modbus.WriteUInt16(1, 0x0050, 5, new ushort[] { 'S' | 'N' << 8, '2' | '4' << 8, '0' | '3' << 8, '1' | '5' << 8, '1' | '2' << 8 }));
                 Assert.False(Ui.Field<FormMain.SwitchButton>(form, "buttonMNF_SW").ActiveState);
-                Toggle(form, "buttonMNF_SW_Click", "buttonMNF_SW");
-                Assert.Equal(0x0000, Read(0x0516, 1)[0]);
+                Ui.Switch(form, "buttonMNF_SW");
+                Assert.Equal(0x0000, Ui.Word(0x0516));
                 Assert.Equal(12, Ctrl_Profile.ctrl.unitTargetStationID);
                 Assert.Contains("Station 12", form.Text);
             }
@@ -440,10 +403,10 @@ namespace SELDALIX.Tests
             using (FormMain form = FactoryForm(page: false))
             {
                 Assert.True(modbus.WriteSingleUInt16(1, 0x0516, 0x0000));
-                Select(form, "tabPageFactory");
+                Ui.SelectTab(form, "tabPageFactory");
                 Assert.True(Ui.Field<FormMain.SwitchButton>(form, "buttonMNF_SW").ActiveState);
-                Toggle(form, "buttonMNF_SW_Click", "buttonMNF_SW");
-                Assert.Equal(0x0001, Read(0x0516, 1)[0]);
+                Ui.Switch(form, "buttonMNF_SW");
+                Assert.Equal(0x0001, Ui.Word(0x0516));
                 Assert.Equal(1, Ctrl_Profile.ctrl.unitTargetStationID);
                 Assert.Equal("Manufacture mode OK", Status());
             }
@@ -459,7 +422,7 @@ namespace SELDALIX.Tests
                 Ui.Call(form, "timerDisplay_Tick", null, null);
                 Assert.Equal("-20.0 °C", Ui.Field<Label>(form, "labelFat_Ts1").Text);
                 Assert.Equal("1.500", Ui.Field<Label>(form, "labelFat_CTA").Text);
-                Select(form, "tabPageDisplay");
+                Ui.SelectTab(form, "tabPageDisplay");
                 Ui.Field<CheckBox>(form, "checkBoxOut1_CTA").Checked = true;
                 Application.DoEvents();
                 Assert.Equal("CTA\nVolt", Ui.Field<Label>(form, "labelQuantity1").Text);

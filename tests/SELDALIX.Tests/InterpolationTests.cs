@@ -28,7 +28,7 @@ namespace SELDALIX.Tests
             using (FormMain form = Ui.NewForm(device, "unitConnect=True\n"))
             {
                 WriteTable(new[] { 1f, 3 }, new[] { 2f, 4 });
-                SelectTab(form);
+                Ui.SelectTab(form, "tabPageCalib");
                 DataGridView grid = Ui.Field<DataGridView>(form, "dataGridViewInter");
                 Assert.Equal("Input (m/s)", grid.Columns[0].HeaderText);
                 Assert.Equal("Output (m/s)", grid.Columns[1].HeaderText);
@@ -85,8 +85,7 @@ namespace SELDALIX.Tests
                 Type(grid, 3, 0, "");
                 Type(grid, 3, 1, "");
                 Ui.Click(form, "buttonInterApply_Click", "buttonInterApply");
-                float[] data = new float[20];
-                Assert.True(modbus.ReadFloat(1, 0x028C, 20, ref data));
+                float[] data = Ui.Floats(0x028C, 20);
                 Assert.Equal(new[] { 0, 5, 10f }, data.Take(3));
                 Assert.Equal(new[] { 0, 5.1f, 10.2f }, data.Skip(10).Take(3));
                 Assert.All(data.Skip(3).Take(7).Concat(data.Skip(13)), v => Assert.True(float.IsNaN(v)));
@@ -101,9 +100,7 @@ namespace SELDALIX.Tests
                 Ui.Click(form, "buttonInterResetChart_Click", "buttonInterResetChart");
                 Assert.Equal(Enumerable.Repeat(" ", 10), Rows(Ui.Field<DataGridView>(form, "dataGridViewInter"), 10));
                 Assert.Empty(Chart(form).Series[0].Points);
-                float[] inputs = new float[1];
-                Assert.True(modbus.ReadFloat(1, 0x028C, 1, ref inputs));
-                Assert.Equal(0f, inputs[0]);
+                Assert.Equal(0f, Ui.Float(0x028C));
             }
         }
 
@@ -116,11 +113,11 @@ namespace SELDALIX.Tests
                 button.PerformClick();
                 Application.DoEvents();
                 Assert.False(button.ActiveState);
-                Assert.Equal(0, Status() & 0x2000);
+                Assert.Equal(0, Ui.Word(0x0500) & 0x2000);
                 button.PerformClick();
                 Application.DoEvents();
                 Assert.True(button.ActiveState);
-                Assert.Equal(0x2000, Status() & 0x2000);
+                Assert.Equal(0x2000, Ui.Word(0x0500) & 0x2000);
             }
         }
 
@@ -174,14 +171,8 @@ namespace SELDALIX.Tests
         FormMain OpenTab(bool connected)
         {
             FormMain form = Ui.NewForm(device, connected ? "unitConnect=True\n" : "");
-            SelectTab(form);
+            Ui.SelectTab(form, "tabPageCalib");
             return form;
-        }
-
-        static void SelectTab(FormMain form)
-        {
-            Ui.Field<TabControl>(form, "tabControlMain").SelectedTab = Ui.Field<TabPage>(form, "tabPageCalib");
-            Application.DoEvents();
         }
 
         static Chart Chart(FormMain form) => Ui.Field<Chart>(form, "chartInter");
@@ -207,13 +198,6 @@ namespace SELDALIX.Tests
             inputs.CopyTo(data, 0);
             outputs.CopyTo(data, 10);
             Assert.True(modbus.WriteFloat(1, 0x028C, 20, data));
-        }
-
-        ushort Status()
-        {
-            ushort status = 0;
-            Assert.True(modbus.ReadSingleUInt16(1, 0x0500, ref status));
-            return status;
         }
     }
 }

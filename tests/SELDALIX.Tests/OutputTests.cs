@@ -30,16 +30,8 @@ namespace SELDALIX.Tests
         {
             FormMain form = Ui.NewForm(device, "unitConnect=True\n");
             before?.Invoke();
-            Ui.Field<TabControl>(form, "tabControlMain").SelectedIndex = 1;
-            Application.DoEvents();
+            Ui.SelectTab(form, 1);
             return form;
-        }
-
-        static ushort[] Block(ushort address)
-        {
-            ushort[] data = new ushort[16];
-            Assert.True(Modbus_Poll.modbus.ReadUInt16(Ctrl_Profile.ctrl.unitTargetStationID, address, 16, ref data));
-            return data;
         }
 
         static T F<T>(FormMain form, string name) => Ui.Field<T>(form, name);
@@ -110,8 +102,8 @@ namespace SELDALIX.Tests
                 Ui.Click(form, "buttonOutputApply1_Click", "buttonOutputApply1");
 
                 // alarmMode 0x15: alarm on, 2 decimals, bidirectional; -1.25 is -125
-                Assert.Equal(new ushort[] { 1, 200, 0, 6, 5050, 0, 0xFF83, 0xFFFF, 7, 0x15, 3025, 0, 1050, 0, 185, 5 }, Block(0x0088));
-                Assert.Equal(Output2, Block(0x00A8));
+                Assert.Equal(new ushort[] { 1, 200, 0, 6, 5050, 0, 0xFF83, 0xFFFF, 7, 0x15, 3025, 0, 1050, 0, 185, 5 }, Ui.Words(0x0088, 16));
+                Assert.Equal(Output2, Ui.Words(0x00A8, 16));
                 Assert.Equal(2, Idx(form, "comboBoxOutGroup2"));
                 Assert.Equal(7, Num(form, "numericUpDownResponseRate2"));
                 Assert.Equal(1, Idx(form, "comboBoxBidirectional2"));
@@ -135,8 +127,8 @@ namespace SELDALIX.Tests
                 Ui.Click(form, "buttonOutputApply2_Click", "buttonOutputApply2");
 
                 // alarmMode 0x54: 2 decimals, bidirectional, error mode 2; measure range of output 1
-                Assert.Equal(new ushort[] { 1, 0xFFFF, 0xFFFF, 3, 2000, 0, 0, 0, 4, 0x54, 2500, 0, 1250, 0, 3, 5 }, Block(0x00A8));
-                Assert.Equal(Output1, Block(0x0088));
+                Assert.Equal(new ushort[] { 1, 0xFFFF, 0xFFFF, 3, 2000, 0, 0, 0, 4, 0x54, 2500, 0, 1250, 0, 3, 5 }, Ui.Words(0x00A8, 16));
+                Assert.Equal(Output1, Ui.Words(0x0088, 16));
             }
         }
 
@@ -151,8 +143,8 @@ namespace SELDALIX.Tests
                 Set(form, "numericUpDownLevelUpper2", 6);
                 Ui.Click(form, "buttonOutputApply06A_Click", "buttonOutputApply06A");
 
-                Assert.Equal(new ushort[] { 1, 200, 40, 3, 2000, 0, 0, 0, 9, 4, 1500, 0, 500, 0, 200, 40 }, Block(0x0088));
-                Assert.Equal(new ushort[] { 0, 0xFFFF, 0xFFFF, 3, 2000, 0, 0, 0, 9, 4, 2000, 0, 500, 0, 6, 2 }, Block(0x00A8));
+                Assert.Equal(new ushort[] { 1, 200, 40, 3, 2000, 0, 0, 0, 9, 4, 1500, 0, 500, 0, 200, 40 }, Ui.Words(0x0088, 16));
+                Assert.Equal(new ushort[] { 0, 0xFFFF, 0xFFFF, 3, 2000, 0, 0, 0, 9, 4, 2000, 0, 500, 0, 6, 2 }, Ui.Words(0x00A8, 16));
             }
         }
 
@@ -170,7 +162,7 @@ namespace SELDALIX.Tests
 
                 Assert.True(answered());
                 Assert.Contains("Invalid Alarm Point (Must Upper > Lower), Setting Not Written", shown);
-                Assert.Equal(Output1, Block(0x0088));
+                Assert.Equal(Output1, Ui.Words(0x0088, 16));
             }
         }
 
@@ -191,7 +183,7 @@ namespace SELDALIX.Tests
                 Ui.Click(form, "buttonOutputApply1_Click", "buttonOutputApply1");
 
                 // voltage 0-5 V; the 20.0 level is held to the range's 5.0
-                Assert.Equal(new ushort[] { 0, 50, 0, 0, 2000, 0, 0, 0, 10, 4, 1500, 0, 500, 0, 50, 40 }, Block(0x0088));
+                Assert.Equal(new ushort[] { 0, 50, 0, 0, 2000, 0, 0, 0, 10, 4, 1500, 0, 500, 0, 50, 40 }, Ui.Words(0x0088, 16));
             }
         }
     }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -25,40 +24,15 @@ namespace SELDALIX.Tests
         FormMain SettingTab()
         {
             FormMain form = Ui.NewForm(device, "unitConnect=True\n");
-            Ui.Field<TabControl>(form, "tabControlMain").SelectedIndex = 2;
-            Application.DoEvents();
+            Ui.SelectTab(form, 2);
             return form;
         }
 
         static byte Station => Ctrl_Profile.ctrl.unitTargetStationID;
 
-        static ushort[] Words(ushort address, int count, byte station = 0)
-        {
-            ushort[] data = new ushort[count];
-            Assert.True(Modbus_Poll.modbus.ReadUInt16(station == 0 ? Station : station, address, (ushort)count, ref data));
-            return data;
-        }
-
-        static float[] Floats(ushort address, int count)
-        {
-            float[] data = new float[count];
-            Assert.True(Modbus_Poll.modbus.ReadFloat(Station, address, (ushort)count, ref data));
-            return data;
-        }
-
         static void Put(ushort address, params ushort[] words)
         {
             Assert.True(Modbus_Poll.modbus.WriteUInt16(Station, address, (ushort)words.Length, words));
-        }
-
-        // Answers the next file dialog with path, as a user types a name and presses Open/Save.
-        static Func<bool> AnswerFile(string path)
-        {
-            return Ui.Answer(f => f.GetType().Name == "DialogForm", f =>
-            {
-                f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                ((Button)f.AcceptButton).PerformClick();
-            });
         }
 
         // The device's block as a .dat file: its 45 words, then their CRC.
@@ -89,7 +63,7 @@ namespace SELDALIX.Tests
                 Ui.Field<ComboBox>(form, "comboBoxDeviceBaudRate").SelectedIndex = 1;
                 Ui.Field<ComboBox>(form, "comboBoxDeviceFrameType").SelectedIndex = 0;
                 Ui.Click(form, "buttonSettingApply_Click", "buttonSettingApply");
-                Assert.Equal(new ushort[] { 3, 1, 0 }, Words(0x0080, 3, 3));
+                Assert.Equal(new ushort[] { 3, 1, 0 }, Ui.Words(0x0080, 3, 3));
                 Assert.Equal(3, Station);
                 Assert.Equal(19200, Ctrl_Profile.ctrl.portRate);
                 Assert.True(Modbus_Poll.modbus.IsOpen());
@@ -107,7 +81,7 @@ namespace SELDALIX.Tests
                 Ui.Click(form, "buttonSettingApply_Click", "buttonSettingApply");
                 Assert.True(asked());
                 Assert.Equal("User Break", Ctrl_Profile.ctrl.ctrlStatus);
-                Assert.Equal(1, Words(0x0080, 1)[0]);
+                Assert.Equal(1, Ui.Word(0x0080));
             }
         }
 
@@ -121,10 +95,10 @@ namespace SELDALIX.Tests
                 Assert.Contains("BRIGHTNESS=LEVEL 7", Ui.Field<TextBox>(form, "textBoxMenu_Info").Text);
 
                 string path = Path.Combine(device.Dir, Guid.NewGuid().ToString("N") + ".dat");
-                Func<bool> answered = AnswerFile(path);
+                Func<bool> answered = Ui.AnswerFile(path);
                 Ui.Click(form, "buttonSetting_Menu_Save_Click", "buttonSetting_Menu_Save");
                 Assert.True(answered());
-                ushort[] block = Words(0x01BC, 45);
+                ushort[] block = Ui.Words(0x01BC, 45);
                 byte[] expected = block.Concat(new[] { Modbus_Poll.modbus.CalcCRC(block) }).SelectMany(BitConverter.GetBytes).ToArray();
                 Assert.Equal(expected, File.ReadAllBytes(path));
             }
@@ -135,16 +109,16 @@ namespace SELDALIX.Tests
         {
             using (FormMain form = SettingTab())
             {
-                ushort[] block = Words(0x01BC, 45);
+                ushort[] block = Ui.Words(0x01BC, 45);
                 block[0x4A / 2] = (ushort)(block[0x4A / 2] & 0xFF00 | 1);       // baud code 1
-                Func<bool> answered = AnswerFile(DatFile(block, Modbus_Poll.modbus.CalcCRC(block)));
+                Func<bool> answered = Ui.AnswerFile(DatFile(block, Modbus_Poll.modbus.CalcCRC(block)));
                 Ui.Click(form, "buttonSetting_Menu_Open_Click", "buttonSetting_Menu_Open");
                 Assert.True(answered());
                 Assert.Contains("BAUD=19200", Ui.Field<TextBox>(form, "textBoxMenu_Info").Text);
 
                 Ui.Click(form, "buttonSetting_Menu_Write_Click", "buttonSetting_Menu_Write");
-                Assert.Equal(block, Words(0x01BC, 45));
-                Assert.Equal(1, Words(0x0082, 1)[0]);                            // 0xC003 applied it
+                Assert.Equal(block, Ui.Words(0x01BC, 45));
+                Assert.Equal(1, Ui.Word(0x0082));                                // 0xC003 applied it
                 Assert.Equal(19200, Ctrl_Profile.ctrl.portRate);
                 Assert.True(Modbus_Poll.modbus.IsOpen());
             }
@@ -155,10 +129,10 @@ namespace SELDALIX.Tests
         {
             using (FormMain form = SettingTab())
             {
-                ushort[] block = Words(0x01BC, 45);
+                ushort[] block = Ui.Words(0x01BC, 45);
                 string text = null;
                 Func<bool> ack = Ui.Answer<AckBox>(a => { text = Ui.Field<TextBox>(a, "textBoxMsg").Text; a.Close(); });
-                Func<bool> answered = AnswerFile(DatFile(block, (ushort)(Modbus_Poll.modbus.CalcCRC(block) ^ 1)));
+                Func<bool> answered = Ui.AnswerFile(DatFile(block, (ushort)(Modbus_Poll.modbus.CalcCRC(block) ^ 1)));
                 Ui.Click(form, "buttonSetting_Menu_Open_Click", "buttonSetting_Menu_Open");
                 Assert.True(answered() && ack());
                 Assert.Equal("Menu Block CRC Error", text);
@@ -182,7 +156,7 @@ namespace SELDALIX.Tests
                 Ui.Field<TextBox>(form, "textBox_scalar").Text = "1.2";
                 Ui.Field<TextBox>(form, "textBox_temperature_offset").Text = "0.4";
                 Ui.Click(form, "buttonOffsetApply_Click", "buttonOffsetApply");
-                Assert.Equal(new float[] { -0.3f, 0.07f, 1.2f, 1f, 0.4f }, Floats(0x054C, 5));
+                Assert.Equal(new float[] { -0.3f, 0.07f, 1.2f, 1f, 0.4f }, Ui.Floats(0x054C, 5));
             }
         }
 
@@ -191,17 +165,8 @@ namespace SELDALIX.Tests
         {
             using (FormMain form = SettingTab())
             {
-                Control button = Ui.Field<Control>(form, "buttonOffsetApply");
-                Ui.Field<FormMain.PressButtonEx>(form, "buttonOffsetApply").StateTimeIntervalMs = 100;
-                MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
-                Ui.Call(button, "OnMouseDown", press);
-                for (int i = 0; i < 15; i++)                  // held past one interval: "Auto Zero"
-                {
-                    Thread.Sleep(10);
-                    Application.DoEvents();
-                }
-                Ui.Call(button, "OnMouseUp", press);
-                Assert.Equal(-1.23f, Floats(0x054C, 1)[0]);    // the stand-in zeroes line 1 (1.23)
+                Ui.Press(form, "buttonOffsetApply", hold: true);    // held past one interval: "Auto Zero"
+                Assert.Equal(-1.23f, Ui.Float(0x054C));             // the stand-in zeroes line 1 (1.23)
                 Assert.Equal("-1.23", Ui.Field<TextBox>(form, "textBox_flow_offset").Text);
                 Assert.Equal("Flow Zero Offset Done", Ctrl_Profile.ctrl.ctrlStatus);
             }
@@ -219,9 +184,9 @@ namespace SELDALIX.Tests
                 Ui.Field<ComboBox>(form, "comboBox_Diameter_Width").SelectedIndex = 8;   // DN100
                 Ui.Field<TextBox>(form, "textBox_pipe_pf").Text = "0.9";
                 Ui.Click(form, "buttonPipeApply_Click", "buttonPipeApply");
-                Assert.Equal(new ushort[] { 0, 0, 0, 1000 }, Words(0x0534, 4));
-                Assert.Equal((float)(0.05 * 0.05 * Math.PI), Floats(0x053C, 1)[0], 6);
-                Assert.Equal(0.9f, Floats(0x0558, 1)[0]);
+                Assert.Equal(new ushort[] { 0, 0, 0, 1000 }, Ui.Words(0x0534, 4));
+                Assert.Equal((float)(0.05 * 0.05 * Math.PI), Ui.Float(0x053C), 6);
+                Assert.Equal(0.9f, Ui.Float(0x0558));
             }
         }
 
@@ -238,7 +203,7 @@ namespace SELDALIX.Tests
                 Ui.Click(form, "buttonPipeApply_Click", "buttonPipeApply");
                 Assert.True(shown());
                 Assert.Equal("Input Error\nValue of Pipe Height is invalid", text);
-                Assert.Equal(new ushort[] { 0, 0, 0, 500 }, Words(0x0534, 4));
+                Assert.Equal(new ushort[] { 0, 0, 0, 500 }, Ui.Words(0x0534, 4));
             }
         }
 
@@ -260,9 +225,9 @@ namespace SELDALIX.Tests
                 Ui.Field<NumericUpDown>(form, "numericUpDownPassword").Value = 1234;
                 Ui.Field<ComboBox>(form, "comboBoxBrightness").SelectedIndex = 8;
                 Ui.Click(form, "buttonDispApply_Click", "buttonDispApply");
-                Assert.Equal(new ushort[] { 0x0208, 0, 0x0100, 0x0206 }, Words(0x056C, 4));
-                Assert.Equal(1234, Words(0x01BC + 0x4E, 1)[0]);
-                Assert.Equal(8, Words(0x01BC + 0x54, 1)[0] >> 8);
+                Assert.Equal(new ushort[] { 0x0208, 0, 0x0100, 0x0206 }, Ui.Words(0x056C, 4));
+                Assert.Equal(1234, Ui.Word(0x01BC + 0x4E));
+                Assert.Equal(8, Ui.Word(0x01BC + 0x54) >> 8);
             }
         }
     }

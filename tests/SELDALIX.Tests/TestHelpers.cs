@@ -25,8 +25,10 @@ namespace SELDALIX.Tests
         {
             // The last test's form shuts down as a closing form does (tests dispose it, which
             // skips FormClosing), so its link-check thread stops polling the shared port.
-            if (last != null)
-                Call(last, "FormMain_FormClosing", last, new FormClosingEventArgs(CloseReason.UserClosing, false));
+            FormMain previous = last;
+            last = null;
+            if (previous != null)
+                Call(previous, "FormMain_FormClosing", previous, new FormClosingEventArgs(CloseReason.UserClosing, false));
             Modbus_Poll.modbus.Close();
             device.Restart();
             Ctrl_Profile.ctrl = new Ctrl_Profile();
@@ -118,5 +120,82 @@ namespace SELDALIX.Tests
         {
             return Answer<QueryBox>(q => Click(q, yes ? "buttonYES_Click" : "buttonNO_Click"));
         }
+
+        /// <summary>Selects the tab page at index of the main tab control, as a click on its tab does.</summary>
+        public static void SelectTab(FormMain form, int index)
+        {
+            Field<TabControl>(form, "tabControlMain").SelectedIndex = index;
+            Application.DoEvents();
+        }
+
+        /// <summary>Selects the named tab page of the main tab control, as a click on its tab does.</summary>
+        public static void SelectTab(FormMain form, string page)
+        {
+            Field<TabControl>(form, "tabControlMain").SelectedTab = Field<TabPage>(form, page);
+            Application.DoEvents();
+        }
+
+        /// <summary>The text of the named control.</summary>
+        public static string Text(object owner, string name) => Field<Control>(owner, name).Text;
+
+        /// <summary>A click on a FormMain.SwitchButton: it toggles, then its Click handler runs.</summary>
+        public static void Switch(FormMain form, string button) => Call(Field<Control>(form, button), "OnClick", EventArgs.Empty);
+
+        /// <summary>A press of a FormMain.PressButtonEx, held through one state step when hold is set.</summary>
+        public static void Press(FormMain form, string name, bool hold = false)
+        {
+            FormMain.PressButtonEx button = Field<FormMain.PressButtonEx>(form, name);
+            button.StateTimeIntervalMs = 100;
+            MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+            Call(button, "OnMouseDown", press);
+            for (int i = 0; hold && i < 15; i++)
+            {
+                System.Threading.Thread.Sleep(10);
+                Application.DoEvents();
+            }
+            Call(button, "OnMouseUp", press);
+        }
+
+        /// <summary>Types value into the next Calib.FormInput and presses OK (or Cancel).</summary>
+        public static Func<bool> AnswerInput(string value, bool ok = true)
+        {
+            return Answer<Calib.FormInput>(f =>
+            {
+                Field<TextBox>(f, "textBoxValue1").Text = value;
+                Click(f, ok ? "buttonOK_Click" : "buttonCancel_Click");
+            });
+        }
+
+        /// <summary>Answers the next file dialog with path, as a user types a name and presses Open/Save.</summary>
+        public static Func<bool> AnswerFile(string path)
+        {
+            return Answer(f => f.GetType().Name == "DialogForm", f =>
+            {
+                f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                ((Button)f.AcceptButton).PerformClick();
+            });
+        }
+
+        /// <summary>count words of the device from address, of station 1 unless given; the read must succeed.</summary>
+        public static ushort[] Words(ushort address, int count, byte station = 1)
+        {
+            ushort[] data = new ushort[count];
+            Assert.True(Modbus_Poll.modbus.ReadUInt16(station, address, (ushort)count, ref data), Modbus_Poll.modbus.modbusStatus);
+            return data;
+        }
+
+        /// <summary>The device's word at address (station 1); the read must succeed.</summary>
+        public static ushort Word(ushort address) => Words(address, 1)[0];
+
+        /// <summary>count floats of the device from address (station 1); the read must succeed.</summary>
+        public static float[] Floats(ushort address, int count)
+        {
+            float[] data = new float[count];
+            Assert.True(Modbus_Poll.modbus.ReadFloat(1, address, (ushort)count, ref data), Modbus_Poll.modbus.modbusStatus);
+            return data;
+        }
+
+        /// <summary>The device's float at address (station 1); the read must succeed.</summary>
+        public static float Float(ushort address) => Floats(address, 1)[0];
     }
 }
