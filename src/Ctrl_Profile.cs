@@ -177,8 +177,7 @@ namespace SELDALIX
         /// </summary>
         public bool fts_factory_command(ushort cmd, ushort value)
         {
-            ushort[] data = new ushort[2] { cmd, value };
-            return Modbus_Poll.modbus.WriteUInt16(unitTargetStationID, Regs.Main_Function, (ushort)data.Length, data);
+            return fts_factory_command(cmd, new ushort[1] { value });
         }
 
         /// <summary>
