@@ -403,11 +403,15 @@ namespace SELDALIX
             if (ctrl.unitConnect)
                 openToolStripMenuItem_Click(this, EventArgs.Empty);
 
-            // The tab that was open at exit ([MB] tabPageIndex, saved on each selection).
+            // The tab that was open at exit ([MB] tabPageIndex, saved on each selection). Without
+            // a window the Selected event does not run, so the page is built and read here.
             int tabPageIndex = 0;
             ini_read_modbus("tabPageIndex", ref tabPageIndex);
-            if (tabPageIndex < tabControlMain.TabCount)
+            if (tabPageIndex < tabControlMain.TabCount && tabPageIndex != tabControlMain.SelectedIndex)
+            {
                 tabControlMain.SelectedIndex = tabPageIndex;
+                InitSelectedTab(tabPageIndex);
+            }
         }
     }
 }

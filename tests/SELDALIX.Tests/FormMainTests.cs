@@ -34,13 +34,14 @@ namespace SELDALIX.Tests
         [Fact]
         public void Each_tab_page_opens_with_the_port_open()
         {
-            using (FormMain form = Ui.NewForm(device, "unitConnect=True\ntabPageIndex=2\n"))
+            using (FormMain form = Ui.NewForm(device, "unitConnect=True\ntabPageIndex=1\n"))
             {
                 Assert.True(Modbus_Poll.modbus.IsOpen());
                 TabControl tabs = Ui.Field<TabControl>(form, "tabControlMain");
-                // The tab open at exit comes back, read from the device.
-                Assert.Equal(2, tabs.SelectedIndex);
-                Assert.Equal("1", Ui.Field<NumericUpDown>(form, "numericUpDownDeviceID").Text);
+                // The tab open at exit comes back, read from the device (stubs/device.txt).
+                Assert.Equal(1, tabs.SelectedIndex);
+                Assert.Equal("m/s", Ui.Field<ComboBox>(form, "comboBoxOutGroup1").Text);
+                Assert.Equal(15m, Ui.Field<NumericUpDown>(form, "numericUpDownSwitchUpper1").Value);
                 // Display, Output, Setting, Linearization, Info and, as the device has one, Totalizer.
                 Assert.Equal(6, tabs.TabPages.Count);
                 for (int i = 0; i < tabs.TabPages.Count; i++)
