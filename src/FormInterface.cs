@@ -26,13 +26,13 @@ namespace SELDALIX
                 string ss2 = s2.Substring(3);
                 UInt16 n1 = System.Convert.ToUInt16(ss1);
                 UInt16 n2 = System.Convert.ToUInt16(ss2);
-                if (n1 <= n2)
+                if (n1 < n2)
                 {
-                    return 1;
+                    return -1;
                 }
                 else
                 {
-                    return 0;
+                    return (n1 > n2) ? 1 : 0;
                 }
             }
 

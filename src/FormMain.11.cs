@@ -304,9 +304,11 @@ namespace SELDALIX
                 int x2 = this.Size.Width - _barMarginX;             // end-pos-x
                 int y2 = this.Size.Height - _barHeight - _barMarginY;    // end-pos-y
 
-                Pen p = new Pen(_active ? _colorON : _colorOFF);
-                p.Width = _barHeight;
-                pevent.Graphics.DrawLine(p, x1, y1, x2, y2);
+                using (Pen p = new Pen(_active ? _colorON : _colorOFF))
+                {
+                    p.Width = _barHeight;
+                    pevent.Graphics.DrawLine(p, x1, y1, x2, y2);
+                }
             }
 
             public void SetStateActive()
@@ -635,6 +637,8 @@ namespace SELDALIX
                 // The old selection carries over by its raw position in the list, not by its text.
                 selection_array = Items.Split(charsToTrim);
                 box_size = selection_array.Length;
+                // The box is rebuilt from the new texts even when Mask equals the current mask.
+                selection_mask = 0;
                 SetMask(Mask, Default);
             }
 
@@ -1141,18 +1145,22 @@ namespace SELDALIX
                 // in scaled integers.
                 if (double.TryParse(tb.Text, out Text) == true)
                 {
-                    box_value = Text;
-                    if (box_value < box_min)
+                    // box_value takes only a text that passes every check.
+                    if (Text < box_min)
                     {
                         e.Cancel = true;
                         errorProvider.SetError(tb, "Please Input a Number ≥ " + box_min.ToString(cfg_dp_format));
                         return;
                     }
-                    else if (box_value > box_max)
+                    else if (Text > box_max)
                     {
                         e.Cancel = true;
                         errorProvider.SetError(tb, "Please Input a Number ≤ " + box_max.ToString(cfg_dp_format));
                         return;
+                    }
+                    if (!e.Cancel)
+                    {
+                        box_value = Text;
                     }
                 }
                 else

@@ -101,11 +101,12 @@ namespace SELDALIX
 			if (Ctrl_Profile.ctrl.portOpen)
 			{
 				// The link check thread has to stop before the display timer starts, or both would
-				// poll the meter at the same time. Join waits for the thread to leave its loop.
+				// poll the meter at the same time. Join waits for the thread to leave its loop,
+				// pumping messages so that an Invoke the thread is waiting on can run.
 				if (display_timer_enable)
 				{
 					display_timer_enable = false;
-					display_timer_thread.Join();
+					while (!display_timer_thread.Join(10)) Application.DoEvents();
 				}
 				timerDisplay_Enable();
 			}
@@ -154,7 +155,7 @@ namespace SELDALIX
 			FormInterface interfaceForm = new FormInterface();
 			Ctrl_Profile.ctrl.GeneralFlag = false;
 			if (resumeDisplayCheck)
-				display_timer_thread.Join();
+				while (!display_timer_thread.Join(10)) Application.DoEvents();
 			interfaceForm.ShowDialog(this);
 			if (Ctrl_Profile.ctrl.GeneralFlag == false)
 			{
@@ -217,9 +218,9 @@ namespace SELDALIX
 				}
 				this.FatCalib_Disable();
 				// The link check thread must end before Close, or it could call SendFc3 on a
-				// closed port.
+				// closed port. Messages are pumped while it ends, since it may be waiting in Invoke.
 				if (resumeDisplayCheck)
-					display_timer_thread.Join();
+					while (!display_timer_thread.Join(10)) Application.DoEvents();
 				if (Modbus_Poll.modbus.Close() == true)
 				{
 					this.openToolStripMenuItem.Text = this.get_local_string("MB_Open");

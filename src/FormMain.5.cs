@@ -319,6 +319,13 @@ namespace SELDALIX
             {
                 return;
             }
+            // A failed Read Setting blanks the selections; nothing is sent until both are chosen.
+            if (comboBoxDeviceBaudRate.SelectedIndex < 0 || comboBoxDeviceFrameType.SelectedIndex < 0)
+            {
+                Ctrl_Profile.ctrl.ctrlStatus = "Write Setting Error";
+                updateStatusLabel();
+                return;
+            }
             ID = (ushort)numericUpDownDeviceID.Value;
             BAUDRATE = (UInt16)comboBoxDeviceBaudRate.SelectedIndex;
             DFRM = (UInt16)comboBoxDeviceFrameType.SelectedIndex;
@@ -487,23 +494,51 @@ namespace SELDALIX
             {
                 // File layout is the block words in little-endian order, followed by one CRC word.
                 // That is Length*2+2 bytes; extra bytes are ignored. A shorter file throws
-                // EndOfStreamException.
-                BinaryReader reader = new BinaryReader(new FileStream(file.FileName, FileMode.Open));
+                // EndOfStreamException, and the using block still closes the file.
+                using (BinaryReader reader = new BinaryReader(new FileStream(file.FileName, FileMode.Open)))
+                {
+                    for (int i = 0; i < dmp_menu_config_block_backup.Length; i++)
+                    {
+                        // The words land in the backup array before the CRC is checked. On a mismatch
+                        // the array still holds the file's contents.
+                        dmp_menu_config_block_backup[i] = reader.ReadUInt16();
+                    }
+                    if (Modbus_Poll.modbus.CalcCRC(dmp_menu_config_block_backup) == reader.ReadUInt16())
+                    {
+                        string fileName = Path.GetFileName(file.FileName);
+                        for (int i = 0; i < dmp_menu_config_block_backup.Length; i++)
+                        {
+                            menu_config_block.Set(i * 2, dmp_menu_config_block_backup[i]);
+                        }
+                        label20.Text = "Configuration Brief (" + fileName + ")";
+                        seldalix_menu_block_explain();
+                    }
+                    else
+                    {
+                        AckAction("Error", "Menu Block CRC Error");
+                    }
+                    reader.Close();
+                }
+            }
+        }
+        private void functionSetting_Menu_Open(string FileName)
+        {
+            using (BinaryReader reader = new BinaryReader(new FileStream(FileName, FileMode.Open)))
+            {
                 for (int i = 0; i < dmp_menu_config_block_backup.Length; i++)
                 {
-                    // The words land in the backup array before the CRC is checked. On a mismatch
-                    // the array still holds the file's contents.
                     dmp_menu_config_block_backup[i] = reader.ReadUInt16();
                 }
+                // Same file layout as the Open dialog. On a CRC match the block is written to the
+                // device straight away.
                 if (Modbus_Poll.modbus.CalcCRC(dmp_menu_config_block_backup) == reader.ReadUInt16())
                 {
-                    string fileName = Path.GetFileName(file.FileName);
                     for (int i = 0; i < dmp_menu_config_block_backup.Length; i++)
                     {
                         menu_config_block.Set(i * 2, dmp_menu_config_block_backup[i]);
                     }
-                    label20.Text = "Configuration Brief (" + fileName + ")";
                     seldalix_menu_block_explain();
+                    buttonSetting_Menu_Write_Click(null, null);
                 }
                 else
                 {
@@ -511,30 +546,6 @@ namespace SELDALIX
                 }
                 reader.Close();
             }
-        }
-        private void functionSetting_Menu_Open(string FileName)
-        {
-            BinaryReader reader = new BinaryReader(new FileStream(FileName, FileMode.Open));
-            for (int i = 0; i < dmp_menu_config_block_backup.Length; i++)
-            {
-                dmp_menu_config_block_backup[i] = reader.ReadUInt16();
-            }
-            // Same file layout as the Open dialog. On a CRC match the block is written to the
-            // device straight away.
-            if (Modbus_Poll.modbus.CalcCRC(dmp_menu_config_block_backup) == reader.ReadUInt16())
-            {
-                for (int i = 0; i < dmp_menu_config_block_backup.Length; i++)
-                {
-                    menu_config_block.Set(i * 2, dmp_menu_config_block_backup[i]);
-                }
-                seldalix_menu_block_explain();
-                buttonSetting_Menu_Write_Click(null, null);
-            }
-            else
-            {
-                AckAction("Error", "Menu Block CRC Error");
-            }
-            reader.Close();
         }
         private void buttonSetting_Menu_Save_Click(object sender, EventArgs e)
         {

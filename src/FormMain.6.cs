@@ -87,11 +87,18 @@ namespace SELDALIX
                     int i, c;
                     // A point counts only when both its input and output are numbers. NaN in
                     // either array marks an empty slot. The count is the number of such pairs, not
-                    // the index of the first gap. If both reads succeed, c falls in 0 to 10.
+                    // the index of the first gap; the pairs move to the front, in their order, and
+                    // the slots they leave are emptied. If both reads succeed, c falls in 0 to 10.
                     for (c = i = 0; i < 10; i++)
                     {
                         if (!float.IsNaN(InterPointsInput[i]) && !float.IsNaN(InterPointsOutput[i]))
+                        {
+                            InterPointsInput[c] = InterPointsInput[i];
+                            InterPointsOutput[c] = InterPointsOutput[i];
+                            if (c != i)
+                                InterPointsInput[i] = InterPointsOutput[i] = float.NaN;
                             c++;
+                        }
                     }
                     InterPointsCount = c;
                     BufferToTable();
@@ -419,10 +426,11 @@ namespace SELDALIX
             for (int i = 0; i < menu_config_block_word_size; i++)
                 menu_config_block_buffer.Get(i * sizeof(ushort), out datain[i]);
 
-            modbus.WriteUInt16(ctrl.unitTargetStationID, 0x1BC, 80, datain);
+            if (!modbus.WriteUInt16(ctrl.unitTargetStationID, 0x1BC, 80, datain))
+                return false;
 
             // The return value comes from factory command 0xC003, which is sent after the block
-            // write.
+            // write succeeds.
             return ctrl.fts_factory_command(0xC003, 0);
         }
         /// <summary>
@@ -648,12 +656,13 @@ namespace SELDALIX
             string connectionString = "Data Source=" + FileName + ";Provider=Microsoft.Jet.OLEDB.4.0;Extended Properties=" + Provider + "HDR=Yes;IMEX=0';";
 
             //連線Excel檔
+            System.Data.OleDb.OleDbConnection objConnection = null;
             try
             {
-                System.Data.OleDb.OleDbConnection objConnection = new System.Data.OleDb.OleDbConnection(connectionString);
+                objConnection = new System.Data.OleDb.OleDbConnection(connectionString);
                 // The Jet provider is tried first. If Open throws, the ACE provider is used with
-                // the same extended properties. The connection is opened again below in either
-                // case.
+                // the same extended properties. The trial connection is released and the
+                // connection is opened again below in either case.
                 try
                 {
                     objConnection.Open();
@@ -661,8 +670,8 @@ namespace SELDALIX
                 catch (Exception)
                 {
                     connectionString = "Data Source=" + FileName + ";Provider=Microsoft.ACE.OLEDB.12.0;Extended Properties=" + Provider + "HDR=Yes;IMEX=0';";
-                    objConnection.Dispose();
                 }
+                objConnection.Dispose();
                 objConnection = new System.Data.OleDb.OleDbConnection(connectionString);
                 objConnection.Open();
                 bool exist = false;
@@ -672,7 +681,7 @@ namespace SELDALIX
                 using (DataTable tableNames = objConnection.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables, null))
                 {
                     int rowNum = tableNames.Rows.Count;
-                    for (int i = 1; i < rowNum; i++)//判斷工作表中是否有上面程序定義的Sheet1，有則程序不用CREATE TABLE
+                    for (int i = 0; i < rowNum; i++)//判斷工作表中是否有上面程序定義的Sheet1，有則程序不用CREATE TABLE
                         if (tableNames.Rows[i][2].ToString().Trim() == this.SheetName + "$")
                         {
                             exist = true;
@@ -721,6 +730,8 @@ namespace SELDALIX
             }
             catch (Exception)
             {
+                if (objConnection != null)
+                    objConnection.Dispose();
                 // During a first-time create, the message is held back because excel_open_insert
                 // will retry.
                 if (!excel_create_new)

@@ -109,9 +109,13 @@ namespace SELDALIX
                         s = ((NumericUpDown)sender).Text;
                     }
                     // Parsed with the current culture. Text that is not a complete number, such as
-                    // a lone '-' or '.', throws FormatException here.
-                    value = Convert.ToSingle(s);
-                    done = true;
+                    // a lone '-' or '.', leaves value as it was and done false.
+                    float parsed;
+                    if (float.TryParse(s, out parsed))
+                    {
+                        value = parsed;
+                        done = true;
+                    }
                 }
             }
         }
@@ -193,10 +197,14 @@ namespace SELDALIX
                     {
                         s = ((NumericUpDown)sender).Text;
                     }
-                    // Convert.ToInt32 throws FormatException for non-numbers and OverflowException
-                    // outside the Int32 range.
-                    value = Convert.ToInt32(s);
-                    done = true;
+                    // Non-numbers, a lone sign among them, and text outside the Int32 range leave
+                    // value as it was and done false.
+                    int parsed;
+                    if (int.TryParse(s, out parsed))
+                    {
+                        value = parsed;
+                        done = true;
+                    }
                 }
             }
         }
@@ -401,9 +409,9 @@ namespace SELDALIX
                 case CfgDataType.U32:
                     uint u32_value;
                     menu_config_block.Get((int)Offset, out u32_value);
-                    // Convert.ToInt32 throws OverflowException for values above 2,147,483,647
-                    // instead of wrapping.
-                    ret = Convert.ToInt32(u32_value);
+                    // Values above 2,147,483,647 wrap to negative, as CfgDataWrite's cast back to
+                    // uint expects.
+                    ret = unchecked((int)u32_value);
                     break;
             }
             return ret;

@@ -187,10 +187,9 @@ namespace SELDALIX
                 // parse input value to pipe dn
                 pipe_parameters[3] = menu_diameter_dn_to_mmx10(this.comboBox_Diameter_Width.SelectedIndex);
                 // The diameter is held in tenths of a millimetre, so dividing by 20 gives the
-                // radius in millimetres, and dividing by 1000 gives metres. The division is
-                // integer, so the radius is in whole millimetres. Example: 1000 (100.0 mm) gives
-                // 50 mm, then 0.05 m, then an area of about 0.007854 m².
-                f_tmp = pipe_parameters[3] / 20;
+                // radius in millimetres, and dividing by 1000 gives metres. Example: 1000 (100.0
+                // mm) gives 50 mm, then 0.05 m, then an area of about 0.007854 m²; 150 gives 7.5 mm.
+                f_tmp = pipe_parameters[3] / 20.0f;
                 f_tmp /= 1000.0f;
                 pipe_area = Convert.ToSingle(f_tmp * f_tmp * System.Math.PI);
             }
@@ -239,6 +238,7 @@ namespace SELDALIX
                 if (f_tmp < 0.0f)
                 {
                     MessageBox.Show("Value of Pipe Area over range", "Input Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    return;
                 }
                 pipe_area = f_tmp;
             }
@@ -415,7 +415,7 @@ namespace SELDALIX
             {
                 return;
             }
-            // Any exception is swallowed, and every step after the throwing one is skipped.
+            // Any exception skips every step after the throwing one and is shown as an error status.
             try
             {
                 UInt16[] regs = new UInt16[4];
@@ -484,7 +484,10 @@ namespace SELDALIX
                 buttonOffsetRead_Click(null, null);
             }
             catch (Exception)
-            { }
+            {
+                Ctrl_Profile.ctrl.ctrlStatus = "Write Display Settings Error";
+                updateStatusLabel();
+            }
         }
 
         /// <summary>

@@ -715,39 +715,42 @@ namespace SELDALIX
             }
             try
             {
-                StreamWriter streamWriter = new StreamWriter(filename);
-                streamWriter.Write(this.get_local_string("Plot_Time"));
-                for (int i = 0; i < this._plot_channel_num; i++)
+                // The using block closes the file on a failure too.
+                using (StreamWriter streamWriter = new StreamWriter(filename))
                 {
-                    streamWriter.Write("," + this.plot_chart.Series[i].Name);
-                }
-                int line = 2;
-
-                int j = 0;
-                // Writes _plot_data_counter rows, one per stored point, with j indexing both
-                // _plot_data_time and every series from 0.
-                while (line < this._plot_data_counter + 2)
-                {
-                    streamWriter.WriteLine();
-                    string str = string.Format("{0:yyyy/MM/dd HH:mm:ss}", this._plot_data_time[j]);
-                    streamWriter.Write(str);
-                    for (int k = 0; k < this._plot_channel_num; k++)
+                    streamWriter.Write(this.get_local_string("Plot_Time"));
+                    for (int i = 0; i < this._plot_channel_num; i++)
                     {
-                        streamWriter.Write(',');
-                        // Empty points are written as NaN.
-                        if (this.plot_chart.Series[k].Points[j].IsEmpty)
-                        {
-                            streamWriter.Write("NaN");
-                        }
-                        else
-                        {
-                            streamWriter.Write(this.plot_chart.Series[k].Points[j].YValues[0]);
-                        }
+                        streamWriter.Write("," + this.plot_chart.Series[i].Name);
                     }
-                    line++;
-                    j++;
+                    int line = 2;
+
+                    int j = 0;
+                    // Writes _plot_data_counter rows, one per stored point, with j indexing both
+                    // _plot_data_time and every series from 0.
+                    while (line < this._plot_data_counter + 2)
+                    {
+                        streamWriter.WriteLine();
+                        string str = string.Format("{0:yyyy/MM/dd HH:mm:ss}", this._plot_data_time[j]);
+                        streamWriter.Write(str);
+                        for (int k = 0; k < this._plot_channel_num; k++)
+                        {
+                            streamWriter.Write(',');
+                            // Empty points are written as NaN.
+                            if (this.plot_chart.Series[k].Points[j].IsEmpty)
+                            {
+                                streamWriter.Write("NaN");
+                            }
+                            else
+                            {
+                                streamWriter.Write(this.plot_chart.Series[k].Points[j].YValues[0]);
+                            }
+                        }
+                        line++;
+                        j++;
+                    }
+                    streamWriter.Close();
                 }
-                streamWriter.Close();
             }
             catch (Exception ex)
             {

@@ -225,12 +225,16 @@ namespace SELDALIX
                     )
                     {
                         int bufferCount = 0, tableCount = 0;
-                        // Counts the pairs where both sides are numbers. A NaN on either side
-                        // marks an unused slot.
+                        // Counts the pairs where both sides are numbers and moves them to the front.
+                        // A NaN on either side marks an unused slot.
                         for (bufferCount = tableCount = 0; bufferCount < 10; bufferCount++)
                         {
                             if (!float.IsNaN(InterPointsInput[bufferCount]) && !float.IsNaN(InterPointsOutput[bufferCount]))
                             {
+                                InterPointsInput[tableCount] = InterPointsInput[bufferCount];
+                                InterPointsOutput[tableCount] = InterPointsOutput[bufferCount];
+                                if (tableCount != bufferCount)
+                                    InterPointsInput[bufferCount] = InterPointsOutput[bufferCount] = float.NaN;
                                 tableCount++;
                             }
                         }
@@ -347,6 +351,8 @@ namespace SELDALIX
             }
             catch (Exception)
             {
+                Ctrl_Profile.ctrl.ctrlStatus = "Menu Block Explain Error";
+                updateStatusLabel();
                 return;
             }
 

@@ -83,9 +83,10 @@ namespace SELDALIX
             dataGridView1.Columns[4].Name = "FW Version";
             dataGridView1.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 
-            // The first pass starts at the port's current rate and frame rather than index 0.
-            baud_now = Ctrl_Profile.ctrl.portRateIndex;
-            data_type_now = Ctrl_Profile.ctrl.frameTypeIndex;
+            // Every pass starts at the first rate and frame, whatever the port's own setting, so
+            // that each rate and frame is probed.
+            baud_now = 0;
+            data_type_now = 0;
 
             FormMain formMain = (FormMain)Ctrl_Profile.ctrl.objectFormMain;
 
@@ -189,9 +190,8 @@ namespace SELDALIX
                         baud_now++;
                     }
 
-                    // The rate goes back to the port's own setting, while the format already went
-                    // back to 0, so the next pass starts from a different point than this one did.
-                    baud_now = Ctrl_Profile.ctrl.portRateIndex;
+                    // The rate goes back to 0, as the format already did, for the next pass.
+                    baud_now = 0;
 
                     myUIProgBar(baudrates.Length, progressBarBaud);
                     myUIProgBar(dataTypes.Length, progressBarDataType);

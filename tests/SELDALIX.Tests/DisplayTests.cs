@@ -101,6 +101,39 @@ namespace SELDALIX.Tests
         }
 
         [Fact]
+        public void Close_while_the_link_check_waits_on_the_window_does_not_hang()
+        {
+            using (FormMain form = Ui.NewForm(device, "unitConnect=True\n"))
+            {
+                Assert.True(modbus.WriteSingleUInt16(1, 0x0080, 2));
+                Tick(form);
+                Assert.True(modbus.WriteSingleUInt16(2, 0x0080, 1));
+                // The link check finds the device again and waits in Invoke, as no message is pumped.
+                System.Threading.Thread.Sleep(3000);
+                System.Threading.Thread ui = System.Threading.Thread.CurrentThread;
+                var closed = new System.Threading.ManualResetEvent(false);
+                new System.Threading.Thread(() => { if (!closed.WaitOne(10000)) ui.Interrupt(); }).Start();
+                Ui.Click(form, "openToolStripMenuItem_Click", "openToolStripMenuItem");
+                closed.Set();
+                Assert.False(modbus.IsOpen());
+            }
+        }
+
+        [Fact]
+        public void Enter_on_a_lone_sign_in_a_Y_box_keeps_its_value()
+        {
+            using (FormMain form = Ui.NewForm(device, "unitConnect=True\n"))
+            {
+                NumericUpDown upper = Ui.Field<NumericUpDown>(form, "plot_numericUpDownYUpper");
+                decimal before = upper.Value;
+                upper.Controls.OfType<TextBox>().Single().Text = "-";
+                Ui.Call(form, "plot_numericUpDownYUpper_KeyDown", upper, new KeyEventArgs(Keys.Return));
+                Ui.Call(form, "plot_numericUpDownYUpper_KeyPress", upper, new KeyPressEventArgs('\r'));
+                Assert.Equal(before, upper.Value);
+            }
+        }
+
+        [Fact]
         public void Each_tick_plots_a_point_per_line_and_the_plot_buttons_act_on_the_chart()
         {
             using (FormMain form = Ui.NewForm(device, "unitConnect=True\n"))

@@ -197,6 +197,8 @@ namespace SELDALIX.Tests
                 Ui.Answer<FormInterface>(f =>
                 {
                     Ui.Field<ComboBox>(f, "comboBoxPort").SelectedItem = port.Name;
+                    // The port is set to 19200; the scan still probes 9600, the device's rate.
+                    Ui.Field<ComboBox>(f, "comboBoxBaud").SelectedIndex = 1;
                     Ui.Answer<Scan>(s =>
                     {
                         DataGridView grid = Ui.Field<DataGridView>(s, "dataGridView1");

@@ -71,6 +71,20 @@ namespace SELDALIX.Tests
         }
 
         [Fact]
+        public void Protocol_Apply_after_a_failed_Read_sends_nothing()
+        {
+            using (FormMain form = SettingTab())
+            {
+                Put(0x0080, 2);                                         // no answer at station 1
+                Ui.Click(form, "buttonSettingRead_Click", "buttonSettingRead");
+                Assert.True(Modbus_Poll.modbus.WriteSingleUInt16(2, 0x0080, 1));
+                Ui.Click(form, "buttonSettingApply_Click", "buttonSettingApply");
+                Assert.Equal("Write Setting Error", Ctrl_Profile.ctrl.ctrlStatus);
+                Assert.Equal(new ushort[] { 1, 0, 0 }, Ui.Words(0x0080, 3));
+            }
+        }
+
+        [Fact]
         public void Protocol_Apply_in_factory_mode_asks_and_No_keeps_the_station()
         {
             using (FormMain form = SettingTab())
@@ -187,6 +201,10 @@ namespace SELDALIX.Tests
                 Assert.Equal(new ushort[] { 0, 0, 0, 1000 }, Ui.Words(0x0534, 4));
                 Assert.Equal((float)(0.05 * 0.05 * Math.PI), Ui.Float(0x053C), 6);
                 Assert.Equal(0.9f, Ui.Float(0x0558));
+                // DN15: a 15.0 mm bore, radius 7.5 mm.
+                Ui.Field<ComboBox>(form, "comboBox_Diameter_Width").SelectedIndex = 0;
+                Ui.Click(form, "buttonPipeApply_Click", "buttonPipeApply");
+                Assert.Equal((float)(0.0075 * 0.0075 * Math.PI), Ui.Float(0x053C), 8);
             }
         }
 
