@@ -25,9 +25,8 @@ namespace SELDALIX
             {
                 display_timer_enable = false;
                 // The wait lasts until the display thread sees the cleared flag and exits, so it
-                // cannot still be polling when the port is closed below. Messages are pumped
-                // meanwhile, so an Invoke the thread is waiting on can run.
-                while (!display_timer_thread.Join(10)) Application.DoEvents();
+                // cannot still be polling when the port is closed below.
+                display_timer_thread_join();
             }
             timerDisplay.Stop();
             // The DAC command is sent before modbus.Close, because it needs the open link.

@@ -101,12 +101,11 @@ namespace SELDALIX
 			if (Ctrl_Profile.ctrl.portOpen)
 			{
 				// The link check thread has to stop before the display timer starts, or both would
-				// poll the meter at the same time. Join waits for the thread to leave its loop,
-				// pumping messages so that an Invoke the thread is waiting on can run.
+				// poll the meter at the same time. The join waits for the thread to leave its loop.
 				if (display_timer_enable)
 				{
 					display_timer_enable = false;
-					while (!display_timer_thread.Join(10)) Application.DoEvents();
+					display_timer_thread_join();
 				}
 				timerDisplay_Enable();
 			}
@@ -155,7 +154,7 @@ namespace SELDALIX
 			FormInterface interfaceForm = new FormInterface();
 			Ctrl_Profile.ctrl.GeneralFlag = false;
 			if (resumeDisplayCheck)
-				while (!display_timer_thread.Join(10)) Application.DoEvents();
+				display_timer_thread_join();
 			interfaceForm.ShowDialog(this);
 			if (Ctrl_Profile.ctrl.GeneralFlag == false)
 			{
@@ -218,9 +217,9 @@ namespace SELDALIX
 				}
 				this.FatCalib_Disable();
 				// The link check thread must end before Close, or it could call SendFc3 on a
-				// closed port. Messages are pumped while it ends, since it may be waiting in Invoke.
+				// closed port.
 				if (resumeDisplayCheck)
-					while (!display_timer_thread.Join(10)) Application.DoEvents();
+					display_timer_thread_join();
 				if (Modbus_Poll.modbus.Close() == true)
 				{
 					this.openToolStripMenuItem.Text = this.get_local_string("MB_Open");
@@ -633,6 +632,13 @@ namespace SELDALIX
 				return;
 			}
 			this.timerDisplay.Enabled = state;
+		}
+		// Waits for the link check thread to end. Messages are pumped meanwhile, since the thread
+		// may be waiting in Invoke for this (the UI) thread.
+		private void display_timer_thread_join()
+		{
+			while (!display_timer_thread.Join(10))
+				Application.DoEvents();
 		}
 		private void dispaly_timer_link_check()
 		{
