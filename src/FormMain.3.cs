@@ -276,7 +276,7 @@ namespace SELDALIX
                 // One register per display line. The low byte is the quantity index and the high
                 // byte is the number of decimals. For example, 0x0203 gives quantity 3 with format
                 // "F2".
-                if (modbus.ReadUInt16(ctrl.unitTargetStationID, 1392, 2, ref data))
+                if (modbus.ReadUInt16(ctrl.unitTargetStationID, Regs.FTM06A_disp_cfg_line, 2, ref data))
                 {
                     mask = data[0];
                     // Graphic  user menu line 1
@@ -434,7 +434,7 @@ namespace SELDALIX
 
                 // Bit 0x2000 of the status register drives the interpolation enable button. A
                 // failed read shows it idle.
-                if (modbus.ReadSingleUInt16(ctrl.unitTargetStationID, 1280, ref status))
+                if (modbus.ReadSingleUInt16(ctrl.unitTargetStationID, Regs.System_status, ref status))
                 {
                     if ((status & 0x2000) == 0)
                         buttonInterEnable.SetStateIdle();
@@ -478,7 +478,7 @@ namespace SELDALIX
                 ushort temp = 0;
                 // When bit 0 is clear (the same bit the info tab reads as factory mode enabled),
                 // bit 0 is added to the line 1 mask.
-                if (modbus.ReadSingleUInt16(ctrl.unitTargetStationID, 1302, ref temp))
+                if (modbus.ReadSingleUInt16(ctrl.unitTargetStationID, Regs.manufacturing, ref temp))
                     if ((temp & 0x1) == 0)
                         menu_disp_unit_mask_line1 |= 0x1;
 
@@ -547,18 +547,18 @@ namespace SELDALIX
                     string s_na = get_local_string("Info_NA");
                     // cta_enable turns true as soon as any read in this block fails, and the |=
                     // keeps it true.
-                    cta_enable = !ctrl.gth_get_string(0x0040, 8, ref s);
+                    cta_enable = !ctrl.gth_get_string(Regs.modelName, 8, ref s);
                     labelInfo_ModelName.Text = s;
-                    cta_enable |= !ctrl.gth_get_string(0x0060, 8, ref s);
+                    cta_enable |= !ctrl.gth_get_string(Regs.firmwareVersion, 8, ref s);
                     labelInfo_FwVer.Text = s;
-                    cta_enable |= !ctrl.gth_get_string(0x0050, 8, ref s);
+                    cta_enable |= !ctrl.gth_get_string(Regs.serialNo, 8, ref s);
                     labelInfo_SerialNo.Text = s;
                     ushort result = 0;
-                    cta_enable |= !modbus.ReadSingleUInt16(ctrl.unitTargetStationID, 112, ref result);
+                    cta_enable |= !modbus.ReadSingleUInt16(ctrl.unitTargetStationID, Regs.firmwareChecksum, ref result);
                     // The checksum is shown as four hex digits. It shows 0000 when the read fails.
                     labelInfo_FwChkSum.Text = result.ToString("X4");
                     ushort value = 0;
-                    if (modbus.ReadSingleUInt16(ctrl.unitTargetStationID, 1302 , ref value))
+                    if (modbus.ReadSingleUInt16(ctrl.unitTargetStationID, Regs.manufacturing , ref value))
                         labelInfo_FactoryMode.Text = ((value & 0x1) == 0) ? s_enable : s_disable;
                     else
                     {
@@ -572,7 +572,7 @@ namespace SELDALIX
                     {
                         //  Hardware capacity
                         ushort data = 0, mask;
-                        cta_enable |= !modbus.ReadSingleUInt16(ctrl.unitTargetStationID, 1296 , ref data);
+                        cta_enable |= !modbus.ReadSingleUInt16(ctrl.unitTargetStationID, Regs.outputMask , ref data);
                         //Analog Range
                         string_makeup_reset(7);
                         // A capacity bit that is clear means the range is supported, so only clear
@@ -602,7 +602,7 @@ namespace SELDALIX
                         labelInfo_Total.Text = ((data & 0x0800) == 0) ? "Enable" : "Disable";  
                         value = 0xffff;
                         //  Read back calib date
-                        if (modbus.ReadSingleUInt16(ctrl.unitTargetStationID, 1304 , ref value)) //  RH_CAL_Date 1304
+                        if (modbus.ReadSingleUInt16(ctrl.unitTargetStationID, Regs.calibrationDate , ref value)) //  RH_CAL_Date 1304
                         {
                             if ((value & 0x8000) == 0) //  Calibration Date
                             {
@@ -632,7 +632,7 @@ namespace SELDALIX
                         //  DAC
                         for (int i = 0; i < LogADC_SignBitArray.Length; i++)
                         { LogADC_SignBitArray[i] = 0; }
-                        if (modbus.ReadUInt16(ctrl.unitTargetStationID, 1486, (ushort)(LogDAC.Length), ref LogDAC))
+                        if (modbus.ReadUInt16(ctrl.unitTargetStationID, Regs.OutVoltage, (ushort)(LogDAC.Length), ref LogDAC))
                         {
                             labelInfo_DAC1_Volt.Text = ushort_array_to_string(LogDAC, 3, 0, 5);
                             labelInfo_DAC1_Curr.Text = ushort_array_to_string(LogDAC, 3, 10, 5);
@@ -656,12 +656,12 @@ namespace SELDALIX
                     CfgUI_Read();
                     timerDisplay.Start();
                     ushort data = 0;
-                    modbus.ReadSingleUInt16(ctrl.unitTargetStationID, 1142,  ref data);
+                    modbus.ReadSingleUInt16(ctrl.unitTargetStationID, Regs.Totalizer_control,  ref data);
                     button_total1_enable.ActiveState = ((data & 0x0001) == 0) ? false : true;
                     button_total2_enable.ActiveState = ((data & 0x0002) == 0) ? false : true;
                     button_totalizer_enable.ActiveState = ((data & 0x0003) == 0) ? false : true;
                     float[] fdata = new float[2];
-                    if (modbus.ReadFloat(ctrl.unitTargetStationID, 1144, 2, ref fdata))
+                    if (modbus.ReadFloat(ctrl.unitTargetStationID, Regs.Totalizer_velocity, 2, ref fdata))
                     {
                         totalizer_instant_volume_rate = fdata[1];
                         textBox_total1_velocity_rate.Text =
@@ -671,7 +671,7 @@ namespace SELDALIX
                                         totalizer_instant_unit_factor).ToString();
                     }
                     int[] idata = new int[2];
-                    if (modbus.ReadInt32(ctrl.unitTargetStationID, 1152, 2, ref idata))
+                    if (modbus.ReadInt32(ctrl.unitTargetStationID, Regs.Totalizer1_counter, 2, ref idata))
                     {
                         textBox_total1_accumulation_flow1.Text = idata[0].ToString();
                         textBox_total1_accumulation_flow2.Text = idata[1].ToString();
@@ -693,13 +693,13 @@ namespace SELDALIX
                     comboBox_totalizer_factor2.SelectedIndex = temp;
                     //  read scaling_factor
                     float[] sf = new float[2]{0,0};
-                    modbus.ReadFloat(ctrl.unitTargetStationID, 1160,2,ref sf);
+                    modbus.ReadFloat(ctrl.unitTargetStationID, Regs.Totalizer1_scaler,2,ref sf);
                     textBox_total1_scaling_factor1.Text = sf[0].ToString();
                     textBox_total1_scaling_factor2.Text = sf[1].ToString();
                     //  read accumulation counter flow
                     
                     int[] accumulation = new int[2]{ 0, 0};
-                    modbus.ReadInt32(ctrl.unitTargetStationID, 1152,2,ref accumulation);
+                    modbus.ReadInt32(ctrl.unitTargetStationID, Regs.Totalizer1_counter,2,ref accumulation);
                     textBox_total1_accumulation_flow1.Text = accumulation[0].ToString();
                     textBox_total1_accumulation_flow2.Text = accumulation[1].ToString();
                 }
@@ -720,7 +720,7 @@ namespace SELDALIX
                     // A failed read shows compensation idle and back correction active. When the
                     // read works, a clear bit 0 means back correction is active, which is the
                     // inverse sense of the other bits.
-                    if (!modbus.ReadSingleUInt16(ctrl.unitTargetStationID, 1280, ref temp))
+                    if (!modbus.ReadSingleUInt16(ctrl.unitTargetStationID, Regs.System_status, ref temp))
                     {
                         button_cta_compensation.SetStateIdle();
                         //  Enable  backward_correction
@@ -741,7 +741,7 @@ namespace SELDALIX
                     ctrl.factoryOutputMask = ctrl.unitOutputMask;
                     //  MNF
                     temp = 0;
-                    if (modbus.ReadSingleUInt16(ctrl.unitTargetStationID, 1302, ref temp) == true)
+                    if (modbus.ReadSingleUInt16(ctrl.unitTargetStationID, Regs.manufacturing, ref temp) == true)
                         if ((temp & 0x0001) == 0)
                             buttonMNF_SW.SetStateActive();
                         else

@@ -434,7 +434,7 @@ namespace SELDALIX
 				float[] fval = new float[4];
 
 				// 读取数据
-				if (Modbus_Poll.modbus.ReadFloat(Ctrl_Profile.ctrl.unitTargetStationID, 0, (ushort)fval.Length, ref fval) == true)
+				if (Modbus_Poll.modbus.ReadFloat(Ctrl_Profile.ctrl.unitTargetStationID, Regs.output, (ushort)fval.Length, ref fval) == true)
 				{
 					if (tabControlMain.SelectedIndex == 0)
 					{
@@ -443,7 +443,7 @@ namespace SELDALIX
 					else if (tabControlMain.SelectedIndex == mainTabControl_index_Factory)
 					{
 						ushort[] dataTemp = new ushort[4];
-						if (Modbus_Poll.modbus.ReadUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 1430, 4, ref dataTemp) == true)
+						if (Modbus_Poll.modbus.ReadUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.TB_ADC, 4, ref dataTemp) == true)
 						{
 							if (_DisplayRawADC_Enable == true)
 							{
@@ -464,14 +464,14 @@ namespace SELDALIX
 					{
 						// 更新右上角的总流量做瞬时速度显示2～5
 						float[] v2 = new float[2];
-						if (Modbus_Poll.modbus.ReadFloat(Ctrl_Profile.ctrl.unitTargetStationID, 1144, 2, ref v2) == true)
+						if (Modbus_Poll.modbus.ReadFloat(Ctrl_Profile.ctrl.unitTargetStationID, Regs.Totalizer_velocity, 2, ref v2) == true)
 						{
 							totalizer_instant_volume_rate = v2[1];
 							this.textBox_total1_velocity_rate.Text = v2[0].ToString();
 							this.textBox_total1_volume_rate.Text = ((float)(totalizer_instant_volume_rate * totalizer_instant_unit_factor)).ToString();
 						}
 						int[] v3 = new int[2];
-						if (Modbus_Poll.modbus.ReadInt32(Ctrl_Profile.ctrl.unitTargetStationID, 1152, 2, ref v3) == true)
+						if (Modbus_Poll.modbus.ReadInt32(Ctrl_Profile.ctrl.unitTargetStationID, Regs.Totalizer1_counter, 2, ref v3) == true)
 						{
 							this.textBox_total1_accumulation_flow1.Text = v3[0].ToString();
 							this.textBox_total1_accumulation_flow2.Text = v3[1].ToString();
@@ -653,7 +653,7 @@ namespace SELDALIX
 				{
 					// 自动查询是否存活
 					ushort[] temp = new ushort[1];
-					if (Modbus_Poll.modbus.SendFc3(Ctrl_Profile.ctrl.unitTargetStationID, 1280, 1, ref temp) == true)
+					if (Modbus_Poll.modbus.SendFc3(Ctrl_Profile.ctrl.unitTargetStationID, Regs.System_status, 1, ref temp) == true)
 					{
 						// Once the meter answers, the factory unlock is sent again before display
 						// polling resumes.
