@@ -174,7 +174,7 @@ namespace SELDALIX
                 }
                 FatCalib_Disable();
             }
-            else if (e.TabPageIndex == 0)
+            else if (e.TabPageIndex == mainTabControl_index_Display)
             {
                 plot_ctrl_Visible(false);
             }
@@ -188,7 +188,7 @@ namespace SELDALIX
             if (_delay_init)
                 return;
 
-            if (SelectedIndex == 1)
+            if (SelectedIndex == mainTabControl_index_Output)
             {//  Selected Output Setting.
              //  Output mask and output option
                 ushort mask = (ushort)(~(ctrl.unitOutputMask & 0xff) & 0xff);
@@ -252,7 +252,7 @@ namespace SELDALIX
                 output_read_config2();
                 output_read_config1();
             }
-            else if (SelectedIndex == 0)
+            else if (SelectedIndex == mainTabControl_index_Display)
             {
                 plot_ctrl_Visible(true);
                 if (!ctrl.portOpen)
@@ -390,7 +390,7 @@ namespace SELDALIX
                 // Reached only with the port open, because the closed-port case returned earlier.
                 InitTimerDisplay();
             }
-            else if (SelectedIndex == 3)
+            else if (SelectedIndex == mainTabControl_index_Calib)
             {//  Selected Interface Setting.
                 bool btemp = false;
                 if (ctrl.portOpen)
@@ -444,7 +444,7 @@ namespace SELDALIX
                 else
                     buttonInterEnable.SetStateIdle();
             }
-            else if (SelectedIndex == 2)
+            else if (SelectedIndex == mainTabControl_index_Setting)
             {
                 groupBox_pipe.Visible = ctrl.output_cfg_velocity_based;
                 label7.Visible     = textBox_scalar.Visible = ctrl.unitEnableAutoZeroCTA;
@@ -535,7 +535,7 @@ namespace SELDALIX
                 buttonPipeRead_Click(null, null);
                 buttonDispRead_Click(null, null);
             }
-            else if (SelectedIndex == 4)
+            else if (SelectedIndex == mainTabControl_index_Info)
             {
                 ctrl.ctrlStatus = "Read FCM01 Information";
                 if (ctrl.portOpen)

@@ -436,7 +436,7 @@ namespace SELDALIX
 				// 读取数据
 				if (Modbus_Poll.modbus.ReadFloat(Ctrl_Profile.ctrl.unitTargetStationID, Regs.output, (ushort)fval.Length, ref fval) == true)
 				{
-					if (tabControlMain.SelectedIndex == 0)
+					if (tabControlMain.SelectedIndex == mainTabControl_index_Display)
 					{
 
 					}
@@ -460,7 +460,7 @@ namespace SELDALIX
 						}
 						this.labelFat_CTA.Text = fval[3].ToString("F3");
 					}
-					else if (tabControlMain.SelectedIndex != 3 && tabControlMain.SelectedIndex == mainTabControl_index_Totalizer)
+					else if (tabControlMain.SelectedIndex != mainTabControl_index_Calib && tabControlMain.SelectedIndex == mainTabControl_index_Totalizer)
 					{
 						// 更新右上角的总流量做瞬时速度显示2～5
 						float[] v2 = new float[2];
