@@ -973,9 +973,8 @@ namespace SELDALIX
 		}
 		private void cfgFuncRANG_OA(int value)
 		{
-			// Range 0 limits the error output options to mask 13. Other ranges use
-			// OriginalDataGroup.
-			cfgERR_AO.SetMask((value == 0) ? 13 : OriginalDataGroup, -1);
+			// Range 0 limits the error output options to mask 13. Other ranges use mask 11.
+			cfgERR_AO.SetMask((value == 0) ? 13 : 11, -1);
 		}
 
 		// lockup
