@@ -127,7 +127,7 @@ namespace SELDALIX
         /// </summary>
         private float ushort_to_float_div_100(ushort value)
         {
-            return (float)(Convert.ToSingle((Int16)value)) / 100f;
+            return Convert.ToSingle((Int16)value) / 100f;
         }
 
         /// <summary>
@@ -667,7 +667,7 @@ namespace SELDALIX
                         textBox_total1_velocity_rate.Text =
                                         fdata[0].ToString();
                         textBox_total1_volume_rate.Text =
-                                        Convert.ToSingle(totalizer_instant_volume_rate *
+                                        (totalizer_instant_volume_rate *
                                         totalizer_instant_unit_factor).ToString();
                     }
                     int[] idata = new int[2];

@@ -468,7 +468,7 @@ namespace SELDALIX
 						{
 							totalizer_instant_volume_rate = v2[1];
 							this.textBox_total1_velocity_rate.Text = v2[0].ToString();
-							this.textBox_total1_volume_rate.Text = ((float)(totalizer_instant_volume_rate * totalizer_instant_unit_factor)).ToString();
+							this.textBox_total1_volume_rate.Text = (totalizer_instant_volume_rate * totalizer_instant_unit_factor).ToString();
 						}
 						int[] v3 = new int[2];
 						if (Modbus_Poll.modbus.ReadInt32(Ctrl_Profile.ctrl.unitTargetStationID, Regs.Totalizer1_counter, 2, ref v3) == true)
