@@ -499,7 +499,7 @@ namespace SELDALIX
                 ushort enable_mask = (ushort)((menu_disp_unit_mask_line1 & 0x1c) |
                                                ((output_cfg_display_line_number > 1) ?
                                                (menu_disp_unit_mask_line2 & 0x1c) : 0));
-                groupBox_pipe.Visible = (enable_mask != 0) ? true : false;
+                groupBox_pipe.Visible = enable_mask != 0;
                 //
                 display_quantity_init1(menu_disp_unit_mask_line1);
                 if (output_cfg_display_line_number > 1)
@@ -657,9 +657,9 @@ namespace SELDALIX
                     timerDisplay.Start();
                     ushort data = 0;
                     modbus.ReadSingleUInt16(ctrl.unitTargetStationID, Regs.Totalizer_control,  ref data);
-                    button_total1_enable.ActiveState = ((data & 0x0001) == 0) ? false : true;
-                    button_total2_enable.ActiveState = ((data & 0x0002) == 0) ? false : true;
-                    button_totalizer_enable.ActiveState = ((data & 0x0003) == 0) ? false : true;
+                    button_total1_enable.ActiveState = (data & 0x0001) != 0;
+                    button_total2_enable.ActiveState = (data & 0x0002) != 0;
+                    button_totalizer_enable.ActiveState = (data & 0x0003) != 0;
                     float[] fdata = new float[2];
                     if (modbus.ReadFloat(ctrl.unitTargetStationID, Regs.Totalizer_velocity, 2, ref fdata))
                     {
@@ -684,12 +684,12 @@ namespace SELDALIX
                     if (temp > 7) temp = 0;
                     // The flag records whether the index differs, and it is taken before the
                     // assignment overwrites the old selection.
-                    mainTabControl_unit1_flag = (comboBox_totalizer_factor1.SelectedIndex == temp) ? false : true;
+                    mainTabControl_unit1_flag = comboBox_totalizer_factor1.SelectedIndex != temp;
                     comboBox_totalizer_factor1.SelectedIndex = temp;
                     data >>= 4;
                     temp = (byte)(data & 0x0f);
                     if (temp > 7) temp = 1;
-                    mainTabControl_unit2_flag = (comboBox_totalizer_factor2.SelectedIndex == temp) ? false : true;
+                    mainTabControl_unit2_flag = comboBox_totalizer_factor2.SelectedIndex != temp;
                     comboBox_totalizer_factor2.SelectedIndex = temp;
                     //  read scaling_factor
                     float[] sf = new float[2]{0,0};
@@ -728,7 +728,7 @@ namespace SELDALIX
                     }
                     else
                     {
-                        _DisplayRawADC_Enable = ((temp & 0x0400) == 0) ? false : true;
+                        _DisplayRawADC_Enable = (temp & 0x0400) != 0;
                         if ((temp & 0x4000) == 0)
                             button_cta_compensation.SetStateIdle();
                         else

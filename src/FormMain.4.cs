@@ -407,7 +407,7 @@ namespace SELDALIX
 				// a change.
 				bool stationIDIsChanged =
 					((Ctrl_Profile.ctrl.unitTargetStationID_Last != -1) &&
-						(Ctrl_Profile.ctrl.unitTargetStationID_Last != Ctrl_Profile.ctrl.unitTargetStationID)) ? true : false;
+						(Ctrl_Profile.ctrl.unitTargetStationID_Last != Ctrl_Profile.ctrl.unitTargetStationID));
 
 				if (stationIDIsChanged)
 				{
@@ -801,7 +801,7 @@ namespace SELDALIX
 				cfgPCHK.Enable(false);
 				cfgSTOP.Enable(false);
 			}
-			cfgUNIT_R.Enable(value == 3 ? false : true);
+			cfgUNIT_R.Enable(value != 3);
 			// The UNIT_R handler runs again so that AREA and PF follow the new enable state.
 			cfgFuncUNIT_R(cfgUNIT_R.ValueGet());
 		}
@@ -902,12 +902,12 @@ namespace SELDALIX
 		private void cfgFuncRTYP(int value)
 		{
 			// SWAP only applies to register types 2 and up.
-			cfgSWAP.Enable((value >= 2) ? true : false);
+			cfgSWAP.Enable(value >= 2);
 		}
 
 		private void cfgFuncUNIT_R(int value)
 		{
-			bool cond = (value < 2) ? true : false;
+			bool cond = value < 2;
 
 			cfgAREA.Enable(cond);
 			cfgPF.Enable(cond);
@@ -980,7 +980,7 @@ namespace SELDALIX
 		// lockup
 		private void cfgFuncPASS_EN(int value)
 		{
-			cfgPASS.Enable((value == 0) ? false : true);
+			cfgPASS.Enable(value != 0);
 		}
 
 		// DIM 这个是计量单位（仪表中的DIM）
