@@ -490,8 +490,7 @@ namespace SELDALIX
                     (output_cfg_display_line_number > 2 && menu_disp_unit_mask_line3 == 0))
                 {
                     //   If line mask is default, use the default quantity mask.
-                    ushort test_mask = 0x0334;
-                    menu_line_unit_decode(mask, test_mask);
+                    menu_line_unit_decode(mask, 0x0334);
                 }
                 // Bits 2 to 4 of line 1, and of line 2 only when it exists, decide whether the
                 // pipe group is shown. This overrides the visibility set at the top of this

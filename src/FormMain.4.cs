@@ -11,9 +11,8 @@ namespace SELDALIX
 			// The totalizer page is only added or removed when the flag changes. Tab indexes shift
 			// by one around position 5, and the index value 100 marks a page that is absent, so it
 			// never matches SelectedIndex.
-			bool outputTotalizer = Ctrl_Profile.ctrl.unitOutputTotalizer;
 			int selectedIndex = tabControlMain.SelectedIndex;
-			if (outputTotalizer)
+			if (Ctrl_Profile.ctrl.unitOutputTotalizer)
 			{
 				if (Ctrl_Profile.ctrl.unitEnableTotalizer == false)
 				{
@@ -92,7 +91,6 @@ namespace SELDALIX
 			{
 				sText += ModelCode;
 			}
-			sText = sText ?? "";
 			display_title(sText);
 		}
 
@@ -343,7 +341,6 @@ namespace SELDALIX
 		// 此处的this为MainForm
 		private void Menu_Set_DAC_Points_ClickHandler(object sender, EventArgs e)
 		{
-			ToolStripMenuItem ttt = (ToolStripMenuItem)sender;
 			// DAC mode is entered before the points are loaded and the dialog opens. Leaving DAC
 			// mode happens when the port closes.
 			if (Ctrl_Profile.ctrl.gth_factory_dac(1) == false)	// 进入DAC调节模式
@@ -411,8 +408,6 @@ namespace SELDALIX
 
 				if (stationIDIsChanged)
 				{
-					_ = _plot_empty;
-
 					timerDisplay.Start();					// 在此处也更改标题
 					InitFormTitle();
 					Ctrl_Profile.ctrl.unitTargetStationID_Last = Ctrl_Profile.ctrl.unitTargetStationID;
@@ -447,8 +442,7 @@ namespace SELDALIX
 						{
 							if (_DisplayRawADC_Enable == true)
 							{
-								UInt16 rawTemp = dataTemp[2];
-								this.labelFat_Ts1.Text = rawTemp.ToString();
+								this.labelFat_Ts1.Text = dataTemp[2].ToString();
 							}
 							else
 							{
