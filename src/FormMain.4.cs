@@ -188,7 +188,7 @@ namespace SELDALIX
 				if (resumeDisplayCheck)
 				{
 					display_timer_enable = true;
-					display_timer_thread = new System.Threading.Thread(new System.Threading.ThreadStart(dispaly_timer_link_check));
+					display_timer_thread = new System.Threading.Thread(new System.Threading.ThreadStart(display_timer_link_check));
 					display_timer_thread.Start();
 				}
 				return;
@@ -511,7 +511,7 @@ namespace SELDALIX
 					if (display_timer_enable == false)
 					{
 						display_timer_enable = true;
-						display_timer_thread = new System.Threading.Thread(new System.Threading.ThreadStart(dispaly_timer_link_check));
+						display_timer_thread = new System.Threading.Thread(new System.Threading.ThreadStart(display_timer_link_check));
 						display_timer_thread.Start();
 					}
 				}
@@ -634,7 +634,7 @@ namespace SELDALIX
 			while (!display_timer_thread.Join(10))
 				Application.DoEvents();
 		}
-		private void dispaly_timer_link_check()
+		private void display_timer_link_check()
 		{
 			int center_timer_init = 0;
 			while (display_timer_enable)
