@@ -392,7 +392,7 @@ namespace SELDALIX
             }
             else if (SelectedIndex == mainTabControl_index_Calib)
             {//  Selected Interface Setting.
-                bool btemp = false;
+                bool enable = false;
                 if (ctrl.portOpen)
                 {
                     // Column headers take the unit that matches the calibration basis, velocity or
@@ -400,13 +400,13 @@ namespace SELDALIX
                     string unit = ctrl.output_cfg_velocity_based ? " (m/s)" : " (m³/h)";
                     dataGridViewInter.Columns[0].Name = get_local_string("Int_Input") + unit;
                     dataGridViewInter.Columns[1].Name = get_local_string("Int_Output") + unit;
-                    btemp = true;
+                    enable = true;
 
                     buttonInterRead_Click(null, null);
                 }
                 // With the port closed, the chart is cleared, a message is shown, and every
                 // interpolation control is disabled.
-                if (btemp == false)
+                if (enable == false)
                 {
                     chartInter.Annotations.Clear(); 
                     chartInter.Series[0].Points.Clear();
@@ -424,12 +424,12 @@ namespace SELDALIX
                     myText.Height = 50;
                     chartInter.Annotations.Add(myText);
                 }
-                buttonInterRead.Enabled = btemp;
-                buttonInterResetChart.Enabled = btemp;
-                buttonInterApply.Enabled = btemp;
-                buttonInterEnable.Enabled = btemp;
-                dataGridViewInter.Enabled = btemp;
-                chartInter.Enabled = btemp;
+                buttonInterRead.Enabled = enable;
+                buttonInterResetChart.Enabled = enable;
+                buttonInterApply.Enabled = enable;
+                buttonInterEnable.Enabled = enable;
+                dataGridViewInter.Enabled = enable;
+                chartInter.Enabled = enable;
                 ushort status = 0;
 
                 // Bit 0x2000 of the status register drives the interpolation enable button. A
@@ -539,21 +539,21 @@ namespace SELDALIX
                 ctrl.ctrlStatus = "Read FCM01 Information";
                 if (ctrl.portOpen)
                 {//  Read device info
-                    bool cta_enable = false;
+                    bool read_failed = false;
                     string s = "";
                     string s_enable = get_local_string("Info_Enable");
                     string s_disable = get_local_string("Info_Disable");
                     string s_na = get_local_string("Info_NA");
-                    // cta_enable turns true as soon as any read in this block fails, and the |=
+                    // read_failed turns true as soon as any read in this block fails, and the |=
                     // keeps it true.
-                    cta_enable = !ctrl.gth_get_string(Regs.modelName, 8, ref s);
+                    read_failed = !ctrl.gth_get_string(Regs.modelName, 8, ref s);
                     labelInfo_ModelName.Text = s;
-                    cta_enable |= !ctrl.gth_get_string(Regs.firmwareVersion, 8, ref s);
+                    read_failed |= !ctrl.gth_get_string(Regs.firmwareVersion, 8, ref s);
                     labelInfo_FwVer.Text = s;
-                    cta_enable |= !ctrl.gth_get_string(Regs.serialNo, 8, ref s);
+                    read_failed |= !ctrl.gth_get_string(Regs.serialNo, 8, ref s);
                     labelInfo_SerialNo.Text = s;
                     ushort result = 0;
-                    cta_enable |= !modbus.ReadSingleUInt16(ctrl.unitTargetStationID, Regs.firmwareChecksum, ref result);
+                    read_failed |= !modbus.ReadSingleUInt16(ctrl.unitTargetStationID, Regs.firmwareChecksum, ref result);
                     // The checksum is shown as four hex digits. It shows 0000 when the read fails.
                     labelInfo_FwChkSum.Text = result.ToString("X4");
                     ushort value = 0;
@@ -562,7 +562,7 @@ namespace SELDALIX
                     else
                     {
                         labelInfo_FactoryMode.Text = s_na;
-                        cta_enable = true;
+                        read_failed = true;
                     }
                     labelInfo_CalUnit.Text = (ctrl.output_cfg_velocity_based) ? "m/s" : "m³/h";
                     // Hardware capacity, calibration date and DAC/ADC logs are read only after the
@@ -571,7 +571,7 @@ namespace SELDALIX
                     {
                         //  Hardware capacity
                         ushort data = 0, mask;
-                        cta_enable |= !modbus.ReadSingleUInt16(ctrl.unitTargetStationID, Regs.outputMask , ref data);
+                        read_failed |= !modbus.ReadSingleUInt16(ctrl.unitTargetStationID, Regs.outputMask , ref data);
                         //Analog Range
                         string_makeup_reset(7);
                         // A capacity bit that is clear means the range is supported, so only clear
@@ -748,14 +748,14 @@ namespace SELDALIX
                     else buttonMNF_SW.SetStateIdle();
                     //
                     //  Analog Output
-                    bool b = false;
+                    bool visible = false;
                     // A clear bit 14 enables the analog output and a clear bit 15 enables the
                     // alarm relay. groupBox1 is shown if either one is enabled.
                     if ((ctrl.unitOutputMask & 0x4000) == 0)
                     {
                         buttonCh1Curr.Visible = ctrl.unitEnableAO_Current1 = true;
                         buttonCh1Volt.Visible = ctrl.unitEnableAO_Voltage1 = true;
-                        b = true;
+                        visible = true;
                     }
                     else { buttonCh1Curr.Visible = ctrl.unitEnableAO_Current1 = false; buttonCh1Volt.Visible = ctrl.unitEnableAO_Voltage1 = false; }
                     //
@@ -764,11 +764,11 @@ namespace SELDALIX
                     {
                         buttonCh2Relay.SetStateIdle();
                         buttonCh2Relay.Visible = true;
-                        b = true;
+                        visible = true;
                     }
                     else buttonCh2Relay.Visible = false;
 
-                    groupBox1.Visible = b;
+                    groupBox1.Visible = visible;
                     OriginalDataLabel_Y = ctrl.output_cfg_velocity_based ? "Flow [m/s]" : "Flow [m³/h]";
                     ReadInfoOriginalData();
                     button_Tcomp_K_read_Click(null, null);
