@@ -335,7 +335,7 @@ namespace SELDALIX
             for (int i = 0; i < dmp_menu_config_block_backup.Length; i++)
             {
                 // Element i goes to offset i * 2, e.g. element 3 to offset 6.
-                menu_config_block.Set((int)i * 2, dmp_menu_config_block_backup[i]);
+                menu_config_block.Set(i * 2, dmp_menu_config_block_backup[i]);
             }
             return true;
         }
@@ -351,7 +351,7 @@ namespace SELDALIX
             // holds the new values even if that write then fails.
             for (int i = 0; i < dmp_menu_config_block_backup.Length; i++)
             {
-                menu_config_block.Get((int)i * 2, out dmp_menu_config_block_backup[i]);
+                menu_config_block.Get(i * 2, out dmp_menu_config_block_backup[i]);
             }
 
             if (Ctrl_Profile.ctrl.seldalix_menu_config_block_write(dmp_menu_config_block_backup) == false)
@@ -363,7 +363,7 @@ namespace SELDALIX
             // successful write sets it back to true, so clearing it affects the next write alone.
             if (CfgBlockWriteTriggerMenuInit == true)
             {
-                Ctrl_Profile.ctrl.fts_factory_command((ushort)0xC003, (ushort)0);
+                Ctrl_Profile.ctrl.fts_factory_command(0xC003, 0);
             }
 
             CfgBlockWriteTriggerMenuInit = true;
@@ -378,37 +378,37 @@ namespace SELDALIX
             {
                 case CfgDataType.S8:
                     sbyte s8_value;
-                    menu_config_block.Get((int)Offset, out s8_value);
+                    menu_config_block.Get(Offset, out s8_value);
                     ret = s8_value;
                     break;
 
                 case CfgDataType.S16:
                     short s16_value;
-                    menu_config_block.Get((int)Offset, out s16_value);
+                    menu_config_block.Get(Offset, out s16_value);
                     ret = s16_value;
                     break;
 
                 case CfgDataType.S32:
                     int s32_value;
-                    menu_config_block.Get((int)Offset, out s32_value);
+                    menu_config_block.Get(Offset, out s32_value);
                     ret = s32_value;
                     break;
 
                 case CfgDataType.U8:
                     byte u8_value;
-                    menu_config_block.Get((int)Offset, out u8_value);
+                    menu_config_block.Get(Offset, out u8_value);
                     ret = u8_value;
                     break;
 
                 case CfgDataType.U16:
                     ushort u16_value;
-                    menu_config_block.Get((int)Offset, out u16_value);
+                    menu_config_block.Get(Offset, out u16_value);
                     ret = u16_value;
                     break;
 
                 case CfgDataType.U32:
                     uint u32_value;
-                    menu_config_block.Get((int)Offset, out u32_value);
+                    menu_config_block.Get(Offset, out u32_value);
                     // Values above 2,147,483,647 wrap to negative, as CfgDataWrite's cast back to
                     // uint expects.
                     ret = unchecked((int)u32_value);
@@ -424,27 +424,27 @@ namespace SELDALIX
             switch (Type)
             {
                 case CfgDataType.S8:
-                    menu_config_block.Set((int)Offset, (sbyte)value);
+                    menu_config_block.Set(Offset, (sbyte)value);
                     break;
 
                 case CfgDataType.S16:
-                    menu_config_block.Set((int)Offset, (short)value);
+                    menu_config_block.Set(Offset, (short)value);
                     break;
 
                 case CfgDataType.S32:
-                    menu_config_block.Set((int)Offset, (Int32)value);
+                    menu_config_block.Set(Offset, value);
                     break;
 
                 case CfgDataType.U8:
-                    menu_config_block.Set((int)Offset, (byte)value);
+                    menu_config_block.Set(Offset, (byte)value);
                     break;
 
                 case CfgDataType.U16:
-                    menu_config_block.Set((int)Offset, (ushort)value);
+                    menu_config_block.Set(Offset, (ushort)value);
                     break;
 
                 case CfgDataType.U32:
-                    menu_config_block.Set((int)Offset, (UInt32)value);
+                    menu_config_block.Set(Offset, (UInt32)value);
                     break;
             }
         }
@@ -785,7 +785,7 @@ namespace SELDALIX
             // PLOT_ZOOM_AXISX_SCALE. Nothing is changed before these checks.
             if (
                 ChannelName.Length != ChannelUnit.Length ||
-                ScaleViewX_ID > (Int32)(PLOT_ZOOM_AXISX_SCALE.Length - 1)
+                ScaleViewX_ID > PLOT_ZOOM_AXISX_SCALE.Length - 1
                 )
             {
                 return false;
@@ -793,15 +793,15 @@ namespace SELDALIX
 
             _plot_channel_num = ChannelName.Length;
             // One more than the table entry; an entry of 59 gives a view count of 60.
-            _plot_scale_view_x_count = PLOT_ZOOM_AXISX_SCALE[(Int32)ScaleViewX_ID] + 1;
+            _plot_scale_view_x_count = PLOT_ZOOM_AXISX_SCALE[ScaleViewX_ID] + 1;
             _plot_scale_view_y_type = ScaleViewY_ID;
             _plot_scale_view_y_min_default = _plot_scale_view_y_min_last = _plot_scale_view_y_min = ScaleViewY_Min;
             _plot_scale_view_y_max_default = _plot_scale_view_y_max_last = _plot_scale_view_y_max = ScaleViewY_Max;
 
             plot_chart.Legends[0].Position.Auto = true;
             plot_chart.Legends[0].Docking = Docking.Bottom;
-            plot_chart.BackColor = (Color)tabPageDisplay.BackColor;
-            plot_chart.Legends[0].BackColor = (Color)tabPageDisplay.BackColor;
+            plot_chart.BackColor = tabPageDisplay.BackColor;
+            plot_chart.Legends[0].BackColor = tabPageDisplay.BackColor;
             plot_chart.Series.Clear();
             _plot_data_time.Clear();
             _plot_data_counter = 0;
@@ -855,7 +855,7 @@ namespace SELDALIX
 
             plot_trackBarXZoom.Maximum = PLOT_ZOOM_AXISX_SCALE.Length - 1;
             plot_trackBarXZoom.Minimum = 0;
-            plot_trackBarXZoom.Value = (Int32)ScaleViewX_ID;
+            plot_trackBarXZoom.Value = ScaleViewX_ID;
 
             if (ScaleViewY_ID == 2)
             {
@@ -870,7 +870,7 @@ namespace SELDALIX
 
             plot_trackBarYZoom.Maximum = 2;
             plot_trackBarYZoom.Minimum = 0;
-            plot_trackBarYZoom.Value = (Int32)ScaleViewY_ID;
+            plot_trackBarYZoom.Value = ScaleViewY_ID;
             plot_labelYZoom.Text = PLOT_ZOOM_AXISY_LABEL[ScaleViewY_ID];
 
             // NumericUpDownMax/Min can't too big or small
