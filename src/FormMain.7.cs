@@ -86,8 +86,6 @@ namespace SELDALIX
 
         public void validation_textbox_float_KeyPress(object sender, KeyPressEventArgs e, ref bool done, ref float value)
         {
-            char inputChar = e.KeyChar;
-
             // done is reset on every key and becomes true only after Enter parses the text.
             done = false;
             if (validation_textbox_NonNumberEntered == true)
@@ -176,8 +174,6 @@ namespace SELDALIX
 
         public void validation_textbox_int_KeyPress(object sender, KeyPressEventArgs e, ref bool done, ref int value)
         {
-            char inputChar = e.KeyChar;
-
             done = false;
             if (validation_textbox_NonNumberEntered == true)
             {
@@ -291,8 +287,7 @@ namespace SELDALIX
 
         private void RestartQuery()
         {
-            bool result = QueryAction(get_local_string("Confirmation"), get_local_string("Restart"));
-            if (result == true)
+            if (QueryAction(get_local_string("Confirmation"), get_local_string("Restart")) == true)
             {
                 System.Windows.Forms.Application.Restart();
             }
