@@ -448,7 +448,7 @@ namespace SELDALIX
                 {
                     // True when bit 0 is clear or register 1302 could not be read. It is passed as
                     // mnf_mode below, which keeps the current station ID on the PC side.
-                    initialZeroPointEnable = ((CM_RETAIN & 1) != 0) ? false : true;
+                    initialZeroPointEnable = (CM_RETAIN & 1) == 0;
                 }
 
                 // Sends the backup array, which holds whatever was last read, opened or built. The

@@ -212,7 +212,7 @@ namespace SELDALIX
                 ushort value = 0;
                 if (modbus.ReadSingleUInt16(ctrl.unitTargetStationID, 0x500, ref value))
                 {
-                    buttonInterEnable.ActiveState = ((value & 0x2000) != 0) ? true : false;
+                    buttonInterEnable.ActiveState = (value & 0x2000) != 0;
                     return;
                 }
                 buttonInterEnable.ActiveState = false;
