@@ -199,7 +199,7 @@ namespace SELDALIX
             ushort[] data = new ushort[2];
             // Two words of zero written from register 1152 reset the accumulator. A new ushort[]
             // is zero-filled.
-            if (Modbus_Poll.modbus.WriteUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 1152, 2, data) != true)
+            if (Modbus_Poll.modbus.WriteUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.Totalizer1_counter, 2, data) != true)
             {
                 String Title = get_local_string("MB_Error");
                 String Caption = get_local_string("MB_Error") + ", Reset Accumulator Fail";
@@ -330,7 +330,7 @@ namespace SELDALIX
             BAUDRATE = (UInt16)comboBoxDeviceBaudRate.SelectedIndex;
             DFRM = (UInt16)comboBoxDeviceFrameType.SelectedIndex;
             ushort CM_RETAIN = 0;
-            if (Modbus_Poll.modbus.ReadSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 1302, ref CM_RETAIN) == true)
+            if (Modbus_Poll.modbus.ReadSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.manufacturing, ref CM_RETAIN) == true)
             {
                 // Bit 0 of register 1302 decides how an ID change is handled. When it is clear,
                 // changing the station ID needs the user's confirmation. If the read fails,
@@ -444,7 +444,7 @@ namespace SELDALIX
             {
                 ushort CM_RETAIN = 0;
                 bool initialZeroPointEnable = true;
-                if (Modbus_Poll.modbus.ReadSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 1302, ref CM_RETAIN))
+                if (Modbus_Poll.modbus.ReadSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.manufacturing, ref CM_RETAIN))
                 {
                     // True when bit 0 is clear or register 1302 could not be read. It is passed as
                     // mnf_mode below, which keeps the current station ID on the PC side.

@@ -81,8 +81,8 @@ namespace SELDALIX
             {
                 ctrl.ctrlStatus = "Read Interpolation Table";
                 //Read Interpolation Block
-                if (modbus.ReadFloat(ctrl.unitTargetStationID, 0x28C, 10, ref InterPointsInput) &&
-                    modbus.ReadFloat(ctrl.unitTargetStationID, 0x2B4, 10, ref InterPointsOutput))
+                if (modbus.ReadFloat(ctrl.unitTargetStationID, Regs.LINEAR_input, 10, ref InterPointsInput) &&
+                    modbus.ReadFloat(ctrl.unitTargetStationID, Regs.LINEAR_output, 10, ref InterPointsOutput))
                 {
                     int i, c;
                     // A point counts only when both its input and output are numbers. NaN in
@@ -146,7 +146,7 @@ namespace SELDALIX
                     dataTxtIn[i] = dataTxtIn[i + 10] = ObjectToFloat(null);
                 }
                 //Write Interpolation Block
-                if (!modbus.WriteFloat(ctrl.unitTargetStationID, 0x28C, 20, dataTxtIn))
+                if (!modbus.WriteFloat(ctrl.unitTargetStationID, Regs.LINEAR_input, 20, dataTxtIn))
                 {
                     AckAction("ERROR", "Write Interpolation Point Failed");
                 }
@@ -210,7 +210,7 @@ namespace SELDALIX
                 // the device reports rather than what was requested. If that read fails, the
                 // button shows off.
                 ushort value = 0;
-                if (modbus.ReadSingleUInt16(ctrl.unitTargetStationID, 0x500, ref value))
+                if (modbus.ReadSingleUInt16(ctrl.unitTargetStationID, Regs.System_status, ref value))
                 {
                     buttonInterEnable.ActiveState = (value & 0x2000) != 0;
                     return;
@@ -426,7 +426,7 @@ namespace SELDALIX
             for (int i = 0; i < menu_config_block_word_size; i++)
                 menu_config_block_buffer.Get(i * sizeof(ushort), out datain[i]);
 
-            if (!modbus.WriteUInt16(ctrl.unitTargetStationID, 0x1BC, 80, datain))
+            if (!modbus.WriteUInt16(ctrl.unitTargetStationID, Regs.Config_Block, 80, datain))
                 return false;
 
             // The return value comes from factory command 0xC003, which is sent after the block
@@ -442,7 +442,7 @@ namespace SELDALIX
             ushort[] dataout = new ushort[menu_config_block_word_size];
             // A new buffer is created only when the read succeeds. After a failure, the previous
             // buffer is kept.
-            if (modbus.ReadUInt16(ctrl.unitTargetStationID, 0x1BC, menu_config_block_word_size, ref dataout))
+            if (modbus.ReadUInt16(ctrl.unitTargetStationID, Regs.Config_Block, menu_config_block_word_size, ref dataout))
             {
                 menu_config_block_buffer = new BufferBlock(menu_config_block_byte_size);
                 for (int i = 0; i < menu_config_block_word_size; i++)
