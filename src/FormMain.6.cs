@@ -81,15 +81,15 @@ namespace SELDALIX
             {
                 ctrl.ctrlStatus = "Read Interpolation Table";
                 //Read Interpolation Block
-                if (modbus.ReadFloat(ctrl.unitTargetStationID, Regs.LINEAR_input, 10, ref InterPointsInput) &&
-                    modbus.ReadFloat(ctrl.unitTargetStationID, Regs.LINEAR_output, 10, ref InterPointsOutput))
+                if (modbus.ReadFloat(ctrl.unitTargetStationID, Regs.LINEAR_input, InterpolPointMax, ref InterPointsInput) &&
+                    modbus.ReadFloat(ctrl.unitTargetStationID, Regs.LINEAR_output, InterpolPointMax, ref InterPointsOutput))
                 {
                     int i, c;
                     // A point counts only when both its input and output are numbers. NaN in
                     // either array marks an empty slot. The count is the number of such pairs, not
                     // the index of the first gap; the pairs move to the front, in their order, and
                     // the slots they leave are emptied. If both reads succeed, c falls in 0 to 10.
-                    for (c = i = 0; i < 10; i++)
+                    for (c = i = 0; i < InterpolPointMax; i++)
                     {
                         if (!float.IsNaN(InterPointsInput[i]) && !float.IsNaN(InterPointsOutput[i]))
                         {
@@ -141,7 +141,7 @@ namespace SELDALIX
                 // i carries on from the loop above. Every slot after the used points is filled
                 // with the ObjectToFloat(null) value, so old device points beyond the count are
                 // overwritten.
-                for (;i < 10; i++)
+                for (;i < InterpolPointMax; i++)
                 {
                     dataTxtIn[i] = dataTxtIn[i + 10] = ObjectToFloat(null);
                 }
@@ -163,7 +163,7 @@ namespace SELDALIX
         {
             // NaN marks a slot as empty, the same rule the read uses when it counts points. This
             // only clears the local buffers; the device is not touched until Apply.
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < InterpolPointMax; i++)
             {
                 InterPointsInput[i]  = float.NaN;
                 InterPointsOutput[i] = float.NaN;
@@ -851,7 +851,7 @@ namespace SELDALIX
                 Value = Convert.ToDouble(tmp);
                 return true;
             }
-            Value = 9999;
+            Value = AutoTest_Error_NoUsed;
             return false;
         }
         private void ini_write_AutoTest_ErrTable(string Item, double Value)
