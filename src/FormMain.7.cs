@@ -642,7 +642,7 @@ namespace SELDALIX
 
             // Position 2 is the manual range taken from the two up-down boxes; any other position
             // disables them.
-            if (plot_trackBarYZoom.Value == 2)
+            if (plot_trackBarYZoom.Value == PLOT_ZOOM_AXISY_MANUAL)
             {
                 plot_numericUpDownYLower.Enabled = true;
                 plot_numericUpDownYUpper.Enabled = true;
@@ -652,14 +652,14 @@ namespace SELDALIX
                     AckAction(get_local_string("Plot_Error"), get_local_string("Plot_AxisY_Max_Can_Not_Empty"));
                     // Dropping back to position 1 raises ValueChanged again. The re-entered call
                     // disables the boxes and applies that zoom before this return is reached.
-                    plot_trackBarYZoom.Value = 1;
+                    plot_trackBarYZoom.Value = PLOT_ZOOM_AXISY_AUTO_SCALE;
                     return;
                 }
 
                 if (plot_numericUpDownYLower.Text == "")
                 {
                     AckAction(get_local_string("Plot_Error"), get_local_string("Plot_AxisY_Min_Can_Not_Empty"));
-                    plot_trackBarYZoom.Value = 1;
+                    plot_trackBarYZoom.Value = PLOT_ZOOM_AXISY_AUTO_SCALE;
                     return;
                 }
 
@@ -815,7 +815,7 @@ namespace SELDALIX
 
             plot_chart.ChartAreas[0].AxisX.Minimum = 1;
             // The X axis spans 1 to 86400 (3600 × 24) points.
-            plot_chart.ChartAreas[0].AxisX.Maximum = 3600 * 24;
+            plot_chart.ChartAreas[0].AxisX.Maximum = PLOT_DATA_POINTS_MAXIMUM;
             plot_chart.ChartAreas[0].AxisX.IntervalAutoMode = IntervalAutoMode.VariableCount;
             plot_chart.ChartAreas[0].AxisX.Title = get_local_string("Plot_Time");
             plot_chart.ChartAreas[0].AxisY.Title = ChannelName[0];
@@ -852,7 +852,7 @@ namespace SELDALIX
             plot_trackBarXZoom.Minimum = 0;
             plot_trackBarXZoom.Value = ScaleViewX_ID;
 
-            if (ScaleViewY_ID == 2)
+            if (ScaleViewY_ID == PLOT_ZOOM_AXISY_MANUAL)
             {
                 plot_numericUpDownYLower.Enabled = true;
                 plot_numericUpDownYUpper.Enabled = true;
