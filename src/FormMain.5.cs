@@ -443,12 +443,12 @@ namespace SELDALIX
             if (Ctrl_Profile.ctrl.gth_factory_unlock() == true)
             {
                 ushort CM_RETAIN = 0;
-                bool initialZeroPointEnable = true;
+                bool mnf_mode = true;
                 if (Modbus_Poll.modbus.ReadSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.manufacturing, ref CM_RETAIN))
                 {
                     // True when bit 0 is clear or register 1302 could not be read. It is passed as
                     // mnf_mode below, which keeps the current station ID on the PC side.
-                    initialZeroPointEnable = (CM_RETAIN & 1) == 0;
+                    mnf_mode = (CM_RETAIN & 1) == 0;
                 }
 
                 // Sends the backup array, which holds whatever was last read, opened or built. The
@@ -473,7 +473,7 @@ namespace SELDALIX
                         index += ModbusParity * 2;
                         comboBoxDeviceFrameType.SelectedIndex = index;
                         System.Threading.Thread.Sleep(20);
-                        menu_reset_serial_protocol(ModbusID, ModbusBaud, ModbusParity, ModbusStopBit, initialZeroPointEnable);
+                        menu_reset_serial_protocol(ModbusID, ModbusBaud, ModbusParity, ModbusStopBit, mnf_mode);
                     }
                     return;
                 }
