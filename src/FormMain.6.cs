@@ -574,7 +574,7 @@ namespace SELDALIX
             int labels_count = 0;
             bool f = true;
             int mod = 1;
-            string seprator = ", ";
+            string separator = ", ";
             string fn = "F" + dp.ToString();
             string s = "";
 
@@ -586,7 +586,7 @@ namespace SELDALIX
             for (int i = offset; i < (offset + length); i++)
             {
                 if (f) f = false;
-                else s += seprator;
+                else s += separator;
 
                 // With labels, every second value starts with the next label, and the separator
                 // before a label is "; ". Four values with labels L0 and L1 give "L0: a, b; L1: c,
@@ -597,11 +597,11 @@ namespace SELDALIX
                     if (labels_count % 2 == 0)
                     {
                         s += labels[j++] + ": ";
-                        seprator = ", ";
+                        separator = ", ";
                     }
                     else
                     {
-                        seprator = "; ";
+                        separator = "; ";
                     }
                     labels_count++;
                 }
