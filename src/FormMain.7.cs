@@ -25,12 +25,12 @@ namespace SELDALIX
             if ((e.KeyCode < Keys.D0 || e.KeyCode > Keys.D9) && (e.KeyCode < Keys.NumPad0 || e.KeyCode > Keys.NumPad9))
             {
                 int select_start = 0;
-                string regex_str = "";
+                string text = "";
                 if (sender is TextBox)
                 {
                     TextBox tb = (TextBox)sender;
                     select_start = tb.SelectionStart;
-                    regex_str = tb.Text;
+                    text = tb.Text;
                 }
                 else if (sender is NumericUpDown)
                 {
@@ -38,14 +38,14 @@ namespace SELDALIX
                     // Controls[1] of a NumericUpDown is taken as its inner edit box, to read the
                     // caret position.
                     select_start = ((TextBoxBase)tb.Controls[1]).SelectionStart;
-                    regex_str = tb.Text;
+                    text = tb.Text;
                 }
 
                 if (e.KeyCode == Keys.Return)
                 {
                     // Enter on empty text is blocked, so the KeyPress handler never parses an
                     // empty string.
-                    if (regex_str == "")
+                    if (text == "")
                     {
                         validation_textbox_NonNumberEntered = true;
                     }
@@ -53,7 +53,7 @@ namespace SELDALIX
                 else if (e.KeyCode == Keys.Subtract || e.KeyCode == Keys.OemMinus || e.KeyCode == Keys.Add || e.KeyCode == Keys.Oemplus)
                 {
                     // 這裡只允許輸入一個 -, + 符號
-                    if (regex_str.IndexOf('-') >= 0 || regex_str.IndexOf('+') >= 0 || select_start != 0)
+                    if (text.IndexOf('-') >= 0 || text.IndexOf('+') >= 0 || select_start != 0)
                     {
                         // Besides the one-sign rule, a sign is refused unless the caret is at the
                         // very start.
@@ -63,7 +63,7 @@ namespace SELDALIX
                 else if (e.KeyCode == Keys.Back)
                 {
                     // Backspace on empty text has nothing to delete and is suppressed.
-                    if (regex_str == "")
+                    if (text == "")
                     {
                         validation_textbox_NonNumberEntered = true;
                     }
@@ -71,7 +71,7 @@ namespace SELDALIX
                 else if (e.KeyCode == Keys.OemPeriod || e.KeyCode == Keys.Decimal)
                 {
                     // 這裡只允許輸入一個[.]號
-                    if (regex_str.IndexOf('.') != -1)
+                    if (text.IndexOf('.') != -1)
                     {
                         validation_textbox_NonNumberEntered = true;
                     }
@@ -125,23 +125,23 @@ namespace SELDALIX
             if ((e.KeyCode < Keys.D0 || e.KeyCode > Keys.D9) && (e.KeyCode < Keys.NumPad0 || e.KeyCode > Keys.NumPad9))
             {
                 int select_start = 0;
-                string regex_str = "";
+                string text = "";
                 if (sender is TextBox)
                 {
                     TextBox tb = (TextBox)sender;
                     select_start = tb.SelectionStart;
-                    regex_str = tb.Text;
+                    text = tb.Text;
                 }
                 else if (sender is NumericUpDown)
                 {
                     NumericUpDown tb = (NumericUpDown)sender;
                     select_start = ((TextBoxBase)tb.Controls[1]).SelectionStart;
-                    regex_str = tb.Text;
+                    text = tb.Text;
                 }
 
                 if (e.KeyCode == Keys.Return)
                 {
-                    if (regex_str == "")
+                    if (text == "")
                     {
                         validation_textbox_NonNumberEntered = true;
                     }
@@ -149,14 +149,14 @@ namespace SELDALIX
                 else if (e.KeyCode == (Keys.Subtract) || e.KeyCode == (Keys.OemMinus) || e.KeyCode == (Keys.Add) || e.KeyCode == (Keys.Oemplus))
                 {
                     // 這裡只允許輸入一個 - , + 符號
-                    if (regex_str.IndexOf('-') >= 0 || regex_str.IndexOf('+') >= 0 || select_start != 0)
+                    if (text.IndexOf('-') >= 0 || text.IndexOf('+') >= 0 || select_start != 0)
                     {
                         validation_textbox_NonNumberEntered = true;
                     }
                 }
                 else if (e.KeyCode == Keys.Back)
                 {
-                    if (regex_str == "")
+                    if (text == "")
                     {
                         validation_textbox_NonNumberEntered = true;
                     }
