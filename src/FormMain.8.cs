@@ -329,7 +329,7 @@ namespace SELDALIX
                 Ctrl_Profile.ctrl.calInputQuantityUnit[0] = this.textBox_total1_accumulation_unit1.Text;
                 Ctrl_Profile.ctrl.calInputQuantity[1] = "";
 
-                Ctrl_Profile.ctrl.calib_totalizer_counter(this, 1152);
+                Ctrl_Profile.ctrl.calib_totalizer_counter(this, Regs.Totalizer1_counter);
                 // Shows the value entered in the dialog, without decimals.
                 textBox_total1_accumulation_flow1.Text = Ctrl_Profile.ctrl.calInputValue[0].ToString("F0");
             }
@@ -346,7 +346,7 @@ namespace SELDALIX
                     return;
                 }
                 // Reset writes a 32-bit zero to the same register the set dialog uses.
-                if (Modbus_Poll.modbus.WriteSingleInt32(Ctrl_Profile.ctrl.unitTargetStationID, 1152, 0) == true)
+                if (Modbus_Poll.modbus.WriteSingleInt32(Ctrl_Profile.ctrl.unitTargetStationID, Regs.Totalizer1_counter, 0) == true)
                 {
                     textBox_total1_accumulation_flow1.Text = "0";
                     Ctrl_Profile.ctrl.ctrlStatus = "Reset Totalizer1 Counter Done";
@@ -370,7 +370,7 @@ namespace SELDALIX
                 Ctrl_Profile.ctrl.calInputQuantity[0] = "Input value of counter";
                 Ctrl_Profile.ctrl.calInputQuantityUnit[0] = this.textBox_total1_accumulation_unit2.Text;
                 Ctrl_Profile.ctrl.calInputQuantity[1] = "";
-                Ctrl_Profile.ctrl.calib_totalizer_counter(this, 1156);
+                Ctrl_Profile.ctrl.calib_totalizer_counter(this, Regs.Totalizer2_counter);
                 textBox_total1_accumulation_flow2.Text = Ctrl_Profile.ctrl.calInputValue[0].ToString("F0");
             }
             else
@@ -383,7 +383,7 @@ namespace SELDALIX
 
                     return;
                 }
-                if (Modbus_Poll.modbus.WriteSingleInt32(Ctrl_Profile.ctrl.unitTargetStationID, 1156, 0) == true)
+                if (Modbus_Poll.modbus.WriteSingleInt32(Ctrl_Profile.ctrl.unitTargetStationID, Regs.Totalizer2_counter, 0) == true)
                 {
                     textBox_total1_accumulation_flow2.Text = "0";
                     Ctrl_Profile.ctrl.ctrlStatus = "Reset Totalizer2 Counter Done";
@@ -409,7 +409,7 @@ namespace SELDALIX
                 System.Windows.Forms.MessageBoxIcon.Asterisk);
                 return;
             }
-            if (Modbus_Poll.modbus.WriteSingleFloat(Ctrl_Profile.ctrl.unitTargetStationID, 1160, set_data) == false)
+            if (Modbus_Poll.modbus.WriteSingleFloat(Ctrl_Profile.ctrl.unitTargetStationID, Regs.Totalizer1_scaler, set_data) == false)
             {
 
 
@@ -433,7 +433,7 @@ namespace SELDALIX
                 System.Windows.Forms.MessageBoxIcon.Asterisk);
                 return;
             }
-            if (Modbus_Poll.modbus.WriteSingleFloat(Ctrl_Profile.ctrl.unitTargetStationID, 1164, set_data) == false)
+            if (Modbus_Poll.modbus.WriteSingleFloat(Ctrl_Profile.ctrl.unitTargetStationID, Regs.Totalizer2_scaler, set_data) == false)
             {
 
 
@@ -757,8 +757,8 @@ namespace SELDALIX
 
                     // Both blocks are always sent. The status reports OK only if both writes
                     // succeeded.
-                    bool result1 = Modbus_Poll.modbus.WriteUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 232, 22, cta_vel);
-                    result = Modbus_Poll.modbus.WriteUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 276, 42, cta_flow);
+                    bool result1 = Modbus_Poll.modbus.WriteUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.OriginalVoltage, 22, cta_vel);
+                    result = Modbus_Poll.modbus.WriteUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.OriginalVoltageEx, 42, cta_flow);
                     if ((result1 & result) == true)
                     {
                         Ctrl_Profile.ctrl.ctrlStatus = "Write Flow Data OK";
@@ -888,7 +888,7 @@ namespace SELDALIX
                 ushort[] data = new ushort[1];
                 // After the command, the button is set from bit 0x4000 of this register, so it
                 // shows the device state and not the click. A failed read shows it as off.
-                if (Modbus_Poll.modbus.ReadUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 1280, 1, ref data))   //也可先ReadCoil
+                if (Modbus_Poll.modbus.ReadUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.System_status, 1, ref data))   //也可先ReadCoil
                 {
                     if ((data[0] & 0x4000) > 0)
                         button_cta_compensation.ActiveState = true;
@@ -932,7 +932,7 @@ namespace SELDALIX
                 }
                 updateStatusLabel();
                 ushort[] data = new ushort[1];
-                if (Modbus_Poll.modbus.ReadUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 1280, 1, ref data))   //也可先ReadCoil
+                if (Modbus_Poll.modbus.ReadUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.System_status, 1, ref data))   //也可先ReadCoil
                 {
                     // Bit 0x0001 set shows the button idle. Command 0 enables and 1 disables here,
                     // the reverse of the compensation command.
@@ -956,7 +956,7 @@ namespace SELDALIX
 
                     // Enable writes 0xFFFF and disable writes 0. On failure the button is returned
                     // to idle.
-                    if (Modbus_Poll.modbus.WriteSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 1408, 0xFFFF))
+                    if (Modbus_Poll.modbus.WriteSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.adj_enable, 0xFFFF))
                     {
                         Ctrl_Profile.ctrl.ctrlStatus = "Enable CTA Auto Zero Done";
                     }
@@ -968,7 +968,7 @@ namespace SELDALIX
                 }
                 else
                 {
-                    if (Modbus_Poll.modbus.WriteSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 1408, 0))
+                    if (Modbus_Poll.modbus.WriteSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.adj_enable, 0))
                     {
                         Ctrl_Profile.ctrl.ctrlStatus = "Disable  CTA Auto Zero Done";
 

@@ -46,7 +46,7 @@ namespace SELDALIX
             OutputCfg2.upperLevel = Convert.ToUInt16(this.numericUpDownLevelUpper2.Value);
             OutputCfg2.lowerLevel = Convert.ToUInt16(this.numericUpDownLevelLower2.Value);
 
-            return Ctrl_Profile.ctrl.fcm_write_output_config(0x00A8, OutputCfg2);
+            return Ctrl_Profile.ctrl.fcm_write_output_config(Regs.ch2_voltageOrCurrent, OutputCfg2);
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace SELDALIX
         /// </summary>
         private bool read_pipe_setting(ref UInt16[] raw, ref float area)
         {
-            if (Modbus_Poll.modbus.ReadUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 0x0534, 6, ref raw))
+            if (Modbus_Poll.modbus.ReadUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.type, 6, ref raw))
             {
                 // The area float is split over two registers, with the high word in raw[5] and the
                 // low word in raw[4]. Joining them and reinterpreting the bits gives the IEEE 754
@@ -167,7 +167,7 @@ namespace SELDALIX
             // The profile factor is read even when the pipe read fails. The text box is left
             // unchanged when this read fails.
             float tmp_f = 1.0f;
-            if (Modbus_Poll.modbus.ReadSingleFloat(Ctrl_Profile.ctrl.unitTargetStationID, 0x0558, ref tmp_f))
+            if (Modbus_Poll.modbus.ReadSingleFloat(Ctrl_Profile.ctrl.unitTargetStationID, Regs.flow_profile_factor, ref tmp_f))
             {
                 textBox_pipe_pf.Text = tmp_f.ToString();
             }
@@ -262,8 +262,8 @@ namespace SELDALIX
 
             // && short-circuits, so the factor is written first, and if that write fails the pipe
             // registers are not written.
-            if (Modbus_Poll.modbus.WriteSingleFloat(Ctrl_Profile.ctrl.unitTargetStationID, 0x0558, profile_facotr) &&
-              Modbus_Poll.modbus.WriteUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 0x0534, 6, pipe_parameters))
+            if (Modbus_Poll.modbus.WriteSingleFloat(Ctrl_Profile.ctrl.unitTargetStationID, Regs.flow_profile_factor, profile_facotr) &&
+              Modbus_Poll.modbus.WriteUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.type, 6, pipe_parameters))
             {
                 Ctrl_Profile.ctrl.ctrlStatus = "Write Process Parameters Done";
             }
@@ -371,7 +371,7 @@ namespace SELDALIX
 
             UInt16[] regs = new UInt16[4];
 
-            if (Modbus_Poll.modbus.ReadUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 0x056C, 4, ref regs))
+            if (Modbus_Poll.modbus.ReadUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.FTM06A_disp_cfg_line3, 4, ref regs))
             {
                 UInt16 reg_value;
                 byte x;
@@ -451,7 +451,7 @@ namespace SELDALIX
                 regs[0] = reg_value;
                 regs[1] = Ctrl_Profile.ctrl.unitReservedWord_0x056E;  // reserved word, need to read back from device first
                 // The steps below run whether or not this write succeeds.
-                Modbus_Poll.modbus.WriteUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 0x056C, 4, regs);
+                Modbus_Poll.modbus.WriteUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.FTM06A_disp_cfg_line3, 4, regs);
 
                 UInt16[] factory_cfg_new = new UInt16[2];
                 factory_cfg_new[0] = (UInt16)this.numericUpDownPassword.Value;
