@@ -199,13 +199,13 @@ namespace SELDALIX
 
 
                 //tabControlMain
-                tabControlMain.Size = new Size(new_form_weight - 10, new_form_height - PLOT_RESIZE_TAB_HEIGHT_MARGIN);
+                tabControlMain.Size = new Size(new_form_weight - PLOT_RESIZE_TAB_WEIGHT_MARGIN, new_form_height - PLOT_RESIZE_TAB_HEIGHT_MARGIN);
 
                 plot_chart.Size = new Size((new_form_weight - PLOT_RESIZE_FORM_WEIGHT_MARGIN), (new_form_height - PLOT_RESIZE_FORM_HEIGHT_MARGIN));
 
                 // The interpolation chart follows the tab control's size plus its own stored
                 // offsets.
-                _interpol_panel_w = new_form_weight - 10 + _interpol_size_delta_w;
+                _interpol_panel_w = new_form_weight - PLOT_RESIZE_TAB_WEIGHT_MARGIN + _interpol_size_delta_w;
                 _interpol_panel_h = new_form_height - PLOT_RESIZE_TAB_HEIGHT_MARGIN + _interpol_size_delta_h;
                 chartInter.Size = new Size(_interpol_panel_w, _interpol_panel_h);
             }

@@ -30,7 +30,7 @@ namespace SELDALIX
                 // then restored, so the chosen mode survives a clear.
                 int plot_scale_view_y_type = this._plot_scale_view_y_type;
                 this.plot_scale_view_x();
-                if (this._plot_scale_view_y_type != 2)
+                if (this._plot_scale_view_y_type != PLOT_ZOOM_AXISY_MANUAL)
                 {
                     this.plot_chart.ChartAreas[0].AxisY2.Maximum = this._plot_scale_view_y_max_default;
                     this.plot_chart.ChartAreas[0].AxisY2.Minimum = this._plot_scale_view_y_min_default;
@@ -42,7 +42,7 @@ namespace SELDALIX
                     this._plot_direct_set_text = false;
                     this._plot_scale_view_y_max = this._plot_scale_view_y_max_default;
                     this._plot_scale_view_y_min = this._plot_scale_view_y_min_default;
-                    this._plot_scale_view_y_type = 2;
+                    this._plot_scale_view_y_type = PLOT_ZOOM_AXISY_MANUAL;
                     this.plot_scale_view_y();
                     this.plot_numericUpDownYUpper.DecimalPlaces = 0;
                     this.plot_numericUpDownYLower.DecimalPlaces = 0;
@@ -181,7 +181,7 @@ namespace SELDALIX
             if (this._plot_empty)
             {
                 int plot_scale_view_y_type = this._plot_scale_view_y_type;
-                this._plot_scale_view_y_type = 2;
+                this._plot_scale_view_y_type = PLOT_ZOOM_AXISY_MANUAL;
                 this.plot_scale_view_y();
                 this._plot_scale_view_y_type = plot_scale_view_y_type;
                 return;
@@ -249,7 +249,7 @@ namespace SELDALIX
             }
             // At 86400 points the oldest point and its timestamp are dropped for each new one, so
             // the series and _plot_data_time stay the same length and the counter stays at 86400.
-            if (this._plot_data_counter >= 86400)
+            if (this._plot_data_counter >= PLOT_DATA_POINTS_MAXIMUM)
             {
                 for (int j = 0; j < this._plot_channel_num; j++)
                 {
@@ -287,7 +287,7 @@ namespace SELDALIX
                 bool ok = true;
                 // After 65536 logged rows plot_log_close_open2 runs first; when it returns false
                 // this reading is neither buffered nor logged.
-                if (this._plot_logger_data_counter >= 65536)
+                if (this._plot_logger_data_counter >= PLOT_LOGGER_DATA_MAXIMUM)
                 {
                     ok = this.plot_log_close_open2();
                 }
@@ -422,7 +422,7 @@ namespace SELDALIX
             }
             // Mode 1 hands the range to the chart: NaN limits mean automatic, and the recalculated
             // primary limits become the range used below.
-            if (this._plot_scale_view_y_type == 1)
+            if (this._plot_scale_view_y_type == PLOT_ZOOM_AXISY_AUTO_SCALE)
             {
                 this.plot_chart.ChartAreas[0].AxisY.Maximum = double.NaN;
                 this.plot_chart.ChartAreas[0].AxisY.Minimum = double.NaN;
@@ -444,7 +444,7 @@ namespace SELDALIX
                     min = this._plot_scale_view_y_min;
                 }
             }
-            else if (this._plot_scale_view_y_type == 2)
+            else if (this._plot_scale_view_y_type == PLOT_ZOOM_AXISY_MANUAL)
             {
                 // An inverted or zero-width manual range falls back to the last range that had max
                 // above min.
@@ -534,7 +534,7 @@ namespace SELDALIX
             }
             // In manual mode the boxes hold what the user entered, so they are rewritten only in
             // the other modes, and only when the value or the grid step changed.
-            if (this._plot_scale_view_y_type != 2)
+            if (this._plot_scale_view_y_type != PLOT_ZOOM_AXISY_MANUAL)
             {
                 if (this._plot_scale_view_y_max != max || this._plot_scale_grid_idx != gridIdx)
                 {
