@@ -490,7 +490,7 @@ namespace SELDALIX
             {
                 // The selected index is ORed with 0x40, which marks this as totalizer 2's unit,
                 // e.g. index 3 is sent as 0x43. Totalizer 1 sends the bare index.
-                ushort encode = (ushort)((ushort)comboBox_totalizer_factor2.SelectedIndex | 0x40);
+                ushort encode = (ushort)(comboBox_totalizer_factor2.SelectedIndex | 0x40);
                 Ctrl_Profile.ctrl.fts_factory_command(2818, encode);
             }
             else
@@ -511,7 +511,7 @@ namespace SELDALIX
             totalizer_instant_unit_factor = totalizer_instant_unit_factors[(int)Ctrl_Profile.ctrl.totalizerCurrentRateIndex];
 
             // The displayed rate is the stored rate times the factor of the newly chosen unit.
-            textBox_total1_volume_rate.Text = System.Convert.ToSingle(totalizer_instant_volume_rate * totalizer_instant_unit_factors[(int)Ctrl_Profile.ctrl.totalizerCurrentRateIndex]).ToString();
+            textBox_total1_volume_rate.Text = (totalizer_instant_volume_rate * totalizer_instant_unit_factors[(int)Ctrl_Profile.ctrl.totalizerCurrentRateIndex]).ToString();
 
             textBox_total1_volume_label.Text = totalizer_instant_unit_items[(int)Ctrl_Profile.ctrl.totalizerCurrentRateIndex];
             textBox_total1_volume_unit.Text = totalizer_instant_unit_labels[(int)Ctrl_Profile.ctrl.totalizerCurrentRateIndex];

@@ -225,7 +225,7 @@ namespace SELDALIX
                 pipe_parameters[2] = Convert.ToUInt16(f_height * 10.0f);
                 // Width and height in mm give an area in m². Example: 200 × 100 mm gives 20000 /
                 // 1e6 = 0.02 m².
-                pipe_area = Convert.ToSingle(((float)f_tmp * (float)f_height) / (1000.0 * 1000.0));
+                pipe_area = Convert.ToSingle((f_tmp * f_height) / (1000.0 * 1000.0));
             }
             else
             {
