@@ -619,8 +619,7 @@ namespace SELDALIX
                 Ctrl_Profile.ctrl.calInputQuantity[0] = "Input reference temperature (TS1 and TS2)";
                 Ctrl_Profile.ctrl.calInputQuantityUnit[0] = "°C";
                 Ctrl_Profile.ctrl.calInputQuantity[1] = "";
-                ushort address = 1548;
-                Ctrl_Profile.ctrl.calib_temperature(this, address);
+                Ctrl_Profile.ctrl.calib_temperature(this, 1548);
             }
             else if (button_Ts1_Refer.StateIndex == 1)  //TS1
             {
@@ -628,8 +627,7 @@ namespace SELDALIX
                 Ctrl_Profile.ctrl.calInputQuantity[0] = "Input reference temperature (TS1)";
                 Ctrl_Profile.ctrl.calInputQuantityUnit[0] = "°C";
                 Ctrl_Profile.ctrl.calInputQuantity[1] = "";
-                ushort address = 1539;
-                Ctrl_Profile.ctrl.calib_temperature(this, address);
+                Ctrl_Profile.ctrl.calib_temperature(this, 1539);
             }
             else if (button_Ts1_Refer.StateIndex == 2)   //TS2
             {
@@ -637,8 +635,7 @@ namespace SELDALIX
                 Ctrl_Profile.ctrl.calInputQuantity[0] = "Input reference temperature (TS2)";
                 Ctrl_Profile.ctrl.calInputQuantityUnit[0] = "°C";
                 Ctrl_Profile.ctrl.calInputQuantity[1] = "";
-                ushort address = 1544;
-                Ctrl_Profile.ctrl.calib_temperature(this, address);
+                Ctrl_Profile.ctrl.calib_temperature(this, 1544);
             }
             else if (button_Ts1_Refer.StateIndex == 3)  //Reset
             {

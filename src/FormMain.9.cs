@@ -25,7 +25,6 @@ namespace SELDALIX
             // Example: decimal index 2 with the second bidirectional entry gives 0x04 | 0x10 =
             // 0x14.
             UInt16 alarm_mode = (UInt16)(this.comboBoxAnalogDecimal2.SelectedIndex << 1);
-            int tmp_m = alarm_point_multiplier;
 
             alarm_mode |= (UInt16)((comboBoxBidirectional2.SelectedIndex == 0) ? 0x00 : 0x10);
 
@@ -41,8 +40,8 @@ namespace SELDALIX
             OutputCfg2.lowerMeasureRange = OutputCfg1.lowerMeasureRange;
             // Convert.ToInt32 on a decimal rounds to the nearest integer, with halves going to
             // even. It throws OverflowException when the value is outside the Int32 range.
-            OutputCfg2.upperPoint = Convert.ToInt32(this.numericUpDownSwitchUpper2.Value * tmp_m);
-            OutputCfg2.lowerPoint = Convert.ToInt32(this.numericUpDownSwitchLower2.Value * tmp_m);
+            OutputCfg2.upperPoint = Convert.ToInt32(this.numericUpDownSwitchUpper2.Value * alarm_point_multiplier);
+            OutputCfg2.lowerPoint = Convert.ToInt32(this.numericUpDownSwitchLower2.Value * alarm_point_multiplier);
             OutputCfg2.upperLevel = Convert.ToUInt16(this.numericUpDownLevelUpper2.Value);
             OutputCfg2.lowerLevel = Convert.ToUInt16(this.numericUpDownLevelLower2.Value);
 

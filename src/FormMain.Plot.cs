@@ -312,8 +312,7 @@ namespace SELDALIX
                     {
                         // Each row starts with the line break rather than ending with one.
                         this._plot_logger_sw.WriteLine();
-                        string str = string.Format("{0:yyyy/MM/dd HH:mm:ss}", now);
-                        this._plot_logger_sw.Write(str);
+                        this._plot_logger_sw.Write(string.Format("{0:yyyy/MM/dd HH:mm:ss}", now));
                         for (int m = 0; m < this._plot_channel_num; m++)
                         {
                             this._plot_logger_sw.Write(',');
@@ -731,8 +730,7 @@ namespace SELDALIX
                     while (line < this._plot_data_counter + 2)
                     {
                         streamWriter.WriteLine();
-                        string str = string.Format("{0:yyyy/MM/dd HH:mm:ss}", this._plot_data_time[j]);
-                        streamWriter.Write(str);
+                        streamWriter.Write(string.Format("{0:yyyy/MM/dd HH:mm:ss}", this._plot_data_time[j]));
                         for (int k = 0; k < this._plot_channel_num; k++)
                         {
                             streamWriter.Write(',');
