@@ -186,26 +186,26 @@ namespace SELDALIX
 
                 // The form is kept at least at the minimum size, e.g. a drag below the minimum
                 // width snaps back to it while the height follows the drag.
-                int new_form_weight = PLOT_RESIZE_FORM_WEIGHT_MIN;
+                int new_form_width = PLOT_RESIZE_FORM_WEIGHT_MIN;
                 int new_form_height = PLOT_RESIZE_FORM_HEIGHT_MIN;
 
                 if (ctrl.Size.Height > PLOT_RESIZE_FORM_HEIGHT_MIN)
                     new_form_height = ctrl.Size.Height;
 
                 if (ctrl.Size.Width > PLOT_RESIZE_FORM_WEIGHT_MIN)
-                    new_form_weight = ctrl.Size.Width;
+                    new_form_width = ctrl.Size.Width;
 
-                this.Size = new Size(new_form_weight, new_form_height);
+                this.Size = new Size(new_form_width, new_form_height);
 
 
                 //tabControlMain
-                tabControlMain.Size = new Size(new_form_weight - PLOT_RESIZE_TAB_WEIGHT_MARGIN, new_form_height - PLOT_RESIZE_TAB_HEIGHT_MARGIN);
+                tabControlMain.Size = new Size(new_form_width - PLOT_RESIZE_TAB_WEIGHT_MARGIN, new_form_height - PLOT_RESIZE_TAB_HEIGHT_MARGIN);
 
-                plot_chart.Size = new Size((new_form_weight - PLOT_RESIZE_FORM_WEIGHT_MARGIN), (new_form_height - PLOT_RESIZE_FORM_HEIGHT_MARGIN));
+                plot_chart.Size = new Size((new_form_width - PLOT_RESIZE_FORM_WEIGHT_MARGIN), (new_form_height - PLOT_RESIZE_FORM_HEIGHT_MARGIN));
 
                 // The interpolation chart follows the tab control's size plus its own stored
                 // offsets.
-                _interpol_panel_w = new_form_weight - PLOT_RESIZE_TAB_WEIGHT_MARGIN + _interpol_size_delta_w;
+                _interpol_panel_w = new_form_width - PLOT_RESIZE_TAB_WEIGHT_MARGIN + _interpol_size_delta_w;
                 _interpol_panel_h = new_form_height - PLOT_RESIZE_TAB_HEIGHT_MARGIN + _interpol_size_delta_h;
                 chartInter.Size = new Size(_interpol_panel_w, _interpol_panel_h);
             }
@@ -658,9 +658,9 @@ namespace SELDALIX
                 if (Modbus_Poll.modbus.ReadUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 1548, 2, ref data))
                 {
                     // Raw 16-bit readings are scaled to 0–3.3 V, e.g. 32768 gives 1.650.
-                    float index1 = Convert.ToSingle(data[0] * 3.3 / 65536.0);
-                    float index2 = Convert.ToSingle(data[1] * 3.3 / 65536.0);
-                    Ctrl_Profile.ctrl.ctrlStatus = "Ts1,2 單點校正的零點電壓 " + index1.ToString("F3") + ", " + index2.ToString("F3");
+                    float volt1 = Convert.ToSingle(data[0] * 3.3 / 65536.0);
+                    float volt2 = Convert.ToSingle(data[1] * 3.3 / 65536.0);
+                    Ctrl_Profile.ctrl.ctrlStatus = "Ts1,2 單點校正的零點電壓 " + volt1.ToString("F3") + ", " + volt2.ToString("F3");
                 }
                 else
                 {

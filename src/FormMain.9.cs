@@ -252,8 +252,8 @@ namespace SELDALIX
 
             // An invalid factor stops here with nothing sent, yet pipe_parameters and pipe_area
             // already hold the new values.
-            float profile_facotr = 0.0f;
-            if (!Single.TryParse(this.textBox_pipe_pf.Text, out profile_facotr))
+            float profile_factor = 0.0f;
+            if (!Single.TryParse(this.textBox_pipe_pf.Text, out profile_factor))
             {
                 MessageBox.Show("Value of flow profile factor is invalid", "Input Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
@@ -261,7 +261,7 @@ namespace SELDALIX
 
             // && short-circuits, so the factor is written first, and if that write fails the pipe
             // registers are not written.
-            if (Modbus_Poll.modbus.WriteSingleFloat(Ctrl_Profile.ctrl.unitTargetStationID, Regs.flow_profile_factor, profile_facotr) &&
+            if (Modbus_Poll.modbus.WriteSingleFloat(Ctrl_Profile.ctrl.unitTargetStationID, Regs.flow_profile_factor, profile_factor) &&
               Modbus_Poll.modbus.WriteUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.type, 6, pipe_parameters))
             {
                 Ctrl_Profile.ctrl.ctrlStatus = "Write Process Parameters Done";
@@ -400,11 +400,11 @@ namespace SELDALIX
             }
 
             // Readback 0xC011 returns the password first and the brightness index second.
-            UInt16[] faliilty_readbacks = new UInt16[2];
-            if (Ctrl_Profile.ctrl.fts_factory_command_readback(0xC011, 0, ref faliilty_readbacks))
+            UInt16[] factory_readbacks = new UInt16[2];
+            if (Ctrl_Profile.ctrl.fts_factory_command_readback(0xC011, 0, ref factory_readbacks))
             {
-                this.numericUpDownPassword.Value = (decimal)faliilty_readbacks[0];
-                this.comboBoxBrightness.SelectedIndex = faliilty_readbacks[1];
+                this.numericUpDownPassword.Value = (decimal)factory_readbacks[0];
+                this.comboBoxBrightness.SelectedIndex = factory_readbacks[1];
             }
         }
 
