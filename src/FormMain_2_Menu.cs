@@ -220,8 +220,8 @@ namespace SELDALIX
                     // Multi-Points Linearization Table
 
                     if (
-                        Modbus_Poll.modbus.ReadFloat(Ctrl_Profile.ctrl.unitTargetStationID, 652, 10, ref InterPointsInput)
-                        && Modbus_Poll.modbus.ReadFloat(Ctrl_Profile.ctrl.unitTargetStationID, 692, 10, ref InterPointsOutput)
+                        Modbus_Poll.modbus.ReadFloat(Ctrl_Profile.ctrl.unitTargetStationID, Regs.LINEAR_input, 10, ref InterPointsInput)
+                        && Modbus_Poll.modbus.ReadFloat(Ctrl_Profile.ctrl.unitTargetStationID, Regs.LINEAR_output, 10, ref InterPointsOutput)
                     )
                     {
                         int bufferCount = 0, tableCount = 0;
@@ -835,7 +835,7 @@ namespace SELDALIX
 
             // The date is written first. The backup command is sent only if that write succeeded,
             // and either failure reports FAIL.
-            ret = Modbus_Poll.modbus.WriteSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 0x0518, tmp);
+            ret = Modbus_Poll.modbus.WriteSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.calibrationDate, tmp);
             if (ret)
             {
                 if (Ctrl_Profile.ctrl.fts_factory_command(0x0404, 0x0001) == false)
@@ -870,7 +870,7 @@ namespace SELDALIX
                 ushort[] data = new ushort[8];
                 byte[] data_byte = new byte[16];
 
-                if (Modbus_Poll.modbus.ReadUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 0x0050, (ushort)data.Length, ref data))
+                if (Modbus_Poll.modbus.ReadUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.serialNo, (ushort)data.Length, ref data))
                 {
                     int length = 16;
                     for (int i = 0; i < data.Length; i++)
@@ -899,11 +899,11 @@ namespace SELDALIX
                     if (Ctrl_Profile.ctrl.fts_factory_command(0x0301, 0x0e5f) == true)
                     {
                         mnf_finish = 0x0000;
-                        if (Modbus_Poll.modbus.ReadSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 0x0516, ref mnf_finish) == true)
+                        if (Modbus_Poll.modbus.ReadSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.manufacturing, ref mnf_finish) == true)
                         {
                             // Only bit 0 is cleared; the other bits are written back unchanged.
                             mnf_finish &= 0xFFFE;
-                            if (Modbus_Poll.modbus.WriteSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 0x0516, mnf_finish) == true)
+                            if (Modbus_Poll.modbus.WriteSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.manufacturing, mnf_finish) == true)
                             {
                                 if (Ctrl_Profile.ctrl.unitTargetStationID != read_station)
                                 {
@@ -928,14 +928,14 @@ namespace SELDALIX
                 if (Ctrl_Profile.ctrl.fts_factory_command(0x0301, 0x0e5f) == true)
                 {
                     station = 1;
-                    if (Modbus_Poll.modbus.ReadSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 0x0080, ref station) == true)
+                    if (Modbus_Poll.modbus.ReadSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.address485, ref station) == true)
                     {
                         ushort mnf_enable;
                         mnf_enable = 0x0000;
                         // If this read fails, mnf_enable stays 0 and only bit 0 ends up written.
-                        Modbus_Poll.modbus.ReadSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 0x0516, ref mnf_enable);
+                        Modbus_Poll.modbus.ReadSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.manufacturing, ref mnf_enable);
                         mnf_enable |= 0x0001;
-                        if (Modbus_Poll.modbus.WriteSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, 0x0516, mnf_enable) == true)
+                        if (Modbus_Poll.modbus.WriteSingleUInt16(Ctrl_Profile.ctrl.unitTargetStationID, Regs.manufacturing, mnf_enable) == true)
                         {
                             if (Ctrl_Profile.ctrl.unitTargetStationID != station)
                             {
