@@ -220,14 +220,14 @@ namespace SELDALIX
                     // Multi-Points Linearization Table
 
                     if (
-                        Modbus_Poll.modbus.ReadFloat(Ctrl_Profile.ctrl.unitTargetStationID, Regs.LINEAR_input, 10, ref InterPointsInput)
-                        && Modbus_Poll.modbus.ReadFloat(Ctrl_Profile.ctrl.unitTargetStationID, Regs.LINEAR_output, 10, ref InterPointsOutput)
+                        Modbus_Poll.modbus.ReadFloat(Ctrl_Profile.ctrl.unitTargetStationID, Regs.LINEAR_input, InterpolPointMax, ref InterPointsInput)
+                        && Modbus_Poll.modbus.ReadFloat(Ctrl_Profile.ctrl.unitTargetStationID, Regs.LINEAR_output, InterpolPointMax, ref InterPointsOutput)
                     )
                     {
                         int bufferCount = 0, tableCount = 0;
                         // Counts the pairs where both sides are numbers and moves them to the front.
                         // A NaN on either side marks an unused slot.
-                        for (bufferCount = tableCount = 0; bufferCount < 10; bufferCount++)
+                        for (bufferCount = tableCount = 0; bufferCount < InterpolPointMax; bufferCount++)
                         {
                             if (!float.IsNaN(InterPointsInput[bufferCount]) && !float.IsNaN(InterPointsOutput[bufferCount]))
                             {
@@ -1077,7 +1077,7 @@ namespace SELDALIX
         {
             int src, des;
 
-            for (src = des = 0; src < 10; src++)
+            for (src = des = 0; src < InterpolPointMax; src++)
             {
                 float input, output;
 
@@ -1147,7 +1147,7 @@ namespace SELDALIX
 
             // Rows past the valid count are blanked so stale entries do not come back on the next
             // TableSort.
-            for (; bufferCount < 10; bufferCount++)
+            for (; bufferCount < InterpolPointMax; bufferCount++)
             {
                 dataGridViewInter.Rows[bufferCount].Cells[0].Value = "";
                 dataGridViewInter.Rows[bufferCount].Cells[1].Value = "";
