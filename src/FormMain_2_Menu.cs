@@ -261,10 +261,10 @@ namespace SELDALIX
                 // These defaults are used when the factory readback fails; in that case no unit
                 // suffix is appended.
                 registerValue = 0x0000;
-                unitFlow = (byte)1;
-                decFlow = (byte)1;
-                unitTemp = (byte)0;
-                decTemp = (byte)6;
+                unitFlow = 1;
+                decFlow = 1;
+                unitTemp = 0;
+                decTemp = 6;
                 unitFlowStr = "";
                 unitTempStr = "";
                 if (Ctrl_Profile.ctrl.fts_factory_command_readback(0xc001, 0x000, ref registerValue))
