@@ -24,7 +24,7 @@ namespace SELDALIX
                 byte measure1, decPointCH1, measure2, decPointCH2, respCH;
                 int rangeMin, rangeMax;
 
-                byte modbusID, modbusBaud, modbusPariry, modbusStopBit;
+                byte modbusID, modbusBaud, modbusParity, modbusStopBit;
                 byte optionBL, optionPassword;
                 ushort optionPasswordCode;
 
@@ -33,7 +33,7 @@ namespace SELDALIX
                 string[] stopBitStr = { "1", "2" };
 
                 ushort registerValue;
-                int calcOffset, flowLowCut;
+                int flowOffset, flowLowCut;
                 byte flowBidirectional;
                 byte unitFlow, unitTemp, decFlow, decTemp;
                 string unitFlowStr = "", unitTempStr = "";
@@ -254,40 +254,40 @@ namespace SELDALIX
                 }
 
                 menu_config_block.Get(Menu_Table.FLOW_BIDIRECTIONAL, out flowBidirectional);
-                menu_config_block.Get(Menu_Table.FLOW_OFFSET, out calcOffset);
+                menu_config_block.Get(Menu_Table.FLOW_OFFSET, out flowOffset);
                 menu_config_block.Get(Menu_Table.TEMP_OFFSET, out int temperatureOffset);
                 menu_config_block.Get(Menu_Table.FLOW_CUTOFF, out flowLowCut);
 
                 // These defaults are used when the factory readback fails; in that case no unit
                 // suffix is appended.
                 registerValue = 0x0000;
-                unitFlow = 1;
                 decFlow = 1;
-                unitTemp = 0;
-                decTemp = 6;
+                decTemp = 1;
+                unitFlow = 0;
+                unitTemp = 6;
                 unitFlowStr = "";
                 unitTempStr = "";
                 if (Ctrl_Profile.ctrl.fts_factory_command_readback(0xc001, 0x000, ref registerValue))
                 {
                     // The register packs four 4-bit fields, low nibble first. For example, 0x1234
-                    // gives unitTemp=4, decTemp=3, unitFlow=2 and decFlow=1.
-                    unitTemp = (byte)(registerValue & 0x000F);
-                    registerValue >>= 4;
-                    decTemp = (byte)(registerValue & 0x000F);
-                    registerValue >>= 4;
-
+                    // gives unitFlow=4, unitTemp=3, decFlow=2 and decTemp=1.
                     unitFlow = (byte)(registerValue & 0x000F);
                     registerValue >>= 4;
-                    decFlow = (byte)(registerValue & 0x000F);
+                    unitTemp = (byte)(registerValue & 0x000F);
+                    registerValue >>= 4;
 
-                    unitFlowStr = " " + output_unit_list[unitTemp];
-                    unitTempStr = " " + output_unit_list[decTemp];
+                    decFlow = (byte)(registerValue & 0x000F);
+                    registerValue >>= 4;
+                    decTemp = (byte)(registerValue & 0x000F);
+
+                    unitFlowStr = " " + output_unit_list[unitFlow];
+                    unitTempStr = " " + output_unit_list[unitTemp];
                 }
 
                 output += "=== OFFSET ===\r\n";
-                output += "FLOW=" + makeValueString(unitFlow, calcOffset) + unitFlowStr + "\r\n";
-                output += "TEMPERATURE=" + makeValueString(decFlow, temperatureOffset) + unitTempStr + "\r\n";
-                output += "FLOW LOW-CUT=" + makeValueString(unitFlow, flowLowCut) + unitFlowStr + "\r\n";
+                output += "FLOW=" + makeValueString(decFlow, flowOffset) + unitFlowStr + "\r\n";
+                output += "TEMPERATURE=" + makeValueString(decTemp, temperatureOffset) + unitTempStr + "\r\n";
+                output += "FLOW LOW-CUT=" + makeValueString(decFlow, flowLowCut) + unitFlowStr + "\r\n";
 
                 output += "BIDIRECTIONAL=";
                 if (flowBidirectional == 0)
@@ -301,10 +301,10 @@ namespace SELDALIX
                 output += "\r\n";
 
                 // Stores the decoded nibbles for other code under the same pairing used above.
-                output_cfg_offset_rate_index = unitTemp;
-                output_cfg_offset_rate_decimal = unitFlow;
-                output_cfg_offset_temperature_index = decTemp;
-                output_cfg_offset_temperature_decimal = decFlow;
+                output_cfg_offset_rate_index = unitFlow;
+                output_cfg_offset_rate_decimal = decFlow;
+                output_cfg_offset_temperature_index = unitTemp;
+                output_cfg_offset_temperature_decimal = decTemp;
 
                 baudStr = new string[] { "9600", "19200", "38400", "57600", "115200" };
                 parityStr = new string[] { "NONE", "EVEN", "ODD" };
@@ -312,7 +312,7 @@ namespace SELDALIX
 
                 menu_config_block.Get(Menu_Table.MODBUS_STATION_ID, out modbusID);
                 menu_config_block.Get(Menu_Table.MODBUS_BAUD_RATE, out modbusBaud);
-                menu_config_block.Get(Menu_Table.MODBUS_PARITY, out modbusPariry);
+                menu_config_block.Get(Menu_Table.MODBUS_PARITY, out modbusParity);
                 menu_config_block.Get(Menu_Table.MODBUS_STOP_BIT, out modbusStopBit);
 
                 // Caches the station settings in fields. The baud, parity and stop-bit codes index
@@ -320,13 +320,13 @@ namespace SELDALIX
                 ModbusType = 1;
                 ModbusID = modbusID;
                 ModbusBaud = modbusBaud;
-                ModbusParity = modbusPariry;
+                ModbusParity = modbusParity;
                 ModbusStopBit = modbusStopBit;
 
                 output += "=== PROTOCOL ===\r\n";
                 output += "ID=" + modbusID.ToString() + "\r\n";
                 output += "BAUD=" + baudStr[modbusBaud] + "\r\n";
-                output += "P.CHK=" + parityStr[modbusPariry] + "\r\n";
+                output += "P.CHK=" + parityStr[modbusParity] + "\r\n";
                 output += "S.BIT=" + stopBitStr[modbusStopBit] + "\r\n";
                 
                 menu_config_block.Get(Menu_Table.OPTION_BRIGHTNESS, out optionBL);
@@ -855,7 +855,7 @@ namespace SELDALIX
 
         #endregion
 
-        #region Factory - Software Version
+        #region Factory - Manufacture Mode
         /// <summary>
         /// The active state turns manufacturing mode off by clearing bit 0 of register 0x0516; the
         /// idle state sets that bit. On any failure the button is flipped back to its previous
@@ -892,9 +892,9 @@ namespace SELDALIX
                         }
                     }
 
-                    string software_version = System.Text.Encoding.ASCII.GetString(data_byte, 0, length);
+                    string serial_no = System.Text.Encoding.ASCII.GetString(data_byte, 0, length);
                     // The station is taken from the last two characters as decimal digits. For
-                    // example, a version string ending in "12" gives station 12.
+                    // example, a serial number ending in "12" gives station 12.
                     byte read_station = (byte)(((data_byte[length - 2] - 0x30) * 10) + (data_byte[length - 1] - 0x30));
                     if (Ctrl_Profile.ctrl.fts_factory_command(0x0301, 0x0e5f) == true)
                     {
