@@ -38,8 +38,6 @@ namespace SELDALIX
                 byte unitFlow, unitTemp, decFlow, decTemp;
                 string unitFlowStr = "", unitTempStr = "";
 
-                output = "";
-
                 // Line 1 and 2 -----------------------------
                 menu_config_block.Get(Menu_Table.MEASURE_1_UNIT, out measure1);
                 menu_config_block.Get(Menu_Table.MEASURE_1_DECP, out decPointCH1);
@@ -305,10 +303,6 @@ namespace SELDALIX
                 output_cfg_offset_rate_decimal = decFlow;
                 output_cfg_offset_temperature_index = unitTemp;
                 output_cfg_offset_temperature_decimal = decTemp;
-
-                baudStr = new string[] { "9600", "19200", "38400", "57600", "115200" };
-                parityStr = new string[] { "NONE", "EVEN", "ODD" };
-                stopBitStr = new string[] { "1", "2" };
 
                 menu_config_block.Get(Menu_Table.MODBUS_STATION_ID, out modbusID);
                 menu_config_block.Get(Menu_Table.MODBUS_BAUD_RATE, out modbusBaud);
