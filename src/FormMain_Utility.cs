@@ -37,7 +37,7 @@ namespace SELDALIX
 
                 float[] kf_arr = new float[5] { c1, c2, cta, kf_2, Flowback_offset };
                 if (Modbus_Poll.modbus.WriteFloat(Ctrl_Profile.ctrl.unitTargetStationID,
-                                                    0x0574, 5, kf_arr))
+                                                    Regs.zero_C1, 5, kf_arr))
                     Ctrl_Profile.ctrl.ctrlStatus = "Write Compensation Coefficisions Done";
                 else
                     Ctrl_Profile.ctrl.ctrlStatus = "Write Compensation Coefficisions Fail";
@@ -50,7 +50,7 @@ namespace SELDALIX
                 float[] kf_arr = new float[5] { 0.0f, 0.0f, 0.0f, 0.0f, 0.0f };
 
                 if (Modbus_Poll.modbus.ReadFloat(Ctrl_Profile.ctrl.unitTargetStationID,
-                                                   0x0574, 5, ref kf_arr)) {
+                                                   Regs.zero_C1, 5, ref kf_arr)) {
                     Ctrl_Profile.ctrl.ctrlStatus = "Read Compensation Coefficisions Done";
                     textBox_Tcomp_C1.Text = kf_arr[0].ToString();
                     textBox_Tcomp_C2.Text = kf_arr[1].ToString();
@@ -105,7 +105,7 @@ namespace SELDALIX
                 // read back
                 float fval = 0.0f;
                 if (Modbus_Poll.modbus.ReadSingleFloat(
-                    Ctrl_Profile.ctrl.unitTargetStationID, 0x0574, ref fval)) {
+                    Ctrl_Profile.ctrl.unitTargetStationID, Regs.zero_C1, ref fval)) {
                     textBox_Tcomp_C1.Text = fval.ToString();
                 }
             }
@@ -208,9 +208,9 @@ namespace SELDALIX
             UInt16[] factory_calc = new UInt16[22];
             UInt16[] factory_calc_new = new UInt16[42];
             bool ret1 = Modbus_Poll.modbus.ReadUInt16(Ctrl_Profile.ctrl.unitTargetStationID,
-                                                            0x00E8, 22, ref factory_calc);
+                                                            Regs.OriginalVoltage, 22, ref factory_calc);
             bool ret2 = Modbus_Poll.modbus.ReadUInt16(Ctrl_Profile.ctrl.unitTargetStationID,
-                                                           276, 42, ref factory_calc_new);
+                                                           Regs.OriginalVoltageEx, 42, ref factory_calc_new);
             int i = 0, j = 0;
             int count = OriginalDataGroup, newCount = OriginalDataGroup;
             // Each scanned extension slot advances newCount, but count only moves up to just past
@@ -543,7 +543,7 @@ namespace SELDALIX
                     offsets[1] = output_unit_conversion_ex(offsets[1], output_cfg_offset_rate_index);
                     offsets[4] = output_unit_conversion_ex(offsets[4], output_cfg_offset_temperature_index);
                     bool ret = Modbus_Poll.modbus.WriteFloat(Ctrl_Profile.ctrl.unitTargetStationID,
-                                                    0x054C, 5, offsets);
+                                                    Regs.flow_offset, 5, offsets);
                     if (!ret) {
                         Ctrl_Profile.ctrl.ctrlStatus = "Write Offset Parameters Error";
                         updateStatusLabel();
@@ -562,7 +562,7 @@ namespace SELDALIX
                 if (Ctrl_Profile.ctrl.fts_factory_command(0x0407, 0)) {
                     Ctrl_Profile.ctrl.ctrlStatus = "Flow Zero Offset Done";
                     float offset = 0;
-                    if (Modbus_Poll.modbus.ReadSingleFloat(Ctrl_Profile.ctrl.unitTargetStationID, 0x054C, ref offset)) {
+                    if (Modbus_Poll.modbus.ReadSingleFloat(Ctrl_Profile.ctrl.unitTargetStationID, Regs.flow_offset, ref offset)) {
                         if (Ctrl_Profile.ctrl.output_cfg_velocity_based) {
                             Ctrl_Profile.ctrl.fts_factory_command_readback(0xAA83, 3, ref Ctrl_Profile.ctrl.output_cfg_pipe_area_x_pf);
                         }
@@ -584,7 +584,7 @@ namespace SELDALIX
 
             float[] offsets = new float[5] { 0f, 0f, 0f, 0f, 0.0f };
             bool ret = Modbus_Poll.modbus.ReadFloat(Ctrl_Profile.ctrl.unitTargetStationID,
-                                                    0x054C, 5, ref offsets);
+                                                    Regs.flow_offset, 5, ref offsets);
             if (ret) {
                 if (Ctrl_Profile.ctrl.output_cfg_velocity_based) {
                     Ctrl_Profile.ctrl.fts_factory_command_readback(0xAA83, 3, ref Ctrl_Profile.ctrl.output_cfg_pipe_area_x_pf);
@@ -703,7 +703,7 @@ namespace SELDALIX
         }
 
         bool output_read_config1() {
-            bool ret = Ctrl_Profile.ctrl.fcm_read_output_config(136,
+            bool ret = Ctrl_Profile.ctrl.fcm_read_output_config(Regs.ch1_voltageOrCurrent,
                                                             ref OutputCfg1);
             if (!ret)
                 return false;
@@ -784,12 +784,12 @@ namespace SELDALIX
             OutputCfg1.upperLevel = Convert.ToUInt16(numericUpDownLevelUpper1.Value * 10);
             OutputCfg1.lowerLevel = Convert.ToUInt16(numericUpDownLevelLower1.Value * 10);
 
-            return Ctrl_Profile.ctrl.fcm_write_output_config(136,
+            return Ctrl_Profile.ctrl.fcm_write_output_config(Regs.ch1_voltageOrCurrent,
                                                              OutputCfg1);
         }
 
         bool output_read_config2() {
-            bool ret = Ctrl_Profile.ctrl.fcm_read_output_config(168,
+            bool ret = Ctrl_Profile.ctrl.fcm_read_output_config(Regs.ch2_voltageOrCurrent,
                                                             ref OutputCfg2);
             if (!ret) return false;
 
