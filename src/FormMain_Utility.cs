@@ -430,39 +430,39 @@ namespace SELDALIX
         float output_unit_conversion(float x, int eQuantity) {
             double y = 0.0;
             if (Ctrl_Profile.ctrl.output_cfg_velocity_based) {
-                if (eQuantity == 0) //velocity
+                if (eQuantity == OUTPUT_QUANTITY_FLOW1_MS)
                     y = x;
-                else if (eQuantity == 1) //velocity (ft/s)
+                else if (eQuantity == OUTPUT_QUANTITY_FLOW2_FTS)
                     y = 3.28084f * x;
-                else if (eQuantity == 6) //temperature
+                else if (eQuantity == OUTPUT_QUANTITY_CELSIUS)
                     y = x;
-                else if (eQuantity == 7) //temperature
+                else if (eQuantity == OUTPUT_QUANTITY_FAHRENHEIT)
                     y = x * 1.8f + 32f;
                 else {
                     // Volume quantities are velocity times pipe area times pf, scaled by a
                     // per-unit factor. This needs output_cfg_pipe_area_x_pf to be current, so
                     // callers refresh it from the device first.
                     float tmpv = x * Ctrl_Profile.ctrl.output_cfg_pipe_area_x_pf;
-                    if (eQuantity == 2) // Normal Volume (Nm3/h)
+                    if (eQuantity == OUTPUT_QUANTITY_FLOW3_LPM)
                         y = tmpv * 60000.0f;
-                    else if (eQuantity == 3) // Normal Volume (ft3/h)
+                    else if (eQuantity == OUTPUT_QUANTITY_FLOW4_CMH)
                         y = tmpv * 3600.0f;
-                    else if (eQuantity == 4) // Normal Volume (ft3/min)
+                    else if (eQuantity == OUTPUT_QUANTITY_FLOW5_CMM)
                         y = tmpv * 60.0f;
                 }
             }
             else {
                 // When the device is not velocity-based, its flow values are taken as already
                 // being in the unit of quantity 3, which passes through unchanged.
-                if (eQuantity == 2) // Normal Volume (Nm3/h)
+                if (eQuantity == OUTPUT_QUANTITY_FLOW3_LPM)
                     y = x * 1000.0f / 60.0f;
-                else if (eQuantity == 3) // Normal Volume (ft3/h)
+                else if (eQuantity == OUTPUT_QUANTITY_FLOW4_CMH)
                     y = x;
-                else if (eQuantity == 4) // Normal Volume (ft3/min)
+                else if (eQuantity == OUTPUT_QUANTITY_FLOW5_CMM)
                     y = x / 60.0f;
-                else if (eQuantity == 6) //temperature
+                else if (eQuantity == OUTPUT_QUANTITY_CELSIUS)
                     y = x;
-                else if (eQuantity == 7) //temperature
+                else if (eQuantity == OUTPUT_QUANTITY_FAHRENHEIT)
                     y = x * 1.8f + 32f;
             }
             // Any quantity index not handled above gives 0.
@@ -472,36 +472,36 @@ namespace SELDALIX
         float output_unit_conversion_ex(float x, int eQuantity) {
             double y = 0.0;
             if (Ctrl_Profile.ctrl.output_cfg_velocity_based) {
-                if (eQuantity == 0) //velocity
+                if (eQuantity == OUTPUT_QUANTITY_FLOW1_MS)
                     y = x;
-                else if (eQuantity == 1) //velocity (ft/s)
+                else if (eQuantity == OUTPUT_QUANTITY_FLOW2_FTS)
                     y = x / 3.28084f;
-                else if (eQuantity == 6) //temperature
+                else if (eQuantity == OUTPUT_QUANTITY_CELSIUS)
                     y = x;
-                else if (eQuantity == 7) //temperature
+                else if (eQuantity == OUTPUT_QUANTITY_FAHRENHEIT)
                     y = (x - 32f) * 5f / 9f;
                 else {
                     // This is the inverse of output_unit_conversion. A pipe-area factor of zero
                     // divides by zero and gives infinity or NaN.
                     float tmpv = x / Ctrl_Profile.ctrl.output_cfg_pipe_area_x_pf;
-                    if (eQuantity == 2) // Normal Volume (Nm3/h)
+                    if (eQuantity == OUTPUT_QUANTITY_FLOW3_LPM)
                         y = tmpv / 60000.0f;
-                    else if (eQuantity == 3) // Normal Volume (ft3/h)
+                    else if (eQuantity == OUTPUT_QUANTITY_FLOW4_CMH)
                         y = tmpv / 3600.0f;
-                    else if (eQuantity == 4) // Normal Volume (ft3/min)
+                    else if (eQuantity == OUTPUT_QUANTITY_FLOW5_CMM)
                         y = tmpv / 60.0f;
                 }
             }
             else {
-                if (eQuantity == 2) // Normal Volume (Nm3/h)
+                if (eQuantity == OUTPUT_QUANTITY_FLOW3_LPM)
                     y = x * 60.0f / 1000.0f;
-                else if (eQuantity == 3) // Normal Volume (ft3/h)
+                else if (eQuantity == OUTPUT_QUANTITY_FLOW4_CMH)
                     y = x;
-                else if (eQuantity == 4) // Normal Volume (ft3/min)
+                else if (eQuantity == OUTPUT_QUANTITY_FLOW5_CMM)
                     y = x * 60.0f;
-                else if (eQuantity == 6) //temperature
+                else if (eQuantity == OUTPUT_QUANTITY_CELSIUS)
                     y = x;
-                else if (eQuantity == 7) //temperature
+                else if (eQuantity == OUTPUT_QUANTITY_FAHRENHEIT)
                     y = (x - 32f) * 5f / 9f;
             }
             return System.Convert.ToSingle(y);
