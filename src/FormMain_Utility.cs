@@ -67,8 +67,8 @@ namespace SELDALIX
                     // Unpacks the fourth float back into its two 16-bit words, mirroring the
                     // packing in the write handler: bytes 0-1 are the autozero flag and bytes 2-3
                     // the warm-up time.
-                    raw[0] = (Int16)(((Int16)bytes[1]) << 8 | (Int16)(bytes[0]));
-                    raw[1] = (Int16)(((Int16)bytes[3]) << 8 | (Int16)(bytes[2]));
+                    raw[0] = (Int16)(bytes[1] << 8 | bytes[0]);
+                    raw[1] = (Int16)(bytes[3] << 8 | bytes[2]);
                     // Any nonzero low word counts as autozero on, not only 0xFFFF, which is the
                     // value the write handler stores.
                     if (raw[0] == 0) {
@@ -718,7 +718,7 @@ namespace SELDALIX
                 // count (0-7), and bit 4 is direction.
                 checkBoxAlarmEnable1.Checked = ((OutputCfg1.alarmMode & 1) != 0) ? true : false;
                 checkBoxDirection1.Checked = ((OutputCfg1.alarmMode & 16) != 0) ? true : false;
-                int decimals = (int)(OutputCfg1.alarmMode >> 1);
+                int decimals = OutputCfg1.alarmMode >> 1;
                 decimals &= 7;
 
                 if (OutputCfg1.voltageOrCunnent == 0)
@@ -799,7 +799,7 @@ namespace SELDALIX
                 int dplaces_min = -99999;
                 numericUpDownResponseRate2.Value = OutputCfg2.responseRate;
                 comboBoxBidirectional2.SelectedIndex = ((OutputCfg2.alarmMode & 16) != 0) ? 1 : 0;
-                int decimals = (int)(OutputCfg2.alarmMode >> 1);
+                int decimals = OutputCfg2.alarmMode >> 1;
                 decimals &= 7;
                 comboBoxAlarmPolarity2.SelectedIndex = OutputCfg2.voltageOrCunnent;
 
@@ -814,7 +814,7 @@ namespace SELDALIX
 
                 // Bits 5-7 of output 2's alarmMode select the error mode. The variable named
                 // decimals is reused here.
-                decimals = (int)(OutputCfg2.alarmMode >> 5);
+                decimals = OutputCfg2.alarmMode >> 5;
                 comboBoxError1.SelectedIndex = (decimals & 7);
             }
             catch (Exception) {
