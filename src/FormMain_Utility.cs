@@ -716,8 +716,8 @@ namespace SELDALIX
                 numericUpDownResponseRate1.Value = OutputCfg1.responseRate;
                 // alarmMode packs several fields: bit 0 is alarm enable, bits 1-3 are the decimal
                 // count (0-7), and bit 4 is direction.
-                checkBoxAlarmEnable1.Checked = ((OutputCfg1.alarmMode & 1) != 0) ? true : false;
-                checkBoxDirection1.Checked = ((OutputCfg1.alarmMode & 16) != 0) ? true : false;
+                checkBoxAlarmEnable1.Checked = (OutputCfg1.alarmMode & 1) != 0;
+                checkBoxDirection1.Checked = (OutputCfg1.alarmMode & 16) != 0;
                 int decimals = OutputCfg1.alarmMode >> 1;
                 decimals &= 7;
 
