@@ -11,7 +11,7 @@ namespace SELDALIX
         //device offset and factory compensation
         private void button_Tcomp_K_write_Click(object sender, EventArgs e) {
             if (Modbus_Poll.modbus.IsOpen()) {
-                float kf, c1, c2, cta, Flowback_offset;
+                float c1, c2, cta, Flowback_offset;
 
                 if (!float.TryParse(textBox_Tcomp_C1.Text, out c1) ||
                     !float.TryParse(textBox_Tcomp_C2.Text, out c2) ||
