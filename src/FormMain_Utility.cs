@@ -190,9 +190,7 @@ namespace SELDALIX
         }
 
         UInt16 calc_point_redefine_get_volt(UInt16[] buffer, int idx) {
-            UInt16 value;
-            value = (UInt16)(buffer[idx] & 0x0FFF);
-            return value;
+            return (UInt16)(buffer[idx] & 0x0FFF);
         }
 
         UInt32 calc_point_redefine_get_flow(UInt16[] buffer, int idx) {
