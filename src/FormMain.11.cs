@@ -169,7 +169,7 @@ namespace SELDALIX
         /// One 90-byte settings image is shared by every control, so all offsets must stay inside
         /// it.
         /// </summary>
-        static BufferBlock menu_config_block = new BufferBlock(90);
+        static BufferBlock menu_config_block = new BufferBlock(menu_config_block_byte_size);
         public static bool CfgDataInValid = false;
 
 
