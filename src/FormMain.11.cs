@@ -58,8 +58,7 @@ namespace SELDALIX
 
             public void Get(int Offset, out SByte Value)
             {
-                byte v = m_buffer[Offset];
-                Value = (sbyte)v;
+                Value = (sbyte)m_buffer[Offset];
             }
 
             public void Get(int Offset, out ushort Value)
@@ -415,7 +414,7 @@ namespace SELDALIX
                 // The 100 ms slack lets a press a little short of the timer still count as a hold.
                 // A release at 1950 ms sets HoldClick even though the 2000 ms timer never added
                 // the prefix.
-                _bHoldClick = (Ms > (HoldClickTimeMs - 100)) ? true : false;
+                _bHoldClick = (Ms > (HoldClickTimeMs - 100));
 
                 base.OnMouseUp(e);
                 // Click is raised only here, after HoldClick is set, so handlers read the result
