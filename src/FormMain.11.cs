@@ -547,39 +547,39 @@ namespace SELDALIX
             private ConvertCallback index2value_func;
 
 
-            public ExComboBox(Control.ControlCollection Ctrl, int X, int Y, int W, int Offset, CfgDataType Type, string Label, string Items, int Mask, CfgCallback handler, char[] charsToTrim)
+            public ExComboBox(Control.ControlCollection Ctrl, int X, int Y, int W, int Offset, CfgDataType Type, string Label, string Items, int Mask, CfgCallback handler, char[] separators)
             {
-                ExComboBoxInit(Ctrl, X, Y, W, Offset, Type, Label, Items, Mask, handler, LABEL_WIDTH, charsToTrim);
+                ExComboBoxInit(Ctrl, X, Y, W, Offset, Type, Label, Items, Mask, handler, LABEL_WIDTH, separators);
             }
 
             public ExComboBox(Control.ControlCollection Ctrl, int X, int Y, int W, int Offset, CfgDataType Type, string Label, string Items, int Mask, CfgCallback handler)
             {
-                char[] charsToTrim = { ',', ';' };
-                ExComboBoxInit(Ctrl, X, Y, W, Offset, Type, Label, Items, Mask, handler, LABEL_WIDTH, charsToTrim);
+                char[] separators = { ',', ';' };
+                ExComboBoxInit(Ctrl, X, Y, W, Offset, Type, Label, Items, Mask, handler, LABEL_WIDTH, separators);
             }
 
             public ExComboBox(Control.ControlCollection Ctrl, int X, int Y, int W, int Offset, CfgDataType Type, string Label, string Items, int Mask, CfgCallback handler, int LabelWidth)
             {
-                char[] charsToTrim = { ',', ';' };
-                ExComboBoxInit(Ctrl, X, Y, W, Offset, Type, Label, Items, Mask, handler, LabelWidth, charsToTrim);
+                char[] separators = { ',', ';' };
+                ExComboBoxInit(Ctrl, X, Y, W, Offset, Type, Label, Items, Mask, handler, LabelWidth, separators);
             }
 
             public ExComboBox(Control.ControlCollection Ctrl, int X, int Y, int W, int Offset, CfgDataType Type, string Label, string Items, int Mask, CfgCallback handler, int LabelWidth, ConvertCallback ui2fw, ConvertCallback fw2ui)
             {
-                char[] charsToTrim = { ',', ';' };
+                char[] separators = { ',', ';' };
                 // The parameter names cross over. ui2fw converts a raw position into the stored
                 // value, and fw2ui converts back. Both must be assigned before Init, because Init
                 // reads and converts the stored value.
                 value2index_func = fw2ui;
                 index2value_func = ui2fw;
-                ExComboBoxInit(Ctrl, X, Y, W, Offset, Type, Label, Items, Mask, handler, LabelWidth, charsToTrim);
+                ExComboBoxInit(Ctrl, X, Y, W, Offset, Type, Label, Items, Mask, handler, LabelWidth, separators);
             }
 
-            private void ExComboBoxInit(Control.ControlCollection Ctrl, int X, int Y, int W, int Offset, CfgDataType Type, string Label, string Items, int Mask, CfgCallback handler, int LabelWidth, char[] charsToTrim)
+            private void ExComboBoxInit(Control.ControlCollection Ctrl, int X, int Y, int W, int Offset, CfgDataType Type, string Label, string Items, int Mask, CfgCallback handler, int LabelWidth, char[] separators)
             {
                 // Both ',' and ';' separate items. Empty entries are kept, so "A,,B" gives three
                 // items.
-                selection_array = Items.Split(charsToTrim);
+                selection_array = Items.Split(separators);
                 box_size = selection_array.Length;
                 if (Mask == -1)
                 {
@@ -632,9 +632,9 @@ namespace SELDALIX
 
             public void SetItems(string Items, int Mask, int Default)
             {
-                char[] charsToTrim = { ',', ';' };
+                char[] separators = { ',', ';' };
                 // The old selection carries over by its raw position in the list, not by its text.
-                selection_array = Items.Split(charsToTrim);
+                selection_array = Items.Split(separators);
                 box_size = selection_array.Length;
                 // The box is rebuilt from the new texts even when Mask equals the current mask.
                 selection_mask = 0;
