@@ -859,7 +859,7 @@ namespace SELDALIX
         {
             private const int LABEL_Y_OFFSET = 3;
             private const int LABEL_WIDTH = 100;
-            private const int COMBOBOX_HEIGHT = 100;
+            private const int TEXTBOX_HEIGHT = 100;
 
             private Label label;
             private TextBox box;
@@ -925,7 +925,7 @@ namespace SELDALIX
                 label.Text = Label;
 
                 box = new TextBox();
-                box.Size = new Size(W, COMBOBOX_HEIGHT);
+                box.Size = new Size(W, TEXTBOX_HEIGHT);
                 box.Location = new Point(X + LabelWidth, Y);
                 box.Text = box_value.ToString(cfg_dp_format);
 
@@ -1201,7 +1201,7 @@ namespace SELDALIX
         {
             private const int LABEL_Y_OFFSET = 3;
             private const int LABEL_WIDTH = 100;
-            private const int COMBOBOX_HEIGHT = 100;
+            private const int TEXTBOX_HEIGHT = 100;
 
             private Label label;
             private TextBox box;
@@ -1255,7 +1255,7 @@ namespace SELDALIX
                 label.Text = Label;
 
                 box = new TextBox();
-                box.Size = new Size(W, COMBOBOX_HEIGHT);
+                box.Size = new Size(W, TEXTBOX_HEIGHT);
                 box.Location = new Point(X + LabelWidth, Y);
                 box.Text = box_value.ToString(cfg_dp_format);
 
