@@ -309,28 +309,26 @@ namespace SELDALIX
 
         public FormMain()
         {
-            // 1. FormInterface and Scan reach this form through the profile.
+            // FormInterface and Scan reach this form through the profile.
             ctrl.objectFormMain = this;
 
-            // 2. The culture must be set before InitializeComponent reads the resources.
+            // The culture must be set before InitializeComponent reads the resources.
             _Lang = ini_read_lang();
             if (_Lang == "zh-TW" || _Lang == "zh-CN")
                 Thread.CurrentThread.CurrentUICulture = new CultureInfo(_Lang);
             _LangRm = new ResourceManager(typeof(FormMain));
 
-            // 3.
             InitializeComponent();
 
             // The interpolation chart keeps its offsets to the tab control when the form resizes.
             _interpol_size_delta_w = chartInter.Width - tabControlMain.Width;
             _interpol_size_delta_h = chartInter.Height - tabControlMain.Height;
 
-            // 4.
             englishToolStripMenuItem.Checked = (_Lang == "en");
             chineseToolStripMenuItem.Checked = (_Lang == "zh-TW");
             simplifiedChineseToolStripMenuItem.Checked = (_Lang == "zh-CN");
 
-            // 5. Saved settings; a missing key keeps the profile's default.
+            // Saved settings; a missing key keeps the profile's default.
             ini_read_modbus("portName", ref ctrl.portName);
             ini_read_modbus("portRate", ref ctrl.portRate);
             ini_read_modbus("portDataType", ref ctrl.portDataType);
@@ -349,19 +347,18 @@ namespace SELDALIX
             ini_update_excel_filename();
             ini_read_AutoTest_ErrTable_all();
 
-            // 6.
             InitSettingOption();
             InitOutputOption();
             InitInformationTable();
 
-            // 7. Interpolation table: input and output columns, one row per point.
+            // Interpolation table: input and output columns, one row per point.
             dataGridViewInter.ColumnCount = 2;
             dataGridViewInter.Columns[0].Name = get_local_string("Int_Input");
             dataGridViewInter.Columns[1].Name = get_local_string("Int_Output");
             dataGridViewInter.RowCount = InterpolPointMax;
             FitClientSize(dataGridViewInter);
 
-            // 8. Combos that no handler fills.
+            // Combos that no handler fills.
             foreach (UInt16 diameter in menu_range_diameter)
                 comboBox_Diameter_Width.Items.Add("DN" + (diameter / 10).ToString());
             comboBox_totalizer_factor1.Items.AddRange(TotalizerUnitLabel);
@@ -369,7 +366,7 @@ namespace SELDALIX
             comboBox_totalizer_factor2.Items.AddRange(TotalizerUnitLabel);
             comboBox_totalizer_factor2.Items.Add(TotalizerUnitUser[1]);
 
-            // 9. Long-press states; state 0 keeps the caption from the resources.
+            // Long-press states; state 0 keeps the caption from the resources.
             void states(PressButtonEx button, params string[] labels) =>
                 button.SetStates(labels.Length + 1, new[] { button.Text }.Concat(labels).ToArray());
             states(buttonOffsetApply, "Auto Zero");
@@ -383,23 +380,22 @@ namespace SELDALIX
             states(buttonFat_Calib_Backup_Ex);
             states(buttonFat_Calib_Recall_Ex);
 
-            // 10. The totalizer and factory pages are added when needed; their indexes read 100
+            // The totalizer and factory pages are added when needed; their indexes read 100
             // (absent) from the start.
             _delay_init = true;
             tabControlMain.Controls.Remove(tabPageTotalizer);
             tabControlMain.Controls.Remove(tabPageFactory);
             _delay_init = false;
 
-            // 11. Check the item of the default interval.
+            // Check the item of the default interval.
             LogIntervalToolStripMenuItem_10_Click(null, null);
 
-            // 12.
             textBox_total1_volume_unit_init(ctrl.totalizerCurrentRateIndex);
             openToolStripMenuItem.Text = get_local_string("MB_Open");
             InitFormTitle();
             updateStatusLabel();
 
-            // 13. Reconnect when the port was open at exit, as Interface > Open does.
+            // Reconnect when the port was open at exit, as Interface > Open does.
             if (ctrl.unitConnect)
                 openToolStripMenuItem_Click(this, EventArgs.Empty);
 
