@@ -84,7 +84,7 @@ namespace SELDALIX
         public bool port485 = true;
         public bool unitConnect = false;
         public bool portOpen = false;
-        public bool portScaning = false;
+        public bool portScanning = false;
 
         // Station
         public byte unitTargetStationID = 1;

@@ -206,7 +206,7 @@ namespace SELDALIX
                     // A full pass ends the run, unlike STOP, which only pauses it.
                     _RUN = false;
                     _PAUSE = false;
-                    Ctrl_Profile.ctrl.portScaning = _RUN;
+                    Ctrl_Profile.ctrl.portScanning = _RUN;
                     myUIButton("SCAN", buttonStartStop);
                 }
             // This is reached after a pass and on pause, and while idle the loop checks the flags
@@ -380,12 +380,12 @@ namespace SELDALIX
             if (_RUN == false) 
             {
                 _RUN = true;
-                Ctrl_Profile.ctrl.portScaning = _RUN;
+                Ctrl_Profile.ctrl.portScanning = _RUN;
             }
             else
             {
                 _RUN = false;
-                Ctrl_Profile.ctrl.portScaning = _RUN;
+                Ctrl_Profile.ctrl.portScanning = _RUN;
             }
         }
 
@@ -398,7 +398,7 @@ namespace SELDALIX
         {
             // The scan is stopped before the copy so device_count stays fixed during it.
             _RUN = false;
-            Ctrl_Profile.ctrl.portScaning = _RUN;
+            Ctrl_Profile.ctrl.portScanning = _RUN;
 
             Ctrl_Profile.ctrl.mb_device_count = device_count;
 
@@ -445,7 +445,7 @@ namespace SELDALIX
             {  
                 Thread.Sleep(20);
             }
-            Ctrl_Profile.ctrl.portScaning = false;
+            Ctrl_Profile.ctrl.portScanning = false;
             myUIForm(Itself);
         }
 
