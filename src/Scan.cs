@@ -151,7 +151,7 @@ namespace SELDALIX
                                                                            baudratesDelay[baud_now],
                                                                            data_type_now,
                                                                            station_id_now,
-                                                                           1024,
+                                                                           Regs.Flow_Output_Float_1,
                                                                            1);
                                 // The display moves only every third address or on a hit.
                                 if (found || ((station_id_now % 3) == 0) || (!_RUN))
@@ -162,7 +162,7 @@ namespace SELDALIX
                                     // For example, rate 1, format 2, station 10 gives 1*6*247 +
                                     // 2*247 + 10 = 1986, and 100 * 1986 / 7410 = 26.8, which shows
                                     // as 27%.
-                                    int progress_now = baud_now * 6 * addressMax + data_type_now * addressMax + station_id_now;
+                                    int progress_now = baud_now * dataTypes.Length * addressMax + data_type_now * addressMax + station_id_now;
                                     int pitch = Convert.ToInt16(100.0 * progress_now / progress_max);
 
                                     myUIProgBar(progress_now, progressBarProgress);
@@ -298,7 +298,7 @@ namespace SELDALIX
                 Modbus_Poll.modbus.SetReadTimeOut(250);
                 // If this read fails, the settings check is skipped and the device is still
                 // listed.
-                if (Modbus_Poll.modbus.ReadUInt16(station_id_now, 0x0080, (UInt16)data08.Length, ref data08))
+                if (Modbus_Poll.modbus.ReadUInt16(station_id_now, Regs.address485, (UInt16)data08.Length, ref data08))
                 {
                     // A reply whose reported rate or format differs from the current probe is not
                     // listed.
@@ -309,7 +309,7 @@ namespace SELDALIX
                 // Each register holds two characters with the low byte first, for example 0x1234
                 // gives 0x34 then 0x12. The name stops at the first zero byte, and with no zero
                 // all 16 bytes are kept.
-                if (Modbus_Poll.modbus.ReadUInt16(station_id_now, 0x0040, (UInt16)data06.Length, ref data06))
+                if (Modbus_Poll.modbus.ReadUInt16(station_id_now, Regs.modelName, (UInt16)data06.Length, ref data06))
                 {
                     byte[] tmp1 = new byte[data06.Length * 2];
                     j = data06.Length * 2;
@@ -333,7 +333,7 @@ namespace SELDALIX
                 else
                     return;
 
-                if (Modbus_Poll.modbus.ReadUInt16(station_id_now, 0x0060, (UInt16)data07.Length, ref data07))
+                if (Modbus_Poll.modbus.ReadUInt16(station_id_now, Regs.firmwareVersion, (UInt16)data07.Length, ref data07))
                 {
                     byte[] tmp2 = new byte[data07.Length * 2];
                     j = data07.Length * 2;
