@@ -133,7 +133,7 @@ namespace SELDALIX
                         while (data_type_now < dataTypes.Length)
                         {
                             myUIProgBar(data_type_now, progressBarDataType);
-                            myUILabel(dataTypes[data_type_now].ToString(), labelDataType);
+                            myUILabel(dataTypes[data_type_now], labelDataType);
 
                             while (station_id_now <= addressMax)
                             {
@@ -198,8 +198,7 @@ namespace SELDALIX
                     myUIProgBar(addressMax, progressBarStationID);
                     myUILabel(addressMax.ToString(), labelStationID);
 
-                    int progressMax = baudrates.Length * dataTypes.Length * addressMax;
-                    myUIProgBar(progressMax, progressBarProgress);
+                    myUIProgBar(progress_max, progressBarProgress);
                     myUILabel("100%", labelProgress);
 
 
@@ -293,7 +292,7 @@ namespace SELDALIX
                 object[] cell = { "", "", "", "", "" };
                 cell[0] = station_id_now.ToString();
                 cell[1] = baudrates[baud_found].ToString();
-                cell[2] = dataTypes[data_type_found].ToString();
+                cell[2] = dataTypes[data_type_found];
 
                 Modbus_Poll.modbus.SetReadTimeOut(250);
                 // If this read fails, the settings check is skipped and the device is still
