@@ -144,7 +144,7 @@ namespace SELDALIX
                                 {
                                     _PAUSE = true;
                                     myUIButton(Lang_RESUME, buttonStartStop);
-                                    goto print_result;
+                                    goto idle;
                                 }
 
                                 bool found = Modbus_Poll.modbus.TryReadFc3(baud_now, 
@@ -163,10 +163,10 @@ namespace SELDALIX
                                     // 2*247 + 10 = 1986, and 100 * 1986 / 7410 = 26.8, which shows
                                     // as 27%.
                                     int progress_now = baud_now * dataTypes.Length * addressMax + data_type_now * addressMax + station_id_now;
-                                    int pitch = Convert.ToInt16(100.0 * progress_now / progress_max);
+                                    int percent = Convert.ToInt16(100.0 * progress_now / progress_max);
 
                                     myUIProgBar(progress_now, progressBarProgress);
-                                    myUILabel(pitch.ToString() + "%", labelProgress);
+                                    myUILabel(percent.ToString() + "%", labelProgress);
                                 }
 
                                 if (found)
@@ -210,7 +210,7 @@ namespace SELDALIX
                 }
             // This is reached after a pass and on pause, and while idle the loop checks the flags
             // every 100 ms.
-            print_result:
+            idle:
                 Application.DoEvents();
                 Thread.Sleep(100);
             }
@@ -284,10 +284,10 @@ namespace SELDALIX
             else
             {
                 int i, j;
-                UInt16[] data08 = new UInt16[3];
+                UInt16[] setting = new UInt16[3];
 
-                UInt16[] data07 = new UInt16[0x08];
-                UInt16[] data06 = new UInt16[0x08];
+                UInt16[] fw_version = new UInt16[0x08];
+                UInt16[] model_name = new UInt16[0x08];
 
                 object[] cell = { "", "", "", "", "" };
                 cell[0] = station_id_now.ToString();
@@ -297,61 +297,61 @@ namespace SELDALIX
                 Modbus_Poll.modbus.SetReadTimeOut(250);
                 // If this read fails, the settings check is skipped and the device is still
                 // listed.
-                if (Modbus_Poll.modbus.ReadUInt16(station_id_now, Regs.address485, (UInt16)data08.Length, ref data08))
+                if (Modbus_Poll.modbus.ReadUInt16(station_id_now, Regs.address485, (UInt16)setting.Length, ref setting))
                 {
                     // A reply whose reported rate or format differs from the current probe is not
                     // listed.
-                    if (data08[1] != baud_found || data08[2] != data_type_found)
+                    if (setting[1] != baud_found || setting[2] != data_type_found)
                         return;
                 }
 
                 // Each register holds two characters with the low byte first, for example 0x1234
                 // gives 0x34 then 0x12. The name stops at the first zero byte, and with no zero
                 // all 16 bytes are kept.
-                if (Modbus_Poll.modbus.ReadUInt16(station_id_now, Regs.modelName, (UInt16)data06.Length, ref data06))
+                if (Modbus_Poll.modbus.ReadUInt16(station_id_now, Regs.modelName, (UInt16)model_name.Length, ref model_name))
                 {
-                    byte[] tmp1 = new byte[data06.Length * 2];
-                    j = data06.Length * 2;
-                    for (i = 0; i < data06.Length; i++)
+                    byte[] model_name_bytes = new byte[model_name.Length * 2];
+                    j = model_name.Length * 2;
+                    for (i = 0; i < model_name.Length; i++)
                     {
-                        tmp1[i * 2 + 0] = (byte)(data06[i] & 0x00FF);
-                        tmp1[i * 2 + 1] = (byte)(data06[i] >> 0x08);
-                        if (tmp1[i * 2 + 0] == 0x00)
+                        model_name_bytes[i * 2 + 0] = (byte)(model_name[i] & 0x00FF);
+                        model_name_bytes[i * 2 + 1] = (byte)(model_name[i] >> 0x08);
+                        if (model_name_bytes[i * 2 + 0] == 0x00)
                         {
                             j = i * 2 + 0;
                             break;
                         }
-                        else if (tmp1[i * 2 + 1] == 0x00)
+                        else if (model_name_bytes[i * 2 + 1] == 0x00)
                         {
                             j = i * 2 + 1;
                             break;
                         }
                     }
-                    cell[3] = Encoding.ASCII.GetString(tmp1, 0, j);
+                    cell[3] = Encoding.ASCII.GetString(model_name_bytes, 0, j);
                 }
                 else
                     return;
 
-                if (Modbus_Poll.modbus.ReadUInt16(station_id_now, Regs.firmwareVersion, (UInt16)data07.Length, ref data07))
+                if (Modbus_Poll.modbus.ReadUInt16(station_id_now, Regs.firmwareVersion, (UInt16)fw_version.Length, ref fw_version))
                 {
-                    byte[] tmp2 = new byte[data07.Length * 2];
-                    j = data07.Length * 2;
-                    for (i = 0; i < data07.Length; i++)
+                    byte[] fw_version_bytes = new byte[fw_version.Length * 2];
+                    j = fw_version.Length * 2;
+                    for (i = 0; i < fw_version.Length; i++)
                     {
-                        tmp2[i * 2 + 0] = (byte)(data07[i] & 0x00FF);
-                        tmp2[i * 2 + 1] = (byte)(data07[i] >> 0x08);
-                        if (tmp2[i * 2 + 0] == 0x00)
+                        fw_version_bytes[i * 2 + 0] = (byte)(fw_version[i] & 0x00FF);
+                        fw_version_bytes[i * 2 + 1] = (byte)(fw_version[i] >> 0x08);
+                        if (fw_version_bytes[i * 2 + 0] == 0x00)
                         {
                             j = i * 2 + 0;
                             break;
                         }
-                        else if (tmp2[i * 2 + 1] == 0x00)
+                        else if (fw_version_bytes[i * 2 + 1] == 0x00)
                         {
                             j = i * 2 + 1;
                             break;
                         }
                     }
-                    cell[4] = Encoding.ASCII.GetString(tmp2, 0, j);
+                    cell[4] = Encoding.ASCII.GetString(fw_version_bytes, 0, j);
                 }
                 else
                     return;
