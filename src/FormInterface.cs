@@ -86,7 +86,6 @@ namespace SELDALIX
         private void LoadListboxes()
         {
             int index = 0, number = 0;
-            SerialPort sp = new SerialPort();
             string[] ports = SerialPort.GetPortNames();
             // port_last keeps the sorted port numbers as the baseline for spotting later changes.
             port_name_to_number(ports, out port_last);
@@ -376,7 +375,7 @@ namespace SELDALIX
                     port_number += "COM" + port_num[i].ToString();
                 }
                 port_init(port_number);
-                enable = (port_num.Length == 0) ? false : true;
+                enable = port_num.Length != 0;
                 button_apply_enable(enable);
                 button_scan_enable(enable);
                 // The new list becomes the baseline for the next comparison.
@@ -423,7 +422,6 @@ namespace SELDALIX
             int x_use_counter = 0;
             int average_Y = 0;
             int output_index = -1;
-            bool retval;
             bool[] y_match_table = new bool[Y.Length];
             int[] new_X = new int[X.Length];
             int[] average = new int[Y.Length];
@@ -445,7 +443,6 @@ namespace SELDALIX
                 }
                 if (!already_match)
                 {
-                    output_index = -1;
                     new_X[x_use_counter] = X[i];
                     x_use_counter++;
                 }
@@ -466,8 +463,7 @@ namespace SELDALIX
             }
             index = output_index;
             // Both counts zero means the port set is unchanged.
-            retval = (average_Y == 0 && x_use_counter == 0) ? false : true;
-            return retval;
+            return !(average_Y == 0 && x_use_counter == 0);
         }
         private void port_init(string list)
         {
