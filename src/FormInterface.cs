@@ -362,19 +362,19 @@ namespace SELDALIX
             // alone.
             if (port_list_check(port_last, port_num, out port_prefer_index))
             {
-                string port_number = "";
+                string port_names = "";
                 bool enable;
                 for (int i = 0; i < port_num.Length; i++)
                 {
                     if (i > 0)
                     {
-                        port_number += ",";
+                        port_names += ",";
                     }
                     // Joined as "COM3,COM5" so a single string crosses to the UI thread, where
                     // port_init splits it again.
-                    port_number += "COM" + port_num[i].ToString();
+                    port_names += "COM" + port_num[i].ToString();
                 }
-                port_init(port_number);
+                port_init(port_names);
                 enable = port_num.Length != 0;
                 button_apply_enable(enable);
                 button_scan_enable(enable);
@@ -419,12 +419,12 @@ namespace SELDALIX
         private bool port_list_check(int[] X, int[] Y, out int index)
         {
             int i, j;
-            int x_use_counter = 0;
-            int average_Y = 0;
+            int removed_count = 0;
+            int added_count = 0;
             int output_index = -1;
             bool[] y_match_table = new bool[Y.Length];
-            int[] new_X = new int[X.Length];
-            int[] average = new int[Y.Length];
+            int[] removed_ports = new int[X.Length];
+            int[] added_ports = new int[Y.Length];
             for (j = 0; j < Y.Length; j++)
             {
                 y_match_table[j] = false;
@@ -443,8 +443,8 @@ namespace SELDALIX
                 }
                 if (!already_match)
                 {
-                    new_X[x_use_counter] = X[i];
-                    x_use_counter++;
+                    removed_ports[removed_count] = X[i];
+                    removed_count++;
                 }
             }
             bool first_y_get = false;
@@ -457,17 +457,17 @@ namespace SELDALIX
                         output_index = j;
                         first_y_get = true;
                     }
-                    average[average_Y] = Y[j];
-                    average_Y++;
+                    added_ports[added_count] = Y[j];
+                    added_count++;
                 }
             }
             index = output_index;
             // Both counts zero means the port set is unchanged.
-            return !(average_Y == 0 && x_use_counter == 0);
+            return !(added_count == 0 && removed_count == 0);
         }
         private void port_init(string list)
         {
-            int index_0;
+            int old_index;
             // Invoke blocks the timer thread until the UI thread has rebuilt the list.
             if (this.InvokeRequired)
             {
@@ -475,7 +475,7 @@ namespace SELDALIX
                 this.Invoke(obj, new Object[] { list });
                 return;
             }
-            index_0 = comboBoxPort.SelectedIndex;
+            old_index = comboBoxPort.SelectedIndex;
             string[] items = list.Split(new char[] { ',' });
             comboBoxPort.Items.Clear();
             foreach (string txt in items)
@@ -485,7 +485,7 @@ namespace SELDALIX
             // With no new port, keep the previously selected position.
             if (port_prefer_index < 0)
             {
-                port_prefer_index = index_0;
+                port_prefer_index = old_index;
             }
             // Clamp so a shrunk list still gets a valid selection.
             if (port_prefer_index > items.Length - 1)
