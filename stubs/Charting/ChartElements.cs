@@ -483,8 +483,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
             {
                 y[i] = yValue[i] == null ? double.NaN : Convert.ToDouble(yValue[i], CultureInfo.InvariantCulture);
             }
-            DataPoint point = new DataPoint(x, y) { AxisLabel = label };
-            Add(point);
+            Add(new DataPoint(x, y) { AxisLabel = label });
             return Count - 1;
         }
 
