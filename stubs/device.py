@@ -87,7 +87,7 @@ def command():
     elif cmd == 0xAA83:    # readback: pipe area x profile factor, as a float
         putf(VALUES, getf(0x053C) * getf(0x0558))
     elif cmd == 0xC003:    # apply the block's serial settings
-        put16(0x0080, blk(0x49))
+        put16(STATION, blk(0x49))
         put16(0x0082, blk(0x4A))
         put16(0x0084, blk(0x4B) * 2 + blk(0x4C))
     elif cmd in (0x0408, 0x0409) and v in (0, 1):   # compensation, interpolation
