@@ -184,9 +184,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         private static ChartRange Combine(Axis axis, double dataMin, double dataMax)
         {
-            bool autoMin = !IsFinite(axis.SetMinimum), autoMax = !IsFinite(axis.SetMaximum);
-            double min = autoMin ? dataMin : axis.SetMinimum;
-            double max = autoMax ? dataMax : axis.SetMaximum;
+            bool autoMin = !IsFinite(axis.FixedMinimum), autoMax = !IsFinite(axis.FixedMaximum);
+            double min = autoMin ? dataMin : axis.FixedMinimum;
+            double max = autoMax ? dataMax : axis.FixedMaximum;
             if (double.IsNaN(min) && double.IsNaN(max))
             {
                 return new ChartRange(0, 1);

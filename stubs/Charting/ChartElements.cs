@@ -233,8 +233,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public AxisScaleView ScaleView { get; }
         public AxisScrollBar ScrollBar { get; }
 
-        internal double SetMinimum => minimum;
-        internal double SetMaximum => maximum;
+        internal double FixedMinimum => minimum;
+        internal double FixedMaximum => maximum;
 
         internal void SetAutoRange(ChartRange range)
         {
