@@ -41,7 +41,7 @@ namespace SELDALIX
         /// </summary>
         public struct output
         {
-            public UInt16 voltageOrCunnent;
+            public UInt16 voltageOrCurrent;
             public UInt16 upperOutRange;
             public UInt16 lowerOutRange;
             public UInt16 phyQuantity;
@@ -335,7 +335,7 @@ namespace SELDALIX
             ushort[] d = new ushort[OUTPUT_CONFIG_WORDS];
             if (!Modbus_Poll.modbus.ReadUInt16(unitTargetStationID, address, OUTPUT_CONFIG_WORDS, ref d))
                 return false;
-            cfg.voltageOrCunnent = d[0];
+            cfg.voltageOrCurrent = d[0];
             cfg.upperOutRange = d[1];
             cfg.lowerOutRange = d[2];
             cfg.phyQuantity = d[3];
@@ -354,7 +354,7 @@ namespace SELDALIX
         {
             ushort[] d = new ushort[OUTPUT_CONFIG_WORDS]
             {
-                cfg.voltageOrCunnent,
+                cfg.voltageOrCurrent,
                 cfg.upperOutRange,
                 cfg.lowerOutRange,
                 cfg.phyQuantity,

@@ -15,7 +15,7 @@ namespace SELDALIX
             OutputCfg1_phyQuantity = OutputCfg2.phyQuantity;
             OutputCfg2.responseRate = (UInt16)this.numericUpDownResponseRate2.Value;
 
-            OutputCfg2.voltageOrCunnent = (UInt16)this.comboBoxAlarmPolarity2.SelectedIndex;
+            OutputCfg2.voltageOrCurrent = (UInt16)this.comboBoxAlarmPolarity2.SelectedIndex;
 
             // Switch points are sent as scaled integers. With decimal index 2 the multiplier is
             // 100, so a switch point of 12.34 is sent as 1234.

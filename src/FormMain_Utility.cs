@@ -719,7 +719,7 @@ namespace SELDALIX
                 int decimals = OutputCfg1.alarmMode >> 1;
                 decimals &= 7;
 
-                if (OutputCfg1.voltageOrCunnent == 0)
+                if (OutputCfg1.voltageOrCurrent == 0)
                     radioButtonVolt1.Checked = true;
                 else
                     radioButtonCurr1.Checked = true;
@@ -767,7 +767,7 @@ namespace SELDALIX
             alarmMode |= (UInt16)(checkBoxAlarmEnable1.Checked ? 1 : 0);
             alarmMode |= (UInt16)(checkBoxDirection1.Checked ? 16 : 0);
             OutputCfg1.alarmMode = alarmMode;
-            OutputCfg1.voltageOrCunnent = (UInt16)(radioButtonVolt1.Checked ? 0 : 1);
+            OutputCfg1.voltageOrCurrent = (UInt16)(radioButtonVolt1.Checked ? 0 : 1);
             OutputCfg1.upperOutRange = output_ui_to_analogOutRange(true, 1);
             OutputCfg1.lowerOutRange = output_ui_to_analogOutRange(false, 1);
 
@@ -799,7 +799,7 @@ namespace SELDALIX
                 comboBoxBidirectional2.SelectedIndex = ((OutputCfg2.alarmMode & 16) != 0) ? 1 : 0;
                 int decimals = OutputCfg2.alarmMode >> 1;
                 decimals &= 7;
-                comboBoxAlarmPolarity2.SelectedIndex = OutputCfg2.voltageOrCunnent;
+                comboBoxAlarmPolarity2.SelectedIndex = OutputCfg2.voltageOrCurrent;
 
                 // step.3
                 int max = dplaces_max, min = dplaces_min;
