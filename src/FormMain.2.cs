@@ -149,8 +149,8 @@ namespace SELDALIX
         #region For App_Plot_Logger
         private bool plot_start;
         private bool plot_lock_tab;
-        private bool plot_lock_axix_x;
-        private bool plot_lock_axix_x_mask;
+        private bool plot_lock_axis_x;
+        private bool plot_lock_axis_x_mask;
         #endregion For App_Plot_Logger
         #endregion Modbus_Holding_Register_USE
 

@@ -334,9 +334,9 @@ namespace SELDALIX
 		private void FreezePlotStripMenuItem_CheckStateChanged(object sender, EventArgs e)
 		{
 			if (this.FreezePlotStripMenuItem.CheckState == System.Windows.Forms.CheckState.Checked)
-				plot_lock_axix_x = true;
+				plot_lock_axis_x = true;
 			else
-				plot_lock_axix_x = false;
+				plot_lock_axis_x = false;
 		}
 		// 此处的this为MainForm
 		private void Menu_Set_DAC_Points_ClickHandler(object sender, EventArgs e)

@@ -614,7 +614,7 @@ namespace SELDALIX
         private void plot_trackBarXZoom_ValueChanged(object sender, EventArgs e)
         {
             // The mask is true only while the view is rescaled.
-            plot_lock_axix_x_mask = true;
+            plot_lock_axis_x_mask = true;
 
             plot_scale_view_x_id(plot_trackBarXZoom.Value);
 
@@ -622,7 +622,7 @@ namespace SELDALIX
             // as PLOT_ZOOM_AXISX_SCALE.
             plot_labelXZoom.Text = PLOT_ZOOM_AXISX_LABEL[plot_trackBarXZoom.Value];
 
-            plot_lock_axix_x_mask = false;
+            plot_lock_axis_x_mask = false;
         }
 
         private void plot_trackBarYZoom_ValueChanged(object sender, EventArgs e)

@@ -266,7 +266,7 @@ namespace SELDALIX
             }
             // After the block above the counter is at least 1, so while the X axis is locked the
             // view counter keeps its value.
-            if (this.plot_lock_axix_x)
+            if (this.plot_lock_axis_x)
             {
                 if (this._plot_data_counter < 1)
                 {
@@ -396,9 +396,9 @@ namespace SELDALIX
                 view_min = 1;
             }
             this.plot_chart.ChartAreas[0].AxisX.Maximum = (double)view_max;
-            // A locked X axis is not re-zoomed unless plot_lock_axix_x_mask is set; its maximum
+            // A locked X axis is not re-zoomed unless plot_lock_axis_x_mask is set; its maximum
             // still moves.
-            if (!this.plot_lock_axix_x || this.plot_lock_axix_x_mask)
+            if (!this.plot_lock_axis_x || this.plot_lock_axis_x_mask)
             {
                 this.plot_chart.ChartAreas[0].AxisX.ScaleView.Zoom((double)view_min, (double)view_max);
             }
