@@ -1007,7 +1007,7 @@ namespace SELDALIX
             resources.ApplyResources(this.numericUpDownLevelUpper1, "numericUpDownLevelUpper1");
             this.numericUpDownLevelUpper1.Name = "numericUpDownLevelUpper1";
             this.numericUpDownLevelUpper1.Value = new decimal(new int[] {
-            PLOT_RESIZE_TAB_CLIENT_WEIGHT_MARGIN,
+            PLOT_RESIZE_TAB_CLIENT_WIDTH_MARGIN,
             0,
             0,
             0});

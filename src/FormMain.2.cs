@@ -392,20 +392,20 @@ namespace SELDALIX
         /// </summary>
         private const char PLOT_LOG_FILE_SEPARATE = (',');
 
-        private const int PLOT_RESIZE_FORM_WEIGHT_MIN = 700;
+        private const int PLOT_RESIZE_FORM_WIDTH_MIN = 700;
         /// <summary>
         /// Uses the height margin declared on the next line; C# constants resolve regardless of
         /// order, giving 375 + (196 + 35) = 606.
         /// </summary>
         private const int PLOT_RESIZE_FORM_HEIGHT_MIN = 375 + PLOT_RESIZE_FORM_HEIGHT_MARGIN;
         private const int PLOT_RESIZE_FORM_HEIGHT_MARGIN = 196 + 35;
-        private const int PLOT_RESIZE_TAB_WEIGHT_MARGIN = 10;
+        private const int PLOT_RESIZE_TAB_WIDTH_MARGIN = 10;
         /// <summary>
         /// Tab and tab-client margins are subtracted from the form size on resize; the client
         /// margins are larger because they also leave room for the tab headers.
         /// </summary>
         private const int PLOT_RESIZE_TAB_HEIGHT_MARGIN = 85;
-        private const int PLOT_RESIZE_TAB_CLIENT_WEIGHT_MARGIN = 20;
+        private const int PLOT_RESIZE_TAB_CLIENT_WIDTH_MARGIN = 20;
         private const int PLOT_RESIZE_TAB_CLIENT_HEIGHT_MARGIN = 110;
         #endregion
 

@@ -186,26 +186,26 @@ namespace SELDALIX
 
                 // The form is kept at least at the minimum size, e.g. a drag below the minimum
                 // width snaps back to it while the height follows the drag.
-                int new_form_width = PLOT_RESIZE_FORM_WEIGHT_MIN;
+                int new_form_width = PLOT_RESIZE_FORM_WIDTH_MIN;
                 int new_form_height = PLOT_RESIZE_FORM_HEIGHT_MIN;
 
                 if (ctrl.Size.Height > PLOT_RESIZE_FORM_HEIGHT_MIN)
                     new_form_height = ctrl.Size.Height;
 
-                if (ctrl.Size.Width > PLOT_RESIZE_FORM_WEIGHT_MIN)
+                if (ctrl.Size.Width > PLOT_RESIZE_FORM_WIDTH_MIN)
                     new_form_width = ctrl.Size.Width;
 
                 this.Size = new Size(new_form_width, new_form_height);
 
 
                 //tabControlMain
-                tabControlMain.Size = new Size(new_form_width - PLOT_RESIZE_TAB_WEIGHT_MARGIN, new_form_height - PLOT_RESIZE_TAB_HEIGHT_MARGIN);
+                tabControlMain.Size = new Size(new_form_width - PLOT_RESIZE_TAB_WIDTH_MARGIN, new_form_height - PLOT_RESIZE_TAB_HEIGHT_MARGIN);
 
-                plot_chart.Size = new Size((new_form_width - PLOT_RESIZE_FORM_WEIGHT_MARGIN), (new_form_height - PLOT_RESIZE_FORM_HEIGHT_MARGIN));
+                plot_chart.Size = new Size((new_form_width - PLOT_RESIZE_FORM_WIDTH_MARGIN), (new_form_height - PLOT_RESIZE_FORM_HEIGHT_MARGIN));
 
                 // The interpolation chart follows the tab control's size plus its own stored
                 // offsets.
-                _interpol_panel_w = new_form_width - PLOT_RESIZE_TAB_WEIGHT_MARGIN + _interpol_size_delta_w;
+                _interpol_panel_w = new_form_width - PLOT_RESIZE_TAB_WIDTH_MARGIN + _interpol_size_delta_w;
                 _interpol_panel_h = new_form_height - PLOT_RESIZE_TAB_HEIGHT_MARGIN + _interpol_size_delta_h;
                 chartInter.Size = new Size(_interpol_panel_w, _interpol_panel_h);
             }

@@ -95,7 +95,7 @@ namespace SELDALIX
         // Indexed by PLOT_ZOOM_AXISY_AUTO_ZOOM, _AUTO_SCALE and _MANUAL.
         private readonly string[] PLOT_ZOOM_AXISY_LABEL = { "Auto Zoom", "Auto Scale", "Manual" };
         // Chart width = form width - margin: the chart fills the Display page's width (inferred).
-        private const int PLOT_RESIZE_FORM_WEIGHT_MARGIN = PLOT_RESIZE_TAB_WEIGHT_MARGIN + PLOT_RESIZE_TAB_CLIENT_WEIGHT_MARGIN;
+        private const int PLOT_RESIZE_FORM_WIDTH_MARGIN = PLOT_RESIZE_TAB_WIDTH_MARGIN + PLOT_RESIZE_TAB_CLIENT_WIDTH_MARGIN;
         #endregion
 
         #region Language
