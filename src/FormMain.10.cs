@@ -480,7 +480,7 @@ namespace SELDALIX
             // 
             resources.ApplyResources(this.aaboutToolStripMenuItem, "aaboutToolStripMenuItem");
             this.aaboutToolStripMenuItem.Name = "aaboutToolStripMenuItem";
-            this.aaboutToolStripMenuItem.Click += new System.EventHandler(this.aaboutToolStripMenuItem_Click);
+            this.aaboutToolStripMenuItem.Click += new System.EventHandler(this.aboutToolStripMenuItem_Click);
             // 
             // tabControlMain
             // 

@@ -307,7 +307,7 @@ namespace SELDALIX
 			this.label_temperature_unit.Visible = true;
 			this.textBox_temperature_offset.Visible = true;
 		}
-		private void aaboutToolStripMenuItem_Click(object sender, EventArgs e)
+		private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			AboutBox aboutBox1 = new AboutBox();
 			aboutBox1.ShowDialog();

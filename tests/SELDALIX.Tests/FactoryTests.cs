@@ -23,7 +23,7 @@ namespace SELDALIX.Tests
         {
             FormMain form = Ui.NewForm(device, "unitConnect=True\n");
             Ui.Answer<AboutBox>(a => { Ui.Click(a, "labelVersion_DoubleClick"); Ui.Click(a, "buttonOK_Click"); });
-            Ui.Click(form, "aaboutToolStripMenuItem_Click");
+            Ui.Click(form, "aboutToolStripMenuItem_Click");
             if (page)
                 Ui.SelectTab(form, "tabPageFactory");
             return form;
@@ -54,7 +54,7 @@ namespace SELDALIX.Tests
                     Ui.Click(a, "labelVersion_DoubleClick");
                     Ui.Click(a, "buttonOK_Click");
                 });
-                Ui.Click(form, "aaboutToolStripMenuItem_Click");
+                Ui.Click(form, "aboutToolStripMenuItem_Click");
                 Assert.True(answered());
                 Assert.Equal("SELDALIX", name);
                 Assert.EndsWith("1.0.1", version);
