@@ -41,7 +41,7 @@ namespace SELDALIX
             // change in tabControlMain_Selected.
             ini.IniWriteValue("COMM", "PORT", ctrl.portName);
             if (_plot_init)
-                plot_log_close2();
+                plot_log_close();
         }
 
         private void InitOutputOption()

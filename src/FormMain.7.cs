@@ -568,7 +568,7 @@ namespace SELDALIX
 
             if (saveFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                plot_export_to_file2(saveFileDialog1.FileName);
+                plot_export_to_file(saveFileDialog1.FileName);
             }
         }
 
@@ -586,9 +586,9 @@ namespace SELDALIX
 
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                 {
-                    // Logging stays on only if plot_log_open2 reports success; a cancelled dialog
+                    // Logging stays on only if plot_log_open reports success; a cancelled dialog
                     // also leaves it off.
-                    plot_app_log = plot_log_open2(saveFileDialog1.FileName);
+                    plot_app_log = plot_log_open(saveFileDialog1.FileName);
                     if (plot_app_log)
                     {
                         // The lock-tab state is saved here and forced to Checked while logging;
@@ -604,7 +604,7 @@ namespace SELDALIX
             }
             else
             {
-                plot_log_close2();
+                plot_log_close();
                 LockTabStripMenuItem.CheckState = plot_logger_lock_tab_state;
             }
 

@@ -14,7 +14,7 @@ namespace SELDALIX
         /// Opens the first CSV of a logging session: a header made of the time column and one
         /// column per plotted series.
         /// </summary>
-        private bool plot_log_open2(string filename)
+        private bool plot_log_open(string filename)
         {
             if (!_plot_init)
                 return false;
@@ -87,7 +87,7 @@ namespace SELDALIX
         /// <summary>
         /// Ends the logging session. Returns false if logging was not running or the close threw.
         /// </summary>
-        private bool plot_log_close2()
+        private bool plot_log_close()
         {
             if (!_plot_init)
                 return false;
@@ -97,7 +97,7 @@ namespace SELDALIX
                 {
                     _plot_logger_sw.Close();
                     _plot_logger_enable = false;
-                    // Resetting the counter here makes the next plot_log_open2 split the new file
+                    // Resetting the counter here makes the next plot_log_open split the new file
                     // name again and restart numbering.
                     _plot_logger_file_counter = 0;
                     _plot_logger_data_counter = 0;
@@ -117,7 +117,7 @@ namespace SELDALIX
         /// Rolls the log over to the next numbered file with the same header. Calls while logging
         /// is off do nothing and return false.
         /// </summary>
-        private bool plot_log_close_open2()
+        private bool plot_log_close_open()
         {
             if (!_plot_init)
                 return false;

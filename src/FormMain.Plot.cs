@@ -285,11 +285,11 @@ namespace SELDALIX
             if (this._plot_logger_enable)
             {
                 bool ok = true;
-                // After 65536 logged rows plot_log_close_open2 runs first; when it returns false
+                // After 65536 logged rows plot_log_close_open runs first; when it returns false
                 // this reading is neither buffered nor logged.
                 if (this._plot_logger_data_counter >= PLOT_LOGGER_DATA_MAXIMUM)
                 {
-                    ok = this.plot_log_close_open2();
+                    ok = this.plot_log_close_open();
                 }
                 if (ok)
                 {
@@ -706,7 +706,7 @@ namespace SELDALIX
             this.plot_chart.Legends[0].BackColor = this.tabPageDisplay.BackColor;
         }
 
-        private bool plot_export_to_file2(string filename)
+        private bool plot_export_to_file(string filename)
         {
             if (!this._plot_init)
             {
