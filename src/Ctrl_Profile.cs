@@ -121,8 +121,8 @@ namespace SELDALIX
 
         public string ctrlStatus = "";
         public object objectFormMain = null;
-        public object objectTemp = null;
-        public bool GeneralFlag = false;
+        public object portMenuItem = null;
+        public bool interfaceCancelled = false;
         public bool nonNumberEntered_unsigned = false;
 
         // Factory

@@ -180,7 +180,7 @@ namespace SELDALIX
         }
         private void buttonCancel_Click(object sender, EventArgs e)
         {
-            Ctrl_Profile.ctrl.GeneralFlag = true;
+            Ctrl_Profile.ctrl.interfaceCancelled = true;
             this.Close();
         }
         private void buttonApply_Click(object sender, EventArgs e)
@@ -221,10 +221,10 @@ namespace SELDALIX
                 this.Close();
             }
             // This runs whatever the outcome, so the menu text and title follow the real port
-            // state. objectTemp must hold a ToolStripMenuItem.
+            // state. portMenuItem must hold a ToolStripMenuItem.
             FormMain frm = (FormMain)Ctrl_Profile.ctrl.objectFormMain;
             Ctrl_Profile.ctrl.portOpen = Modbus_Poll.modbus.IsOpen();
-            ToolStripMenuItem tsmenu = (ToolStripMenuItem)Ctrl_Profile.ctrl.objectTemp;
+            ToolStripMenuItem tsmenu = (ToolStripMenuItem)Ctrl_Profile.ctrl.portMenuItem;
             if (Ctrl_Profile.ctrl.portOpen)
             {
                 tsmenu.Text = frm.get_local_string("MB_Close");

@@ -144,17 +144,17 @@ namespace SELDALIX
 		{
 			// The link check thread is stopped and joined before the dialog opens, because the
 			// dialog may reopen the port. It is restarted only if the dialog returns with
-			// GeneralFlag set.
+			// interfaceCancelled set.
 			bool resumeDisplayCheck = display_timer_enable;
 			if (display_timer_enable)
 				display_timer_enable = false;
-			Ctrl_Profile.ctrl.objectTemp = this.openToolStripMenuItem;
+			Ctrl_Profile.ctrl.portMenuItem = this.openToolStripMenuItem;
 			FormInterface interfaceForm = new FormInterface();
-			Ctrl_Profile.ctrl.GeneralFlag = false;
+			Ctrl_Profile.ctrl.interfaceCancelled = false;
 			if (resumeDisplayCheck)
 				display_timer_thread_join();
 			interfaceForm.ShowDialog(this);
-			if (Ctrl_Profile.ctrl.GeneralFlag == false)
+			if (Ctrl_Profile.ctrl.interfaceCancelled == false)
 			{
 				if (Modbus_Poll.modbus.IsOpen())
 				{
