@@ -1234,7 +1234,7 @@ namespace SELDALIX
             // 
             resources.ApplyResources(this.numericUpDownPassword, "numericUpDownPassword");
             this.numericUpDownPassword.Maximum = new decimal(new int[] {
-            AutoTest_Error_NoUsed,
+            9999,
             0,
             0,
             0});
