@@ -622,7 +622,7 @@ namespace SELDALIX
         /// <param name="FileName"></param>
         /// <param name="FieldNameAndType"></param>
         /// <param name="data"></param>
-        //------------excel相關函數-------------começam as funções relacionadas ao Excel-------
+        //------------excel相關函數-------------
         private bool excel_open_insert(string FileName, string[] FieldNameAndType, string[] data)
         {
             // Only a first write to a newly chosen file gets a second attempt. The file there is
@@ -741,7 +741,7 @@ namespace SELDALIX
             return true;
         }
 
-        //------------excel相關函數-------------fim das funções relacionadas ao Excel-------
+        //------------excel相關函數-------------
 
         private void ini_update_excel_filename()
         {

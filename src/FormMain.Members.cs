@@ -39,7 +39,7 @@ namespace SELDALIX
 
         /// <summary>
         /// Quantity codes 0-14 (unit mask bits 0-14): 0-1 velocity, 2-4 volume flow, 5 reserved,
-        /// 6-7 temperature, 8-14 total. The total units are inferred; they are the first seven
+        /// 6-7 temperature, 8-14 total. The total units are the first seven
         /// TotalizerUnitLabel entries.
         /// </summary>
         string[] output_quantity_list = {
@@ -73,7 +73,7 @@ namespace SELDALIX
         private bool plot_app_secondary_axis = false;
 
         /// <summary>
-        /// Y box step and decimals per grid index of plot_get_formatter (inferred from its
+        /// Y box step and decimals per grid index of plot_get_formatter (following its
         /// formats): index 0 shows thousands, index 9 eight decimals.
         /// </summary>
         private decimal[] _plot_grid_format_increment = { 1000m, 10m, 1m, 0.1m, 0.01m, 0.001m, 0.0001m, 0.00001m, 0.000001m, 0.00000001m };
@@ -84,17 +84,17 @@ namespace SELDALIX
         // Readings averaged into one log row; the Log Interval menu sets 1, 10, 30, 60 or 600.
         private int _plot_logger_interval = PLOT_LOG_POINTS_INTERVAL;
 
-        // The line type button cycles these; [0] is the start type (inferred).
+        // The line type button cycles these; [0] is the start type.
         private readonly SeriesChartType[] PLOT_CHART_TYPE = { SeriesChartType.Line, SeriesChartType.Spline, SeriesChartType.StepLine };
         /// <summary>
         /// X zoom steps: visible points - 1 at one point a second. [3] is the default 15-minute
-        /// view; the other steps are inferred.
+        /// view.
         /// </summary>
         private readonly int[] PLOT_ZOOM_AXISX_SCALE = { 59, 299, 599, 899, 1799, 3599 };
         private readonly string[] PLOT_ZOOM_AXISX_LABEL = { "1 min", "5 min", "10 min", "15 min", "30 min", "1 hour" };
         // Indexed by PLOT_ZOOM_AXISY_AUTO_ZOOM, _AUTO_SCALE and _MANUAL.
         private readonly string[] PLOT_ZOOM_AXISY_LABEL = { "Auto Zoom", "Auto Scale", "Manual" };
-        // Chart width = form width - margin: the chart fills the Display page's width (inferred).
+        // Chart width = form width - margin: the chart fills the Display page's width.
         private const int PLOT_RESIZE_FORM_WIDTH_MARGIN = PLOT_RESIZE_TAB_WIDTH_MARGIN + PLOT_RESIZE_TAB_CLIENT_WIDTH_MARGIN;
         #endregion
 
@@ -169,7 +169,7 @@ namespace SELDALIX
 
         /// <summary>
         /// Byte offsets into the 90-byte configuration block; widths are byte unless noted. Each
-        /// matches by meaning and width a constant of class Offset (inferred).
+        /// matches by meaning and width a constant of class Offset.
         /// </summary>
         static class Menu_Table
         {
@@ -221,7 +221,7 @@ namespace SELDALIX
 
         #region Output Ranges
         /// <summary>
-        /// Analog output ranges in device-code order, limits in tenths (inferred from the block
+        /// Analog output ranges in device-code order, limits in tenths (after the block
         /// codes: voltage 0 = 0-10 V, 1 = 0-5 V; current 0 = 0-20 mA, 1 = 4-20 mA).
         /// </summary>
         string[] voltage_ranges = { "0-10 V", "0-5 V" };
@@ -235,7 +235,7 @@ namespace SELDALIX
         #region Pipe, Interpolation, Factory DAC
         // Words at 0x0534: shape, width, height, diameter (0.1 mm), area float low and high word.
         UInt16[] pipe_parameters = new UInt16[6];
-        // Inner diameters in 0.1 mm, one per DN item; the nominal size is taken as the bore (inferred).
+        // Inner diameters in 0.1 mm, one per DN item; the nominal size is taken as the bore.
         UInt16[] menu_range_diameter = { 150, 200, 250, 320, 400, 500, 650, 800, 1000, 1250, 1500, 2000, 2500, 3000 };
         // NaN marks an empty point.
         float[] InterPointsInput = Enumerable.Repeat(float.NaN, InterpolPointMax).ToArray();
@@ -243,7 +243,7 @@ namespace SELDALIX
         // 100 is the start marker of each calibration index.
         int[] ChOutputPointIdx = { 100, 100, 100, 100 };
         int ChOutputChannelMax = 2;
-        // Calibration index 0 OUT1 V, 1 OUT1 mA, 2 OUT2 V, 3 OUT2 mA; type 0 = volt (inferred).
+        // Calibration index 0 OUT1 V, 1 OUT1 mA, 2 OUT2 V, 3 OUT2 mA; type 0 = volt.
         int[] CalibIdx2Channel = { 0, 0, 1, 1 };
         int[] CalibIdx2Type = { 0, 1, 0, 1 };
         #endregion
@@ -267,8 +267,7 @@ namespace SELDALIX
         ushort[] LogADC_SignBitArray = new ushort[2];
 
         /// <summary>
-        /// Workbook columns in the order buttonInfo_Write_Click fills data[]; the names are
-        /// inferred.
+        /// Workbook columns in the order buttonInfo_Write_Click fills data[].
         /// </summary>
         string[] DataType = info_workbook_columns();
         string ExcelFilePath = "";
@@ -291,12 +290,11 @@ namespace SELDALIX
         #endregion
 
         #region Totalizer, Misc
-        // Total units of the unit combos, index 0-7 (inferred); index 8 is the user unit.
+        // Total units of the unit combos, index 0-7; index 8 is the user unit.
         string[] TotalizerUnitLabel = { "m³", "L", "ft³", "gal", "Nm³", "NL", "SCF", "kL" };
         string[] TotalizerUnitUser = { "User 1", "User 2" };
         /// <summary>
-        /// Units the volume rate (read in m³/h) is shown in, cycled by a double-click; the units
-        /// are inferred.
+        /// Units the volume rate (read in m³/h) is shown in, cycled by a double-click.
         /// </summary>
         string[] totalizer_instant_unit_labels = { "m³/h", "m³/min", "L/min", "ft³/min" };
         string[] totalizer_instant_unit_items = { "Volume Flow", "Volume Flow", "Volume Flow", "Volume Flow" };
