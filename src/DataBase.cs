@@ -2,7 +2,7 @@ namespace SELDALIX
 {
     /// <summary>
     /// Holds no members yet; it exists so that `using static SELDALIX.DataBase;` in
-    /// FormMain.3.cs resolves.
+    /// FormMain.Tabs.cs resolves.
     /// </summary>
     static class DataBase
     {
