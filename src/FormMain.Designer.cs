@@ -794,7 +794,7 @@ namespace SELDALIX
             99999,
             0,
             0,
-            PLOT_LOGGER_DATA_MAXIMUM});
+            65536});
             this.numericUpDownSwitchLower2.Name = "numericUpDownSwitchLower2";
             this.numericUpDownSwitchLower2.Value = new decimal(new int[] {
             10,
@@ -874,7 +874,7 @@ namespace SELDALIX
             99999,
             0,
             0,
-            PLOT_LOGGER_DATA_MAXIMUM});
+            65536});
             this.numericUpDownSwitchUpper2.Name = "numericUpDownSwitchUpper2";
             this.numericUpDownSwitchUpper2.Value = new decimal(new int[] {
             80,
@@ -987,7 +987,7 @@ namespace SELDALIX
             1,
             0,
             0,
-            PLOT_LOGGER_DATA_MAXIMUM});
+            65536});
             resources.ApplyResources(this.numericUpDownLevelLower1, "numericUpDownLevelLower1");
             this.numericUpDownLevelLower1.Name = "numericUpDownLevelLower1";
             this.numericUpDownLevelLower1.Value = new decimal(new int[] {
@@ -1003,11 +1003,11 @@ namespace SELDALIX
             1,
             0,
             0,
-            PLOT_LOGGER_DATA_MAXIMUM});
+            65536});
             resources.ApplyResources(this.numericUpDownLevelUpper1, "numericUpDownLevelUpper1");
             this.numericUpDownLevelUpper1.Name = "numericUpDownLevelUpper1";
             this.numericUpDownLevelUpper1.Value = new decimal(new int[] {
-            PLOT_RESIZE_TAB_CLIENT_WIDTH_MARGIN,
+            20,
             0,
             0,
             0});
@@ -1020,7 +1020,7 @@ namespace SELDALIX
             99999,
             0,
             0,
-            PLOT_LOGGER_DATA_MAXIMUM});
+            65536});
             this.numericUpDownSwitchLower1.Minimum = new decimal(new int[] {
             99999,
             0,
@@ -1041,7 +1041,7 @@ namespace SELDALIX
             99999,
             0,
             0,
-            PLOT_LOGGER_DATA_MAXIMUM});
+            65536});
             this.numericUpDownSwitchUpper1.Minimum = new decimal(new int[] {
             99999,
             0,
@@ -1062,7 +1062,7 @@ namespace SELDALIX
             99999,
             0,
             0,
-            PLOT_LOGGER_DATA_MAXIMUM});
+            65536});
             this.numericUpDownAnalogLower1.Minimum = new decimal(new int[] {
             99999,
             0,
@@ -1078,7 +1078,7 @@ namespace SELDALIX
             99999,
             0,
             0,
-            PLOT_LOGGER_DATA_MAXIMUM});
+            65536});
             this.numericUpDownAnalogUpper1.Minimum = new decimal(new int[] {
             99999,
             0,
