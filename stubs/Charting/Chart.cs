@@ -12,6 +12,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 
 namespace System.Windows.Forms.DataVisualization.Charting
 {
@@ -95,35 +96,13 @@ namespace System.Windows.Forms.DataVisualization.Charting
         /// <summary>The series drawn in this area: those naming it, and those naming no existing area go to the first.</summary>
         private IEnumerable<Series> SeriesIn(ChartArea area)
         {
-            foreach (Series s in Series)
-            {
-                ChartArea named = null;
-                foreach (ChartArea a in ChartAreas)
-                {
-                    named = named ?? (a.Name == s.ChartArea ? a : null);
-                }
-                if ((named ?? ChartAreas[0]) == area)
-                {
-                    yield return s;
-                }
-            }
+            return Series.Where(s => (ChartAreas.FirstOrDefault(a => a.Name == s.ChartArea) ?? ChartAreas[0]) == area);
         }
 
         /// <summary>The series this legend lists: those naming it, and those naming no existing legend go to the first.</summary>
         private IEnumerable<Series> SeriesIn(Legend legend)
         {
-            foreach (Series s in Series)
-            {
-                Legend named = null;
-                foreach (Legend l in Legends)
-                {
-                    named = named ?? (l.Name == s.Legend ? l : null);
-                }
-                if ((named ?? Legends[0]) == legend)
-                {
-                    yield return s;
-                }
-            }
+            return Series.Where(s => (Legends.FirstOrDefault(l => l.Name == s.Legend) ?? Legends[0]) == legend);
         }
 
         private Color SeriesColor(Series s)
