@@ -96,10 +96,7 @@ namespace SELDALIX.Tests
                     {
                         byte[] request = new byte[8];
                         for (int n = 0; n < 8; n += far.Read(request, n, 8 - n)) { }
-                        byte[] reply = { 2, 3, 2, 0x12, 0x34, 0, 0 };
-                        ushort crc = Crc(reply, 5);
-                        reply[5] = (byte)crc;
-                        reply[6] = (byte)(crc >> 8);
+                        byte[] reply = { 2, 3, 2, 0x12, 0x34, 0xF1, 0x33 };
                         far.Write(reply, 0, reply.Length);
                         far.Flush();
                     }
@@ -142,18 +139,6 @@ namespace SELDALIX.Tests
         {
             // The frame 01 03 00 00 00 01 carries the CRC 84 0A.
             Assert.Equal(0x0A84, modbus.CalcCRC(new ushort[] { 0x0301, 0x0000, 0x0100 }));
-        }
-
-        static ushort Crc(byte[] bytes, int length)
-        {
-            ushort crc = 0xFFFF;
-            for (int i = 0; i < length; i++)
-            {
-                crc ^= bytes[i];
-                for (int bit = 0; bit < 8; bit++)
-                    crc = (ushort)((crc & 1) != 0 ? (crc >> 1) ^ 0xA001 : crc >> 1);
-            }
-            return crc;
         }
     }
 }
